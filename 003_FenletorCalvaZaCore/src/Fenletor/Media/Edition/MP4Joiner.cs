@@ -1,0 +1,126 @@
+namespace Fenletor.Media.Edition
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using Fenletor;
+    using System.IO;
+    using System.Text;
+    using System.Reflection;
+
+    /// <summary>
+    /// Each item is cut with MP4Box -splitx, and the resulting pieces are then joined with -cat
+    /// into the output file.
+    /// </summary>
+    public class MP4Joiner : IMediasJoiner
+    {
+        #region IMediasJoiner Members
+
+        public void Join(List<JoinItem> items, String output)
+        {
+            // Inputs must all exist and the output must not exist. Only these checks throw; MP4Box
+            // failures later are just traced.
+            items.ForEach((JoinItem p) =>
+            {
+                if (!File.Exists(p.Filename))
+                {
+                    throw new FileNotFoundException("The given file to join does not exist.", p.Filename);
+                }
+            });
+
+            if (File.Exists(output))
+            {
+                throw new Fenletor.IO.FileAlreadyExists("The given output file (" + output + ") already exists.");
+            }
+
+            try
+            {
+                // MP4Box runs with the folder of the assembly calling Join as its working
+                // directory.
+                Assembly assemb = Assembly.GetCallingAssembly();
+                
+                string sPath = new Uri(assemb.CodeBase).LocalPath;
+
+                ProcessStartInfo psi = new ProcessStartInfo();
+                psi.FileName = "MP4Box.exe";
+                psi.WorkingDirectory = Path.GetDirectoryName(sPath);
+                psi.CreateNoWindow = true;
+                psi.WindowStyle = ProcessWindowStyle.Hidden;
+                psi.UseShellExecute = false;
+                psi.RedirectStandardOutput = true;
+                psi.RedirectStandardError = true;
+                psi.ErrorDialog = false;
+
+                string directory = String.Empty;
+                string extension = String.Empty;
+                List<String> filesInDir = new List<String>();
+
+                foreach (JoinItem item in items)
+                {
+                    // The directory is taken up to the last backslash. Only the last item's
+                    // directory and extension are used afterwards.
+                    int lastIndex = item.Filename.LastIndexOf(@"\");
+                    extension = Path.GetExtension(item.Filename);
+                    directory = item.Filename.Substring(0, lastIndex);
+                    // Times are in milliseconds and are cut to whole seconds. For example,
+                    // Starttime 65500 with Duration 30000 gives -splitx 65:95.
+                    psi.Arguments = String.Format(@"-splitx {0}:{1} ""{2}"" ",
+                        item.Starttime / (long)1000, (item.Starttime + item.Duration) / (long)1000, item.Filename);
+
+                    using (Process proc = Process.Start(psi))
+                    {
+                        String tmp = proc.StandardOutput.ReadToEnd();
+                        Trace.WriteLine(tmp);
+                        proc.WaitForExit();
+                    }
+                }
+
+                DirectoryInfo dir = new DirectoryInfo(directory);
+                FileInfo[] fis = dir.GetFiles("*" + extension);
+                foreach (FileInfo fi in fis)
+                {
+                    // Every file with that extension and at least two underscores in its name is
+                    // treated as a split piece. The join order follows GetFiles.
+                    if(fi.Name.IndexOf("_") != fi.Name.LastIndexOf("_"))
+                    {
+                       filesInDir.Add(fi.FullName);
+                    }
+                }
+
+                // With no pieces found, no output is written and no error is raised.
+                if (filesInDir.Count > 0)
+                {
+                    StringBuilder sbArguments = new StringBuilder();
+                    // The first piece is the base and each later one is appended with -cat, as in
+                    // "a" -cat "b" -out "x".
+                    sbArguments.Append(" \"" + filesInDir[0] + "\" ");
+                    for (int i = 1; i < filesInDir.Count; i++)
+                    {
+                        sbArguments.AppendFormat(@" -cat ""{0}"" ", filesInDir[i]);
+                    }
+                    sbArguments.AppendFormat(@" -out ""{0}"" ", output);
+                    psi.Arguments = sbArguments.ToString();
+
+                    using (Process proc = Process.Start(psi))
+                    {
+                        String tmp = proc.StandardOutput.ReadToEnd();
+                        Trace.WriteLine(tmp);
+                        proc.WaitForExit();
+                    }
+                }
+
+            }
+            catch (Exception e)
+            {
+                Trace.WriteLine(e);
+            }
+        }
+
+        public bool Compare(List<string> files)
+        {
+            return true;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,80 @@
+namespace Fenletor.CalvaZa.Core.Resource
+{
+    /// <summary>
+    /// A hyperlink found on a slide, with its text and formatting.
+    /// </summary>
+    public class Url : Resource
+    {
+        /// <summary>
+        /// Gets or Sets the Hyperlink Url
+        /// </summary>
+        public string Link { get; set; }
+
+        /// <summary>
+        /// Weight always starts at 1, whatever the caller passes.
+        /// </summary>
+        public Url(int slideID, string url, string text, bool isBold, bool isItalic, bool isUnderlined, bool isQuoted, ShapeType shapeType)
+        {
+            SlideId = slideID;
+            Link = url;
+            Text = text;
+            Weight = 1;
+            IsBold = isBold;
+            IsItalic = isItalic;
+
+            IsUnderlined = isUnderlined;
+            IsQuoted = isQuoted;
+            ShapeType = shapeType;
+        }
+
+        /// <summary>
+        /// Tests whether two url objects are equal.
+        /// </summary>
+        /// <param name="obj">The object to compare to.</param>
+        /// <returns>true, if they are equal; otherwise false.</returns>
+        public override bool Equals(object obj)
+        {
+            // Equality looks only at slide, text and link. Formatting, weight and shape type are
+            // ignored.
+            if (null == obj)
+                return false;
+
+            if (GetType() != obj.GetType())
+                return false;
+
+            var c = obj as Url;
+
+            if (SlideId != c.SlideId)
+                return false;
+
+            // Throws if this instance's Text or Link is null.
+            if (!Text.Equals(c.Text))
+                return false;
+
+            if (!Link.Equals(c.Link))
+                return false;
+
+            return true;
+        }
+
+        /// <summary>
+        /// Mixes the fields with a factor of 9, so the order of the steps changes the result. Each
+        /// step may overflow and wrap, which is harmless here.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            int hashCode = 3;
+
+            hashCode = 9 * hashCode + SlideId.GetHashCode();
+            hashCode = 9 * hashCode + Text.GetHashCode();
+            hashCode = 9 * hashCode + Weight.GetHashCode();
+            hashCode = 9 * hashCode + IsBold.GetHashCode();
+            hashCode = 9 * hashCode + IsItalic.GetHashCode();
+            hashCode = 9 * hashCode + IsUnderlined.GetHashCode();
+            hashCode = 9 * hashCode + IsQuoted.GetHashCode();
+            hashCode = 9 * hashCode + ShapeType.GetHashCode();
+            hashCode = 9 * hashCode + Synchronized.GetHashCode();
+            return hashCode;
+        }
+    }
+}

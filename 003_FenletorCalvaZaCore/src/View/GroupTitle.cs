@@ -1,0 +1,231 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Fenletor.CalvaZa.Core.View
+{
+	public class GroupTitle : System.Windows.Forms.UserControl
+	{
+		public enum TitleStyle
+		{
+			Office2003Title,
+			Office2003Subtitle,
+			Office2007Title,
+			Office2007Subtitle,
+		}
+
+		private string title;
+		private TitleStyle style;
+		private System.ComponentModel.IContainer components;
+
+		/// <summary>
+		/// The designer stores Title in the resources that InitializeComponent applies, so each
+		/// culture can supply its own text.
+		/// </summary>
+		[Localizable(true)]
+		public string Title
+		{
+			get { return title; }
+			set
+			{
+				title = value;
+				// Repaints so the new title shows at once.
+				this.Invalidate();
+			}
+		}
+
+		public TitleStyle Style
+		{
+			get { return style; }
+			set
+			{
+				style = value;
+				this.Invalidate();
+			}
+		}
+
+		public GroupTitle()
+		{
+			InitializeComponent();
+			//
+			// Initial the style
+			//
+			Style = TitleStyle.Office2003Title;
+		}
+
+		private void GroupTitle_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		{
+			Graphics g = e.Graphics;
+			int padding = 10;
+			// Despite the name, this is the y coordinate that vertically centres one line of text.
+			// For example, Height 30 and Font.Height 13 give 15 - 6 = 9.
+			int LeftMargin = (this.Height / 2 - this.Font.Height / 2);
+			switch (Style)
+			{
+				case GroupTitle.TitleStyle.Office2003Title:
+					//
+					// Office 2003 title
+					//
+					//
+					// Setup control properties
+					//
+					this.BackColor = Color.Transparent;
+					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
+					this.ForeColor = SystemColors.ControlText;
+					this.Font = SystemFonts.DefaultFont;
+					this.Padding = new Padding(10, 10, 10, 10);
+					//
+					// Paint left
+					//
+					g.DrawString(title,
+						Font, new SolidBrush(ForeColor), padding, LeftMargin);
+					//
+					// Paint right
+					//
+					SizeF ts = g.MeasureString(title, Font);
+					// The rule starts 3 px past the measured title plus the left padding and stops
+					// two paddings short of the right edge. A 50 px title gives x from 63 to Width
+					// - 20.
+					g.DrawLine(new Pen(new SolidBrush(SystemColors.ButtonShadow)),
+						ts.Width + 3 + padding,
+						this.Height / 2,
+						this.Width - padding * 2,
+						this.Height / 2);
+					break;
+				case GroupTitle.TitleStyle.Office2003Subtitle:
+					//
+					// Office 2003 subtitle
+					//
+					//
+					// Setup control properties
+					//
+					this.BackColor = Color.Transparent;
+					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
+					this.ForeColor = SystemColors.ControlText;
+					this.Font = SystemFonts.DefaultFont;
+					//
+					// Paint left
+					//
+					g.DrawString(title,
+						Font, new SolidBrush(ForeColor), 0, LeftMargin);
+					//
+					// Paint right
+					//
+					SizeF ts1 = g.MeasureString(title, Font);
+					// The subtitle text sits at x = 0, so the rule starts just 3 px after it and
+					// stops one padding short of the right edge.
+					g.DrawLine(new Pen(new SolidBrush(SystemColors.ButtonShadow)),
+						ts1.Width + 3,
+						this.Height / 2,
+						this.Width - padding,
+						this.Height / 2);
+					break;
+				case GroupTitle.TitleStyle.Office2007Title:
+					//
+					// Office 2007 Title
+					//
+					//
+					// Setup control style
+					//
+					this.Padding = new Padding(10, 10, 10, 10);
+					this.BackColor = Color.FromArgb(244, 243, 243);
+					this.ForeColor = Color.FromArgb(88, 88, 88);
+					this.Font = new Font("Trebuchet MS", 12);
+
+					Color topLine = Color.FromArgb(0XEA, 0XEA, 0xEA);//EAEAEA
+					Color center = Color.FromArgb(0XC7, 0XC7, 0xC7);
+					Color bottomLine = Color.FromArgb(0XD9, 0XD9, 0xD9);
+					Color shadowLine = Color.FromArgb(0XF3, 0XF3, 0XF3);
+
+					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
+					// Four 1 px rows, from Height - 3 down to Height, form the shaded underline.
+					// The text below is raised 4 px to clear them.
+					g.DrawLine(new Pen(new SolidBrush(topLine), 1), 0, this.Height - 3,
+						this.Width, this.Height - 3);
+					g.DrawLine(new Pen(new SolidBrush(center), 1), 0, this.Height - 2,
+						this.Width, this.Height - 2);
+					g.DrawLine(new Pen(new SolidBrush(bottomLine), 1), 0, this.Height - 1,
+						this.Width, this.Height - 1);
+					g.DrawLine(new Pen(new SolidBrush(shadowLine), 1), 0, this.Height,
+						this.Width, this.Height);
+					//
+					// Paint text
+					//
+					g.DrawString(title, this.Font,
+						new SolidBrush(this.ForeColor), padding, LeftMargin - 4);
+					break;
+				case GroupTitle.TitleStyle.Office2007Subtitle:
+					//
+					// Office 2007 subtitle
+					//
+					//
+					// Setup control style
+					//
+					this.Padding = new Padding(10, 10, 10, 10);
+					this.BackColor = SystemColors.Window;
+					this.ForeColor = Color.FromArgb(88, 88, 88);
+					this.Font = new Font("Trebuchet MS", 11);
+
+					Color topLine1 = Color.FromArgb(0XC7, 0XC7, 0xC7);
+					Color bottomLine1 = Color.FromArgb(0XD9, 0XD9, 0xD9);
+
+					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
+					// Two 1 px rows form the subtitle underline. The text is raised 2 px to clear
+					// them.
+					g.DrawLine(new Pen(new SolidBrush(topLine1), 1),
+						0, this.Height - 1, this.Width, this.Height - 1);
+					g.DrawLine(new Pen(new SolidBrush(bottomLine1), 1),
+						0, this.Height, this.Width, this.Height);
+					//
+					// Paint text
+					//
+					g.DrawString(title, this.Font, new SolidBrush(this.ForeColor),
+						padding, LeftMargin - 2);
+					break;
+				// An enum can hold values outside its members, and those paint nothing.
+				default:
+					//
+					// Nothing to do
+					//
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			// Child components are released only on an explicit Dispose, not during finalization.
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region Form Designer generated code
+
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GroupTitle));
+			this.SuspendLayout();
+			//
+			// GroupTitle
+			//
+			resources.ApplyResources(this, "$this");
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.Name = "GroupTitle";
+			this.Paint += new System.Windows.Forms.PaintEventHandler(this.GroupTitle_Paint);
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+	}
+}
