@@ -1,6 +1,5 @@
 using System;
 using Fenletor.CalvaZa.Core.Utils.File;
-using Fenletor.CalvaZa.Core.Utils.Publisher;
 using Fenletor.CalvaZa.Core.Utils;
 using System.Windows.Interop;
 using System.Windows;

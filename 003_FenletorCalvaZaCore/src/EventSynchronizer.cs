@@ -12,7 +12,7 @@ namespace Fenletor.CalvaZa.Core
 
         protected Synchronizer synchronization;
         protected TimeSpan time;
-        protected Slide pptSlide;
+        protected Microsoft.Office.Interop.PowerPoint.Slide pptSlide;
         #endregion
 
         #region events
@@ -29,7 +29,7 @@ namespace Fenletor.CalvaZa.Core
         /// </summary>
         /// <param name="sync">the synchronizer.</param>
         /// <param name="slide">the PowerPoint slide.</param>
-        public EventSynchronizer(ref Synchronizer sync, Slide slide)
+        public EventSynchronizer(ref Synchronizer sync, Microsoft.Office.Interop.PowerPoint.Slide slide)
         {
             this.synchronization = sync;
             // The time is taken when the event object is built, not when the worker later

@@ -23,6 +23,11 @@ namespace Fenletor.CalvaZa.Core
         /// <summary>
         /// Start one of {Fenletor} softwares
         /// </summary>
-        StartFenletorSoftware
+        StartFenletorSoftware,
+
+        /// <summary>
+        /// Export the presentation without media
+        /// </summary>
+        PpaExportPresentation
     }
 }

@@ -8,7 +8,6 @@ using Microsoft.Office.Tools.Ribbon;
 
 using Fenletor.CalvaZa.Core;
 using Fenletor.CalvaZa.Core.CaptureMethods;
-using Fenletor.CalvaZa.Core.TimecoderAddIn;
 using Fenletor.CalvaZa.Core.Enum;
 using Fenletor.CalvaZa.Core.SettingsAddon;
 using Fenletor.CalvaZa.Core.View;
@@ -628,7 +627,7 @@ namespace Fenletor.CalvaZa.Office2007
             // shortcut, so it lands wherever the keyboard focus is. Anything the user had on the
             // clipboard is replaced.
             Clipboard.SetText("<NEXT>", TextDataFormat.Text);
-            KeyboardSimulator.SimulateStandardShortcut(StandardShortcut.SsPaste);
+            KeyboardSimulator.SimulateStandardShortcut(StandardShortcut.Paste);
         }
 
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using Fenletor.CalvaZa.Core.Business.Xml;
 using Fenletor.CalvaZa.Core.Enum;
-using Fenletor.CalvaZa.Core.Exceptions;
 using Fenletor.CalvaZa.Core.Model;
 
 namespace Fenletor.CalvaZa.Core.Business
@@ -25,7 +24,7 @@ namespace Fenletor.CalvaZa.Core.Business
         /// <summary>
         /// Same CreateNew rule as the base: the files must not already exist in TemporaryDirectory.
         /// </summary>
-        public override void Save(List<Slide> slides, IDictionary<Event, int> events, List<Media> medias, IDictionary<string, List<Metadata>> metadata)
+        public override void Save(List<Slide> slides, IDictionary<Event, int> events, List<Model.Media> medias, IDictionary<string, List<Metadata>> metadata)
         {
             // Generates the slides.xml
             using (FileStream stream = new  FileStream(Path.Combine(TemporaryDirectory.ToString(), "slides.xml"),
@@ -40,7 +39,7 @@ namespace Fenletor.CalvaZa.Core.Business
             // Generates the medias.xml empty
             using (FileStream stream = new FileStream(Path.Combine(TemporaryDirectory.ToString(), "medias.xml"),
                                                      FileMode.CreateNew))
-                SaveMediasXml(new List<Media>(), stream);
+                SaveMediasXml(new List<Model.Media>(), stream);
 
             // Generates the metadata.xml
             using (FileStream stream = new  FileStream(Path.Combine(TemporaryDirectory.ToString(), "metadata.xml"),

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using Fenletor.CalvaZa.Core.Lang.TypeSafe;
 
 namespace Fenletor.CalvaZa.Core.Business
 {

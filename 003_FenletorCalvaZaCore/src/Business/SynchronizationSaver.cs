@@ -4,13 +4,10 @@ using System.IO;
 using System.Windows;
 using System.Windows.Media;
 using System.Xml;
-using Fenletor.CalvaZa.Capture.Device;
 using Fenletor.CalvaZa.Core.Business.Xml;
 using Fenletor.CalvaZa.Core.Enum;
-using Fenletor.CalvaZa.Core.Exceptions;
 using Fenletor.CalvaZa.Core.Model;
 using Fenletor.CalvaZa.Core.Utils;
-using Screen = Fenletor.CalvaZa.Capture.Device.Screen;
 using Color = System.Windows.Media.Color;
 
 namespace Fenletor.CalvaZa.Core.Business
@@ -51,7 +48,7 @@ namespace Fenletor.CalvaZa.Core.Business
         /// emptied temporary directory. An exception stops the remaining files from being written,
         /// and the boolean results of the helpers are ignored.
         /// </summary>
-        public virtual void Save(List<Slide> slides, IDictionary<Event, int> events, List<Media> medias, IDictionary<string, List<Metadata>> metadata)
+        public virtual void Save(List<Slide> slides, IDictionary<Event, int> events, List<Model.Media> medias, IDictionary<string, List<Metadata>> metadata)
         {
             // Generates the slides.xml
             using (FileStream stream = new  FileStream(Path.Combine(TemporaryDirectory.ToString(), "slides.xml"),
@@ -127,7 +124,7 @@ namespace Fenletor.CalvaZa.Core.Business
             }
         }
 
-        protected bool SaveMediasXml(List<Media> medias, Stream file)
+        protected bool SaveMediasXml(List<Model.Media> medias, Stream file)
         {
             Business.Xml.XmlMediasDocument xmlDoc = new Fenletor.CalvaZa.Core.Business.Xml.XmlMediasDocument();
             medias.ForEach(m => xmlDoc.AddMedia(m));

@@ -52,5 +52,13 @@ namespace Fenletor.CalvaZa.Core.Enum
             STOPPED = 3, 
             EXPORTING = 4 
         }
+        /// <summary>
+        /// Where the recordings are saved: the value of RecordSettings.RecordFolderOption.
+        /// </summary>
+        public enum RecordFolderOptions
+        {
+            InPresentationFolder = 0,
+            OtherFolder = 1
+        }
     }
 }

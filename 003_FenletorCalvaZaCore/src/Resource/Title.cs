@@ -14,7 +14,7 @@ namespace Fenletor.CalvaZa.Core.Resource
 {
     public class Title : Resource
     {
-        public Title(Int32 slideID, String text, Boolean isBold, Boolean isItalic, Boolean isUnderlined, Boolean isQuoted, Core.ShapeType shapeType)
+        public Title(Int32 slideID, String text, Boolean isBold, Boolean isItalic, Boolean isUnderlined, Boolean isQuoted, ShapeType shapeType)
         {
             this.SlideId = slideID;
             this.Text = text;

@@ -37,7 +37,7 @@ namespace Fenletor.CalvaZa.Core.SettingsAddon
                     this.PostRecordFenletorSoftware = FenletorSoftware.FenletorStudio;
                     break;
                 case (Enums.AddonProductName.AlvoLixMaker):
-                    this.PostRecordFenletorSoftware = FenletorSoftware.AlvoLixMaker;
+                    this.PostRecordFenletorSoftware = FenletorSoftware.MyCorpTVMaker;
                     break;
                 default: //Unknown product
                     this.PostRecordFenletorSoftware = FenletorSoftware.FenletorStudio;

@@ -55,7 +55,7 @@ namespace Fenletor.CalvaZa.Core.SettingsAddon
                                 .Append(@"\SettingsFenletorMakerAddon");
                     break;
                 case Enums.AddonProductName.AlvoLixMaker:
-                    filename.Append(@"\MyCorpTV Maker Addon")
+                    filename.Append(@"\AlvoLix Maker Addon")
                                 .Append(@"\SettingsFenletorAlvoLixMakerAddon");
                     break;
                 case Enums.AddonProductName.CalvaZa:

@@ -15,7 +15,11 @@ namespace Fenletor.CalvaZa.Core.SettingsAddon
         public bool InsertLineBreaks;
         public bool InsertBold;
         public bool InsertHighline;
-        public System.Windows.Media.Color highlightColor;
+        /// <summary>
+        /// The colour as #AARRGGBB, the text form of a WPF colour, so that the settings load where
+        /// WPF does not.
+        /// </summary>
+        public string highlightColor;
         public int TranscriptFontSize;
         public int TranscriptScreenNumber;
         public List<TranscriptChar> TranscriptSpliters;
@@ -34,7 +38,7 @@ namespace Fenletor.CalvaZa.Core.SettingsAddon
             InsertHighline = true;
             // Opaque with red and green at full and blue at 125, which gives a pale yellow
             // highlight.
-            highlightColor = Color.FromArgb(255, 255, 255, 125);
+            highlightColor = "#FFFFFF7D";
             TranscriptFontSize = 16;
             // Screen numbers here start at 1.
             TranscriptScreenNumber = 1;
@@ -48,7 +52,7 @@ namespace Fenletor.CalvaZa.Core.SettingsAddon
             PrompterWindowTop = -1;
         }
 
-        public TranscriptSettings(bool fullScreenMode,bool tramscriptMirror ,bool transcriptShowButtons,bool InsertLineBreaks, bool InsertBold,bool InsertHighline, Color highlightColor ,int transcriptFontSize,int transcriptScreenNumber,List<TranscriptChar> TranscriptSpliters,double PrompterWindowHeight,double PrompterWindowWidth,double PrompterWindowLeft,double PrompterWindowTop)
+        public TranscriptSettings(bool fullScreenMode,bool tramscriptMirror ,bool transcriptShowButtons,bool InsertLineBreaks, bool InsertBold,bool InsertHighline, string highlightColor ,int transcriptFontSize,int transcriptScreenNumber,List<TranscriptChar> TranscriptSpliters,double PrompterWindowHeight,double PrompterWindowWidth,double PrompterWindowLeft,double PrompterWindowTop)
         {
             TranscriptFullscreen = fullScreenMode;
             TranscriptMirror = tramscriptMirror;

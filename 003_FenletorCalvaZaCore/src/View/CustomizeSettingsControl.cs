@@ -234,7 +234,7 @@ namespace Fenletor.CalvaZa.Core.View
 
             // Only these two editions replace the export image and the label text; every other
             // edition keeps the values from the resources.
-            if (Configurer.currentProduct == Enums.AddonProductName.MyCorpTVMaker)
+            if (Configurer.currentProduct == Enums.AddonProductName.AlvoLixMaker)
             {
                 chkFixExport.Image = global::Fenletor.CalvaZa.Resources.Properties.Resources.btn_export_maker;
                 lblCustomize.Text = global::Fenletor.CalvaZa.Core.Properties.Messages.CustomizeMyCorpTVMaker;

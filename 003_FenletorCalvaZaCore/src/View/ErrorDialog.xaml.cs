@@ -23,9 +23,9 @@ namespace Fenletor.CalvaZa.Core.View
 			{
 				this.Title = Messages.AssemblyProductCalvaZa;
 			}
-			else if (Configurer.currentProduct == Enums.AddonProductName.GalraNixTVMaker)
+			else if (Configurer.currentProduct == Enums.AddonProductName.AlvoLixMaker)
 			{
-				this.Title = Messages.AssemblyProductGalraNixTVMaker;
+				this.Title = Messages.AssemblyProductMyCorpTVMaker;
 			}
 			else if (Configurer.currentProduct == Enums.AddonProductName.FenletorMaker)
 			{

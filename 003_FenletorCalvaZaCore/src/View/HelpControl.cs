@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
-using Fenletor.CalvaZa.Core.Admin;
 using System.Windows.Forms;
 using System.Windows;
 using Fenletor.CalvaZa.Core;
@@ -50,7 +49,7 @@ namespace Fenletor.CalvaZa.Core.View
                 this.faqLink += "/faq-calvaza";
                 this.lkFAQ.Text = faqLink;
             }
-            else if (Core.Configurer.currentProduct == Core.Enum.Enums.AddonProductName.MyCorpTVMaker)
+            else if (Core.Configurer.currentProduct == Core.Enum.Enums.AddonProductName.AlvoLixMaker)
             {
                 this.faqLink += "/faq-mycorptv";
                 this.lkFAQ.Text = faqLink;

@@ -17,9 +17,9 @@ namespace Fenletor.CalvaZa.Core.View
             InitializeComponent();
             // Only these two products replace the icon and title; any other product keeps the ones
             // set by the designer.
-            if (Configurer.currentProduct == Enums.AddonProductName.MyCorpTVMaker)
+            if (Configurer.currentProduct == Enums.AddonProductName.AlvoLixMaker)
             {
-                this.Icon = Fenletor.CalvaZa.Resources.Properties.Resources.icon_mycorptvmaker;
+                this.Icon = Fenletor.CalvaZa.Resources.Properties.Resources.icon_alvolixmaker;
                 this.Text = Core.Properties.Messages.AssemblyProductMyCorpTVMaker;
             }
             else if (Configurer.currentProduct == Enums.AddonProductName.FenletorMaker)
@@ -42,11 +42,11 @@ namespace Fenletor.CalvaZa.Core.View
             // fr-CA get the English text.
             if ("fr-FR".Equals(Thread.CurrentThread.CurrentCulture.Name))
             {
-                license = Resources.Software_License_Agreement_FR;
+                license = Fenletor.CalvaZa.Resources.Properties.Resources.Software_License_Agreement_FR;
             }
             else
             {
-                license = Resources.Software_License_Agreement_EN;
+                license = Fenletor.CalvaZa.Resources.Properties.Resources.Software_License_Agreement_EN;
             }
 
             byte[] byte0 = System.Text.Encoding.ASCII.GetBytes(license);

@@ -530,7 +530,7 @@ namespace Fenletor.CalvaZa.Core.View {
 				this.flpLaunchStudio.Controls.Remove(this.plFenletorMakerNotInstalled);
 				this.flpLaunchStudio.Controls.Remove(this.rbFenletorMaker);
 			}
-			else if (Configurer.currentProduct == Fenletor.CalvaZa.Core.Enum.Enums.AddonProductName.MyCorpTVMaker)
+			else if (Configurer.currentProduct == Fenletor.CalvaZa.Core.Enum.Enums.AddonProductName.AlvoLixMaker)
 			{
 				this.lblSaveFile.Text = Messages.TextSaveFileMyCorpTVMaker;
 
@@ -815,7 +815,7 @@ namespace Fenletor.CalvaZa.Core.View {
 					this.savePostRecordOptionMakerAddon();
 					break;
 				}
-				case Fenletor.CalvaZa.Core.Enum.Enums.AddonProductName.MyCorpTVMaker:
+				case Fenletor.CalvaZa.Core.Enum.Enums.AddonProductName.AlvoLixMaker:
 				{
 					this.savePostRecordOptionMyCorpTVMakerAddon();
 					break;

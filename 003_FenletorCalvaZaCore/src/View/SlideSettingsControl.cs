@@ -71,7 +71,7 @@ namespace Fenletor.CalvaZa.Core.View
             this.chkImportKeywords = new System.Windows.Forms.CheckBox();
             this.chkImportTranscript = new System.Windows.Forms.CheckBox();
             this.label3 = new System.Windows.Forms.Label();
-            this.gtGeneral = new Fenletor.CalvaZa.Core.GroupTitle();
+            this.gtGeneral = new Fenletor.CalvaZa.Core.View.GroupTitle();
             ((System.ComponentModel.ISupportInitialize)(this.numMinCaptureTime)).BeginInit();
             this.flowLayoutPanel2.SuspendLayout();
             this.SuspendLayout();
@@ -183,7 +183,7 @@ namespace Fenletor.CalvaZa.Core.View
             this.gtGeneral.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(244)))), ((int)(((byte)(243)))), ((int)(((byte)(243)))));
             this.gtGeneral.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(88)))), ((int)(((byte)(88)))), ((int)(((byte)(88)))));
             this.gtGeneral.Name = "gtGeneral";
-            this.gtGeneral.Style = Fenletor.CalvaZa.Core.GroupTitle.TitleStyle.Office2007Title;
+            this.gtGeneral.Style = Fenletor.CalvaZa.Core.View.GroupTitle.TitleStyle.Office2007Title;
             // 
             // SlideSettingsControl
             // 
@@ -220,7 +220,7 @@ namespace Fenletor.CalvaZa.Core.View
                 // Only Office2003 gets the old title style; any other version gets the Office 2007
                 // one. Invalidate repaints so the Paint handler applies the matching look.
                 gtGeneral.Style = (PowerpointVersion == OfficeVersion.Office2003) ?
-                    GroupTitle.TitleStyle.OldTitle : GroupTitle.TitleStyle.Office2007Title;
+                    GroupTitle.TitleStyle.Office2003Title : GroupTitle.TitleStyle.Office2007Title;
                 this.Invalidate();
             }
         }

@@ -24,7 +24,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             metaEditor.Open(@filename);
             headerInfo = metaEditor as IWMHeaderInfo3;
 
-            Object value;
+            object value;
             value = GetValue("Title");
             // A missing attribute comes back as null and is stored as an empty string; Save treats
             // an empty string as "not set" and skips writing it.
@@ -79,7 +79,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             metaEditor.Close();
         }
 
-        private void SetValue(string key, Object value)
+        private void SetValue(string key, object value)
         {
             byte[] attr = null;
             short len = 0;
@@ -149,7 +149,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             }
         }
 
-        private Object GetValue(string key)
+        private object GetValue(string key)
 		{
 			short len = 0;
             short index = 0;

@@ -1,9 +1,6 @@
 using System;
 using Fenletor.CalvaZa.Core.SettingsAddon;
-using Fenletor.CalvaZa.Core.Capture.DirectShow;
-using Fenletor.CalvaZa.Core.Capture.DirectShow.Device;
 using Fenletor.CalvaZa.Capture;
-using Fenletor.CalvaZa.Capture.DirectShow.Device;
 using System.Diagnostics;
 using System.Drawing;
 using Fenletor.CalvaZa.Capture.DirectShow;

@@ -1,9 +1,6 @@
 using System;
 using System.Diagnostics;
 using Fenletor.CalvaZa.Core.Capture;
-using Fenletor.CalvaZa.Core.Timing;
-using Fenletor.CalvaZa.Core.Resources.Messages;
-using Fenletor.CalvaZa.Core.WController;
 
 namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegErrorCapture
 {
@@ -43,7 +40,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegErrorCapture
 		/// Errors while recording
 		/// </summary>
 		/// <param name="ex">Error message</param>
-		public void errorWhileRecording(Object ex)
+		public void errorWhileRecording(object ex)
 		{
 			Trace.WriteLine("#in# FFmpegCaptureError=>errorWhileRecording", "INFO");
 

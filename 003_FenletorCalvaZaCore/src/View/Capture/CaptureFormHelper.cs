@@ -234,9 +234,9 @@ namespace Fenletor.CalvaZa.Core.View.Capture {
                 // Only the device type that failed is cleared. Any other type leaves both devices
                 // unchanged before the retry.
                 switch (de.TypeOfDevice) {
-                    case DeviceType.Audio:
+                    case DeviceType.AudioDevice:
                         audioDevice = null; break;
-                    case DeviceType.Video:
+                    case DeviceType.VideoDevice:
                         videoDevice = null; break;
                 }
                 StartPreview(preview);

@@ -6,7 +6,6 @@ using Fenletor.CalvaZa.Capture;
 
 using Fenletor.CalvaZa.DirectShow;
 using Fenletor.CalvaZa.Capture.DirectShow;
-using Fenletor.CalvaZa.Core.Exceptions;
 using Fenletor.CalvaZa.Core.Utils;
 using Fenletor.CalvaZa.Core.Enum;
 using Fenletor.CalvaZa.Resources.Properties;
@@ -31,9 +30,9 @@ namespace Fenletor.CalvaZa.Core.View.Capture
 		{
 			InitializeComponent();
 
-			if (Configurer.currentProduct == Enums.AddonProductName.GalraNixTVMaker)
+			if (Configurer.currentProduct == Enums.AddonProductName.AlvoLixMaker)
 			{
-				this.Icon = System.Drawing.Icon.FromHandle(Resources.Properties.Resources.ico_mycorptvmaker.GetHicon()); 
+				this.Icon = System.Drawing.Icon.FromHandle(Resources.Properties.Resources.ico_alvolixmaker.GetHicon()); 
 			}
 			else if (Configurer.currentProduct == Enums.AddonProductName.FenletorMaker)
 			{

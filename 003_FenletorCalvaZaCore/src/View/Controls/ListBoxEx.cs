@@ -83,7 +83,7 @@ namespace Fenletor.CalvaZa.Core.View.Controls
                 return;
             }
 
-            Object item = Items[e.Index];
+            object item = Items[e.Index];
             if (item == null)
             {
                 return;
