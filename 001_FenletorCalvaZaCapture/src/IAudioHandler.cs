@@ -9,6 +9,10 @@ namespace Fenletor.CalvaZa.Capture
     {
         int Value { get; }
         int Peak { get; }
+        /// <summary>
+        /// Takes each block of samples the audio grabber raises (FrameGrabbed_EventHandler).
+        /// </summary>
+        void FrameGrabbed(short[] left, short[] right);
     }
 
     /// <summary>

@@ -12,6 +12,12 @@ namespace DirectShowLib
         public FilterGraph() { throw ComClass.NotRegistered(typeof(FilterGraph)); }
     }
 
+    [Guid("BF87B6E1-8C27-11d0-B3F0-00AA003761C5")]
+    public class CaptureGraphBuilder2
+    {
+        public CaptureGraphBuilder2() { throw ComClass.NotRegistered(typeof(CaptureGraphBuilder2)); }
+    }
+
     [Guid("C1F400A4-3F08-11d3-9F0B-006008039E37")]
     public class NullRenderer
     {

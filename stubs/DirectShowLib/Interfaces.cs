@@ -88,6 +88,7 @@ namespace DirectShowLib
     [Guid("93E5A4E0-2D50-11d2-ABFA-00A0C9C6E38D")]
     public interface ICaptureGraphBuilder2
     {
+        int SetFiltergraph(IGraphBuilder pfg);
         int GetFiltergraph(out IGraphBuilder ppfg);
         int SetOutputFileName(Guid pType, string lpstrFile, out IBaseFilter ppbf, out IFileSinkFilter ppSink);
         int FindInterface(DsGuid pCategory, DsGuid pType, IBaseFilter pbf, Guid riid, out object ppint);
@@ -149,7 +150,43 @@ namespace DirectShowLib
     public interface IMediaControl
     {
         int Run();
+        int Pause();
         int Stop();
+    }
+
+    /// <summary>
+    /// Window styles given to the video window (WS_CHILD, WS_CLIPSIBLINGS, WS_CLIPCHILDREN).
+    /// </summary>
+    [Flags]
+    public enum WindowStyle
+    {
+        Child = 0x40000000,
+        ClipSiblings = 0x04000000,
+        ClipChildren = 0x02000000
+    }
+
+    /// <summary>
+    /// OLE Automation boolean: true is -1.
+    /// </summary>
+    public enum OABool
+    {
+        False = 0,
+        True = -1
+    }
+
+    [Guid("56a868b4-0ad4-11ce-b03a-0020af0ba770")]
+    public interface IVideoWindow
+    {
+        int put_WindowStyle(WindowStyle WindowStyle);
+        int put_Visible(OABool Visible);
+        int put_Owner(IntPtr Owner);
+        int SetWindowPosition(int Left, int Top, int Width, int Height);
+    }
+
+    [Guid("54C39221-8380-11d0-B3F0-00AA003761C5")]
+    public interface IAMAudioInputMixer
+    {
+        int put_MixLevel(double Level);
     }
 
     [Guid("56a868b6-0ad4-11ce-b03a-0020af0ba770")]

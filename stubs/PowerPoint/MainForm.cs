@@ -24,6 +24,15 @@ namespace PowerPoint
         private readonly PictureBox picture = new PictureBox() { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.DarkGray };
         private readonly TextBox notes = new TextBox() { Dock = DockStyle.Fill, Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical };
         private IOfficeEntryPoint addIn;
+
+        /// <summary>The notes of the selected slide, which the user edits.</summary>
+        internal TextBox NotesBox
+        {
+            get { return notes; }
+        }
+
+        /// <summary>The add-in's ribbons, as they were loaded.</summary>
+        internal readonly List<OfficeRibbon> Ribbons = new List<OfficeRibbon>();
         private PowerPointModel.Slide slide;
         private bool showingNotes;
         private int hwnd;
@@ -122,6 +131,7 @@ namespace PowerPoint
                 addIn.Start(application);
                 foreach (OfficeRibbon officeRibbon in addIn.CreateRibbonObjects())
                 {
+                    Ribbons.Add(officeRibbon);
                     ((IRibbonCallback)officeRibbon).Invoke();
                     foreach (RibbonTab tab in officeRibbon.Tabs)
                         ribbon.TabPages.Add(new RibbonView(tab));

@@ -12,5 +12,21 @@ namespace Fenletor.CalvaZa.Core.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://token-service.example/token/token/create")]
+        public string ServiceTokenUrl {
+            get {
+                return ((string)(this["ServiceTokenUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://error-service.example/error/error/create")]
+        public string ServiceErrorUrl {
+            get {
+                return ((string)(this["ServiceErrorUrl"]));
+            }
+        }
     }
 }

@@ -506,7 +506,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
                             "\"" + ffmpegPath + "\" " + args + "\r\n", "INFO");
             processFFmpeg = new Process();
 
-            processFFmpeg.StartInfo.FileName = "\"" + ffmpegPath + "\"";
+            processFFmpeg.StartInfo.FileName = ffmpegPath;
             processFFmpeg.StartInfo.Arguments = args;
             // Redirecting output requires UseShellExecute to be false.
             processFFmpeg.StartInfo.UseShellExecute = false;

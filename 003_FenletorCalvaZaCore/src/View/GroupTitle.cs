@@ -17,6 +17,9 @@ namespace Fenletor.CalvaZa.Core.View
 
 		private string title;
 		private TitleStyle style;
+		// One instance of each font: Mono repaints a control whenever its Font is set to another
+		// instance, so a new Font set in Paint would paint the title again and again.
+		private static readonly Font defaultFont = SystemFonts.DefaultFont, titleFont = new Font("Trebuchet MS", 12), subtitleFont = new Font("Trebuchet MS", 11);
 		private System.ComponentModel.IContainer components;
 
 		/// <summary>
@@ -73,7 +76,7 @@ namespace Fenletor.CalvaZa.Core.View
 					this.BackColor = Color.Transparent;
 					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
 					this.ForeColor = SystemColors.ControlText;
-					this.Font = SystemFonts.DefaultFont;
+					this.Font = defaultFont;
 					this.Padding = new Padding(10, 10, 10, 10);
 					//
 					// Paint left
@@ -103,7 +106,7 @@ namespace Fenletor.CalvaZa.Core.View
 					this.BackColor = Color.Transparent;
 					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
 					this.ForeColor = SystemColors.ControlText;
-					this.Font = SystemFonts.DefaultFont;
+					this.Font = defaultFont;
 					//
 					// Paint left
 					//
@@ -131,7 +134,7 @@ namespace Fenletor.CalvaZa.Core.View
 					this.Padding = new Padding(10, 10, 10, 10);
 					this.BackColor = Color.FromArgb(244, 243, 243);
 					this.ForeColor = Color.FromArgb(88, 88, 88);
-					this.Font = new Font("Trebuchet MS", 12);
+					this.Font = titleFont;
 
 					Color topLine = Color.FromArgb(0XEA, 0XEA, 0xEA);//EAEAEA
 					Color center = Color.FromArgb(0XC7, 0XC7, 0xC7);
@@ -165,7 +168,7 @@ namespace Fenletor.CalvaZa.Core.View
 					this.Padding = new Padding(10, 10, 10, 10);
 					this.BackColor = SystemColors.Window;
 					this.ForeColor = Color.FromArgb(88, 88, 88);
-					this.Font = new Font("Trebuchet MS", 11);
+					this.Font = subtitleFont;
 
 					Color topLine1 = Color.FromArgb(0XC7, 0XC7, 0xC7);
 					Color bottomLine1 = Color.FromArgb(0XD9, 0XD9, 0xD9);

@@ -26,7 +26,7 @@ namespace Fenletor.CalvaZa.Core.Service.Token
                 NameValueCollection reqparm = new NameValueCollection();
                 // UploadValues sends this as a form-encoded POST body.
                 reqparm.Add("type", "FENLETOR_CALVAZA");
-                byte[] responsebytes = net.UploadValues("https://token-service.example/token/token/create", reqparm);
+                byte[] responsebytes = net.UploadValues(Properties.Settings.Default.ServiceTokenUrl, reqparm);
                 // Encoding.Default is the machine's ANSI code page, so non-ASCII characters in the
                 // reply depend on system settings.
                 string responsebody = Encoding.Default.GetString(responsebytes);

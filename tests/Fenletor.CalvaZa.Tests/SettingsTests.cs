@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+using Fenletor.CalvaZa.Core;
+using Fenletor.CalvaZa.Core.Transcripts;
+using Fenletor.CalvaZa.Core.Utils.File;
+using Fenletor.CalvaZa.Core.View;
+
+namespace Fenletor.CalvaZa.Tests
+{
+    /// <summary>
+    /// Job 13: the options dialog, its pages and what they save.
+    /// </summary>
+    [Collection("PowerPoint")]
+    public class SettingsTests
+    {
+        private readonly PowerPointFixture powerPoint;
+
+        public SettingsTests(PowerPointFixture powerPoint)
+        {
+            this.powerPoint = powerPoint;
+        }
+
+        private static T Find<T>(Control form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        private static XmlDocument SavedSettings()
+        {
+            XmlDocument saved = new XmlDocument();
+            saved.LoadXml(File.ReadAllText(Path.Combine(DirectoryTools.GetUserDataPath(), "SettingsFenletorMakerAddon.xml")));
+            return saved;
+        }
+
+        [Fact]
+        public void OkSavesThePagesAndTheRibbonFollowsAtOnce()
+        {
+            foreach (bool shown in new[] { false, true })
+            {
+                SettingsForm form = new SettingsForm(powerPoint.AddIn, 3);
+                form.Shown += (s, e) =>
+                {
+                    Find<CheckBox>(form, "chkFixExport").Checked = shown;
+                    Find<Button>(form, "btnOk").PerformClick();
+                };
+                powerPoint.AddIn.ShowSettingsDialog(form);
+
+                Assert.Equal(shown, powerPoint.Ribbon.grpExport.Visible);
+                Assert.Equal(shown.ToString().ToLower(), SavedSettings().SelectSingleNode("//ribbonSettings/DisplayExportGroup").InnerText);
+            }
+        }
+
+        [Fact]
+        public void DialogOpensOnTheGivenPageElseOnTheLastOne()
+        {
+            using (SettingsForm help = new SettingsForm(powerPoint.AddIn, 5))
+            {
+                Assert.Equal(5, Find<ListBox>(help, "lbPages").SelectedIndex);
+            }
+            using (SettingsForm last = new SettingsForm(powerPoint.AddIn))
+            {
+                Assert.Equal(5, Find<ListBox>(last, "lbPages").SelectedIndex);
+            }
+        }
+
+        [Fact]
+        public void CapturePageShowsItsNoDevicePanelsHere()
+        {
+            using (SettingsForm form = new SettingsForm(powerPoint.AddIn, 1))
+            {
+                form.Show();
+                Assert.True(Find<Panel>(form, "plNoVideoDevice").Visible);
+                Assert.True(Find<Panel>(form, "plNoAudioDevice").Visible);
+                Assert.False(Find<Button>(form, "btnTest").Enabled);
+            }
+        }
+
+        [Fact]
+        public void RecordEventsPageNoticeFollowsTheInstalledProgram()
+        {
+            foreach (bool installed in new[] { true, false })
+            {
+                powerPoint.AddIn.IsFenletorMakerInstalled = installed;
+                using (SettingsForm form = new SettingsForm(powerPoint.AddIn, 2))
+                {
+                    form.Show();
+                    Assert.Equal(!installed, Find<Panel>(form, "plFenletorMakerNotInstalled").Visible);
+                    Assert.Equal(installed, Find<RadioButton>(form, "rbFenletorMaker").Enabled);
+                }
+            }
+            powerPoint.AddIn.SearchForStudios();
+        }
+
+        [Fact]
+        public void PrompterPageWritesTheTranscriptSettings()
+        {
+            var settings = powerPoint.AddIn.settings.transcriptSettings;
+            string colour = settings.highlightColor;
+            using (SettingsForm form = new SettingsForm(powerPoint.AddIn, 4))
+            {
+                Find<CheckBox>(form, "chkMirror").Checked = !settings.TranscriptMirror;
+                CheckedListBox spliters = Find<CheckedListBox>(form, "clbSpliters");
+                Assert.Equal(settings.TranscriptSpliters.Count, spliters.Items.Count);
+                spliters.SetItemChecked(1, false);
+                form.Save();
+            }
+            Assert.False(settings.TranscriptSpliters[1].isChecked);
+            XmlDocument saved = SavedSettings();
+            Assert.Equal(settings.TranscriptMirror.ToString().ToLower(), saved.SelectSingleNode("//transcriptSettings/TranscriptMirror").InnerText);
+            Assert.Equal(colour, saved.SelectSingleNode("//transcriptSettings/highlightColor").InnerText);
+            Assert.Equal("1", saved.SelectSingleNode("//transcriptSettings/TranscriptScreenNumber").InnerText);
+
+            settings.configDefaultValues();
+            settings.TranscriptMirror = !settings.TranscriptMirror;
+            powerPoint.AddIn.settings.write();
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Xunit;
+using Fenletor.CalvaZa.Core;
+using Fenletor.CalvaZa.Core.SettingsAddon;
+using Fenletor.CalvaZa.Core.Transcripts;
+using Fenletor.CalvaZa.Core.View;
+using Interop = Microsoft.Office.Interop.PowerPoint;
+
+namespace Fenletor.CalvaZa.Tests
+{
+    /// <summary>
+    /// Jobs 14 and 15: what the preview and prompter windows rest on (the windows are WPF).
+    /// </summary>
+    [Collection("PowerPoint")]
+    public class WindowsTests
+    {
+        private readonly PowerPointFixture powerPoint;
+
+        public WindowsTests(PowerPointFixture powerPoint)
+        {
+            this.powerPoint = powerPoint;
+        }
+
+        [Fact]
+        public void PrompterStepsFollowTheSlideShowAndTheNextMarks()
+        {
+            Interop.Presentation deck = powerPoint.PowerPoint.ActivePresentation;
+            // During a recording, each transcript reached is an event of its slide.
+            Synchronizer recording = new Synchronizer(new DirectoryInfo(Path.GetTempPath()), new DirectoryInfo(Path.GetTempPath()), 0);
+            recording.Start(DateTime.Now.TimeOfDay);
+            powerPoint.AddIn.synchronization = recording;
+            int afterMark = -1;
+            using (PrompterSteps steps = new PrompterSteps(powerPoint.PowerPoint))
+            {
+                deck.SlideShowSettings.Run();
+                Interop.SlideShowView view = deck.SlideShowWindow.View;
+                try
+                {
+                    Assert.Equal(1, steps.SlideId);
+                    Assert.Equal(0, steps.Current);
+                    Assert.StartsWith("Welcome everyone", steps.Transcripts[0]);
+                    steps.Previous();
+                    Assert.Equal(0, steps.Current);
+
+                    // The slide's click goes to the text after its <NEXT> mark.
+                    view.Next();
+                    afterMark = steps.Current;
+                    Assert.StartsWith("Look at the camera", steps.Transcripts[afterMark]);
+                    steps.Previous();
+                    Assert.Contains("easy", steps.Transcripts[steps.Current]);
+                    for (int i = 0; i < 10; i++)
+                        steps.Next();
+                    Assert.Equal(steps.Transcripts.Count - 1, steps.Current);
+
+                    view.Next();
+                    Assert.Equal(2, steps.SlideId);
+                    Assert.Equal(0, steps.Current);
+                    view.Next();
+                    Assert.Equal(3, steps.SlideId);
+                    Assert.Empty(steps.Transcripts);
+                    Assert.Equal(-1, steps.Current);
+                }
+                finally
+                {
+                    view.Exit();
+                    powerPoint.AddIn.synchronization = null;
+                }
+                Assert.Empty(steps.Transcripts);
+            }
+            TranscriptEvent[] events = recording.GetTimecodes().Keys.OfType<TranscriptEvent>().ToArray();
+            Assert.Contains(events, e => e.SlideId == 1 && e.TranscriptId == afterMark + 1);
+            Assert.Contains(events, e => e.SlideId == 2 && e.TranscriptId == 1);
+        }
+
+        [Fact]
+        public void FeedbackWindowHasTheVideoSizeAndStaysOnAScreen()
+        {
+            Rectangle primary = new Rectangle(0, 0, 1280, 984);
+            Rectangle second = new Rectangle(1280, 0, 1024, 768);
+            AddonWindowsSettings settings = new AddonWindowsSettings();
+
+            // No place kept yet: the bottom right corner of the primary screen.
+            Rectangle first = AddInWindows.GetFeedbackWindowBounds(settings, new[] { primary, primary, second });
+            Assert.Equal(new Size(320, 240), first.Size);
+            Assert.True(primary.Contains(first) && first.Left > primary.Width / 2 && first.Top > primary.Height / 2);
+
+            settings.FeedbackWindowLeft = 1500;
+            settings.FeedbackWindowTop = 100;
+            Assert.Equal(new Point(1500, 100), AddInWindows.GetFeedbackWindowBounds(settings, new[] { primary, primary, second }).Location);
+            // Its screen is gone.
+            Assert.Equal(first, AddInWindows.GetFeedbackWindowBounds(settings, new[] { primary, primary }));
+        }
+    }
+}
