@@ -17,7 +17,7 @@ namespace Fenletor.CalvaZa.Core.Resource
     /// </summary>
     public class PresentationResources : Observable
     {
-        private const string NextMark = "<NEXT>";
+        internal const string NextMark = "<NEXT>";
 
         /// <summary>
         /// Text between straight, curly or French quotation marks.
@@ -135,7 +135,7 @@ namespace Fenletor.CalvaZa.Core.Resource
         /// <summary>
         /// The text of the body placeholder of the slide's notes page.
         /// </summary>
-        private static string GetNotes(PowerPoint.Slide slide)
+        internal static string GetNotes(PowerPoint.Slide slide)
         {
             foreach (PowerPoint.Shape shape in slide.NotesPage.Shapes.Placeholders)
             {

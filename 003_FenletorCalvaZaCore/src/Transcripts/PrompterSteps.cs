@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Office.Core;
 using Fenletor.CalvaZa.Core.Resource;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
@@ -14,8 +13,6 @@ namespace Fenletor.CalvaZa.Core.Transcripts
     /// </summary>
     public class PrompterSteps : IDisposable
     {
-        private const string NextMark = "<NEXT>";
-
         private readonly PowerPoint.Application application;
         private PowerPoint.SlideShowWindow slideShowWindow;
 
@@ -73,7 +70,7 @@ namespace Fenletor.CalvaZa.Core.Transcripts
             SlideId = wn.View.Slide.SlideIndex;
             Transcripts = new List<string>();
             marks = new List<int>();
-            foreach (string part in GetNotes(wn.View.Slide).Split(new string[] { NextMark }, StringSplitOptions.None))
+            foreach (string part in PresentationResources.GetNotes(wn.View.Slide).Split(new string[] { PresentationResources.NextMark }, StringSplitOptions.None))
             {
                 marks.Add(Transcripts.Count);
                 Transcripts.AddRange(PresentationResources.SplitTranscripts(part));
@@ -110,19 +107,6 @@ namespace Fenletor.CalvaZa.Core.Transcripts
             }
             if (Changed != null)
                 Changed(this, EventArgs.Empty);
-        }
-
-        /// <summary>
-        /// The text of the body placeholder of the slide's notes page.
-        /// </summary>
-        private static string GetNotes(PowerPoint.Slide slide)
-        {
-            foreach (PowerPoint.Shape shape in slide.NotesPage.Shapes.Placeholders)
-            {
-                if (shape.PlaceholderFormat.Type == PowerPoint.PpPlaceholderType.ppPlaceholderBody && shape.HasTextFrame == MsoTriState.msoTrue)
-                    return shape.TextFrame.TextRange.Text;
-            }
-            return "";
         }
 
         public void Dispose()
