@@ -6,7 +6,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Xml;
-using Microsoft.Win32;
 using Xunit;
 using Fenletor.CalvaZa.Core;
 using Fenletor.CalvaZa.Core.Enum;
@@ -174,8 +173,6 @@ namespace Fenletor.CalvaZa.Tests
         [Fact]
         public void ExportButtonSavesTheSynchronizationFileAndOpensItInTheMaker()
         {
-            string tools = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "bin", "tools"));
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Fenletor\Fenletor Maker Add-on", "DirPath", tools + Path.DirectorySeparatorChar);
             RecordSettings record = powerPoint.AddIn.settings.recordSettings;
             int option = record.RecordFolderOption;
             string path = record.RecordFolderPath;
@@ -210,7 +207,7 @@ namespace Fenletor.CalvaZa.Tests
             Assert.Equal("3", Read(saved, "metadata.xml").SelectSingleNode("//metadata[@name='slides']/@value").Value);
             Assert.NotNull(Read(saved, "version.xml").SelectSingleNode("/version/@number"));
 
-            string log = Path.Combine(tools, "FenletorLauncher.log");
+            string log = Path.Combine(PowerPointFixture.Tools, "FenletorLauncher.log");
             for (int i = 0; i < 100 && !(File.Exists(log) && File.ReadAllText(log).Contains(file)); i++)
                 System.Threading.Thread.Sleep(100);
             Assert.Contains("FenletorMaker " + file, File.ReadAllText(log));

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Microsoft.Office.Tools.Ribbon;
 using Xunit;
 using Fenletor.CalvaZa.Core;
@@ -18,9 +19,17 @@ namespace Fenletor.CalvaZa.Tests
 
         public string Deck { get; private set; }
 
+        /// <summary>
+        /// ffmpeg.exe and FenletorLauncher.exe, the stand-ins, found through the registry as the
+        /// installer leaves it.
+        /// </summary>
+        public static readonly string Tools = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                                                  "..", "..", "..", "..", "..", "stubs", "bin", "tools")) + Path.DirectorySeparatorChar;
+
         public PowerPointFixture()
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Fenletor\Fenletor Maker Add-on", "DirPath", Tools);
             Deck = Path.Combine(Path.GetTempPath(), "deck.pptx");
             File.Copy(Path.Combine(folder, "Data", "deck.pptx"), Deck, true);
             Window = new PowerPoint.MainForm(Deck, Path.Combine(folder, "Fenletor.CalvaZa.Office2007.dll"));

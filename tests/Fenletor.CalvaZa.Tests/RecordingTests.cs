@@ -9,7 +9,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using Microsoft.Win32;
 using Xunit;
 using Fenletor.CalvaZa.Core;
 using Fenletor.CalvaZa.Core.Enum;
@@ -30,16 +29,9 @@ namespace Fenletor.CalvaZa.Tests
     {
         private readonly PowerPointFixture powerPoint;
 
-        /// <summary>
-        /// ffmpeg.exe and FenletorLauncher.exe, the stand-ins, found through the registry.
-        /// </summary>
-        private static readonly string Tools = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                                                   "..", "..", "..", "..", "..", "stubs", "bin", "tools")) + Path.DirectorySeparatorChar;
-
         public RecordingTests(PowerPointFixture powerPoint)
         {
             this.powerPoint = powerPoint;
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Fenletor\Fenletor Maker Add-on", "DirPath", Tools);
         }
 
         private static string NewFolder()
@@ -220,7 +212,7 @@ namespace Fenletor.CalvaZa.Tests
         {
             TimecoderAddIn addIn = powerPoint.AddIn;
             RecordSettings record = addIn.settings.recordSettings;
-            string log = Path.Combine(Tools, "FenletorLauncher.log");
+            string log = Path.Combine(PowerPointFixture.Tools, "FenletorLauncher.log");
             File.Delete(log);
             Func<int, string[]> launched = count =>
             {
@@ -235,7 +227,7 @@ namespace Fenletor.CalvaZa.Tests
 
             string program = record.PostRecordProgram;
             string arguments = record.PostRecordArguments;
-            record.PostRecordProgram = Path.Combine(Tools, "FenletorLauncher.exe");
+            record.PostRecordProgram = Path.Combine(PowerPointFixture.Tools, "FenletorLauncher.exe");
             record.PostRecordArguments = "--edit \"my talk\"";
             addIn.RunPostRecordAction(PostRecordAction.CustomAction, FenletorSoftware.FenletorMaker, "/tmp/talk/talk.mk");
             record.PostRecordProgram = program;
