@@ -372,7 +372,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
         /// <summary>
         /// Creates a DirectShow object; a class that is not registered must be installed.
         /// </summary>
-        private static object Create(Func<object> create, string name)
+        internal static object Create(Func<object> create, string name)
         {
             try
             {

@@ -106,14 +106,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Mp4
 		/// </summary>
 		protected static IBaseFilter CreateFilter(Guid clsid, string filterName)
 		{
-			try {
-				return Activator.CreateInstance(Type.GetTypeFromCLSID(clsid)) as IBaseFilter;
-			} catch (COMException comEx) {
-				// 0x80040154 is REGDB_E_CLASSNOTREG.
-				if (comEx.ErrorCode == unchecked((int) 0x80040154))
-					throw new MustBeInstalledException(filterName);
-				throw;
-			}
+			return DirectShowCapture.Create(() => Activator.CreateInstance(Type.GetTypeFromCLSID(clsid)), filterName) as IBaseFilter;
 		}
 
 		/// <summary>
