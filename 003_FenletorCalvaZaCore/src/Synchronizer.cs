@@ -98,6 +98,16 @@ namespace Fenletor.CalvaZa.Core
         }
 
         /// <summary>
+        /// The largest size at the ratio widthOverHeight within the images' size of the settings.
+        /// </summary>
+        public static Size GetImageSize(double widthOverHeight)
+        {
+            InternalSettings settings = TimecoderAddIn.GetInstance().settings.internalSettings;
+            return new Size(Math.Min(settings.ImageWidth, (int)Math.Round(settings.ImageHeight * widthOverHeight)),
+                            Math.Min(settings.ImageHeight, (int)Math.Round(settings.ImageWidth / widthOverHeight)));
+        }
+
+        /// <summary>
         /// The slide, cut out of the captured window (the slide fills it at its ratio, centred),
         /// at the images' size of the settings, in a file of the temporary folder.
         /// </summary>
@@ -107,9 +117,7 @@ namespace Fenletor.CalvaZa.Core
             int height = Math.Min(image.Height, (int)Math.Round(image.Width / widthOverHeight));
             Rectangle slide = new Rectangle((image.Width - width) / 2, (image.Height - height) / 2, width, height);
 
-            InternalSettings settings = TimecoderAddIn.GetInstance().settings.internalSettings;
-            double scale = Math.Min((double)settings.ImageWidth / width, (double)settings.ImageHeight / height);
-            Size size = new Size((int)Math.Round(width * scale), (int)Math.Round(height * scale));
+            Size size = GetImageSize(widthOverHeight);
 
             string file = Path.Combine(temporaryDirectory.FullName, Guid.NewGuid().ToString("N") + ".png");
             using (Bitmap capture = new Bitmap(size.Width, size.Height))

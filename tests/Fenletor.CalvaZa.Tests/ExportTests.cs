@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -216,7 +217,8 @@ namespace Fenletor.CalvaZa.Tests
         /// <summary>
         /// PowerPoint started with /mmc_export and a target ('#' first, '?' for a space) exports to
         /// it and ends with ExportSucceded; with a target it cannot write, with ErrorOccured. (An
-        /// exit code is a byte here.)
+        /// exit code is a byte here.) The deck is made 16:9: its images keep that shape within the
+        /// 960 x 720 of the settings.
         /// </summary>
         [Theory]
         [InlineData("my?talk.mk", CalvaZaExitCodes.ExportSucceded)]
@@ -226,8 +228,20 @@ namespace Fenletor.CalvaZa.Tests
             string folder = NewFolder();
             File.WriteAllText(Path.Combine(folder, "file"), "");
             string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string deck = Path.Combine(folder, "deck.pptx");
+            File.Copy(Path.Combine(bin, "Data", "deck.pptx"), deck);
+            using (ZipArchive archive = ZipFile.Open(deck, ZipArchiveMode.Update))
+            {
+                ZipArchiveEntry entry = archive.GetEntry("ppt/presentation.xml");
+                string xml;
+                using (StreamReader reader = new StreamReader(entry.Open()))
+                    xml = reader.ReadToEnd();
+                entry.Delete();
+                using (StreamWriter writer = new StreamWriter(archive.CreateEntry("ppt/presentation.xml").Open()))
+                    writer.Write(xml.Replace("cx=\"9144000\"", "cx=\"12192000\""));
+            }
             ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" /addin \"{1}\" \"{2}\" /mmc_export \"#{3}\"",
-                Path.Combine(bin, "POWERPNT.exe"), Path.Combine(bin, "Fenletor.CalvaZa.Office2007.dll"), Path.Combine(bin, "Data", "deck.pptx"),
+                Path.Combine(bin, "POWERPNT.exe"), Path.Combine(bin, "Fenletor.CalvaZa.Office2007.dll"), deck,
                 Path.Combine(folder, target))) { UseShellExecute = false };
             start.EnvironmentVariables["XDG_CONFIG_HOME"] = folder;
             using (Process powerPnt = Process.Start(start))
@@ -237,8 +251,12 @@ namespace Fenletor.CalvaZa.Tests
             }
             if (exitCode == CalvaZaExitCodes.ExportSucceded)
             {
-                ZipFile.ExtractToDirectory(Path.Combine(folder, "my talk.mk"), Path.Combine(folder, "saved"));
-                Assert.True(File.Exists(Path.Combine(folder, "saved", "slides.xml")));
+                string saved = Path.Combine(folder, "saved");
+                ZipFile.ExtractToDirectory(Path.Combine(folder, "my talk.mk"), saved);
+                XmlElement image = (XmlElement)Read(saved, "slides.xml").SelectSingleNode("/slides/slide[@id='1']/images/image");
+                Assert.Equal(new[] { "960", "540" }, new[] { image.GetAttribute("width"), image.GetAttribute("height") });
+                using (Image png = Image.FromFile(Path.Combine(saved, "images", "1.png")))
+                    Assert.Equal(new Size(960, 540), png.Size);
             }
         }
     }

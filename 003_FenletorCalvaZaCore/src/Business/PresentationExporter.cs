@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
@@ -135,8 +136,9 @@ namespace Fenletor.CalvaZa.Core.Business
             try
             {
                 slides = resources.GetSlides(presentation);
+                Size size = Synchronizer.GetImageSize(presentation.PageSetup.SlideWidth / presentation.PageSetup.SlideHeight);
                 foreach (Slide slide in slides)
-                    slide.Images.Add(ExportSlideImage(presentation.Slides[slide.Identifier], imagesDirectory));
+                    slide.Images.Add(ExportSlideImage(presentation.Slides[slide.Identifier], size, imagesDirectory));
             }
             finally
             {
@@ -181,16 +183,15 @@ namespace Fenletor.CalvaZa.Core.Business
         }
 
         /// <summary>
-        /// The slide exported at the image size of the settings into the images folder, as
-        /// images\&lt;slide index&gt;.png.
+        /// The slide exported at the given size (its ratio within the images' size of the settings)
+        /// into the images folder, as images\&lt;slide index&gt;.png.
         /// </summary>
-        private static SlideImage ExportSlideImage(PowerPoint.Slide slide, DirectoryInfo imagesDirectory)
+        private static SlideImage ExportSlideImage(PowerPoint.Slide slide, Size size, DirectoryInfo imagesDirectory)
         {
-            InternalSettings settings = TimecoderAddIn.GetInstance().settings.internalSettings;
             string fileName = slide.SlideIndex + ".png";
-            slide.Export(Path.Combine(imagesDirectory.FullName, fileName), "PNG", settings.ImageWidth, settings.ImageHeight);
+            slide.Export(Path.Combine(imagesDirectory.FullName, fileName), "PNG", size.Width, size.Height);
             return CreateSlideImage(1, Path.Combine(imagesDirectory.FullName, fileName), imagesDirectory.Name + "\\" + fileName,
-                                    settings.ImageWidth, settings.ImageHeight);
+                                    size.Width, size.Height);
         }
 
         /// <summary>
