@@ -27,7 +27,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 
         IVideoDevice videoDevice;
         IAudioDevice audioDevice;
-        // No ISource carries a crossbar input yet, so the device's current input is captured.
+        // Kept as given; ISource has no members, so the graph captures the device's current input.
         ISource videoSource;
         DirectShowOutputFormat outputFormat;
         string outputFilename;
@@ -248,7 +248,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
         /// the video settings only when video is captured into a format with video, the audio
         /// settings likewise. Bitrates are in kbit/s, as the formats take them.
         /// </summary>
-        internal void ConfigureOutputFormat()
+        private void ConfigureOutputFormat()
         {
             outputFormat.SetOutputFilename(outputFilename);
             if (CaptureVideo && outputFormat.HasVideo())

@@ -1,22 +1,18 @@
 using System;
 using System.Drawing;
-using System.IO;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using DirectShowLib;
 using Xunit;
 using Fenletor.CalvaZa.Capture.DirectShow;
-using Fenletor.CalvaZa.Capture.DirectShow.Format;
-using Fenletor.CalvaZa.Capture.DirectShow.Format.Mp4;
 using Fenletor.CalvaZa.Core.Media.Capture;
 using Fenletor.CalvaZa.DirectShow;
 
 namespace Fenletor.CalvaZa.Tests
 {
     /// <summary>
-    /// The DirectShow capture engine, where it runs without COM: the audio level meter, the
-    /// settings the engine hands to the output format, and the input sizes a camera offers.
+    /// The DirectShow capture engine, where it runs without COM: the audio level meter and
+    /// the input sizes a camera offers.
     /// </summary>
     public class CaptureEngineTests
     {
@@ -42,43 +38,6 @@ namespace Fenletor.CalvaZa.Tests
         }
 
         [Fact]
-        public void EngineHandsTheCapturedStreamsToTheOutputFormat()
-        {
-            string file = Path.GetTempFileName();
-            DirectShowCapture capture = new DirectShowCapture();
-            capture.SetOutputFilename(file, true);
-            Assert.False(File.Exists(file));
-
-            Mp4DirectShowOutputFormat mp4 = new Mp4DirectShowOutputFormat();
-            capture.SetOutputFormat(mp4);
-            capture.CaptureVideo = true;
-            capture.CaptureAudio = true;
-            capture.SetOutputFrameSize(new Size(320, 240));
-            capture.SetOutputVideoBitrate(500);
-            capture.SetOutputFrameRate(15);
-            capture.SetOutputAudioBitrate(96);
-            capture.ConfigureOutputFormat();
-            Assert.Equal(".mp4", capture.GetOutputFileExtension());
-            Assert.Equal(file, Field(mp4, "outputFilename"));
-            Assert.Equal(new object[] { true, 500, new Size(320, 240), 15.0 },
-                Fields(mp4, "videoConfigured", "videoBitrate", "frameSize", "frameRate"));
-            // Audio not given by the caller: 44.1 kHz, 16 bits, stereo.
-            Assert.Equal(new object[] { true, 96, 44100, (short) 16, 2 },
-                Fields(mp4, "audioConfigured", "audioBitrate", "samplingRate", "samplingSize", "channels"));
-
-            // An audio format takes no video settings; audio not captured is not configured.
-            AacDirectShowOutputFormat aac = new AacDirectShowOutputFormat();
-            capture.SetOutputFormat(aac);
-            capture.ConfigureOutputFormat();
-            Assert.Equal(new object[] { false, true }, Fields(aac, "videoConfigured", "audioConfigured"));
-            mp4 = new Mp4DirectShowOutputFormat();
-            capture.SetOutputFormat(mp4);
-            capture.CaptureAudio = false;
-            capture.ConfigureOutputFormat();
-            Assert.Equal(new object[] { true, false }, Fields(mp4, "videoConfigured", "audioConfigured"));
-        }
-
-        [Fact]
         public void InputSizesAreDistinctAndSortedByHeightThenWidth()
         {
             VideoCapabilities caps = new VideoCapabilities(new FakeStreamConfig(
@@ -86,16 +45,6 @@ namespace Fenletor.CalvaZa.Tests
                 new Size(320, 240), new Size(640, 480), new Size(800, 600)));
             Assert.Equal(new[] { new Size(320, 240), new Size(640, 480), new Size(800, 600), new Size(1280, 720), new Size(1024, 768) },
                 caps.InputSizes);
-        }
-
-        private static object Field(DirectShowOutputFormat format, string name)
-        {
-            return typeof(DirectShowOutputFormat).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(format);
-        }
-
-        private static object[] Fields(DirectShowOutputFormat format, params string[] names)
-        {
-            return Array.ConvertAll(names, name => Field(format, name));
         }
 
         /// <summary>

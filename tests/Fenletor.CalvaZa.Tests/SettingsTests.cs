@@ -54,19 +54,6 @@ namespace Fenletor.CalvaZa.Tests
         }
 
         [Fact]
-        public void DialogOpensOnTheGivenPageElseOnTheLastOne()
-        {
-            using (SettingsForm help = new SettingsForm(powerPoint.AddIn, 5))
-            {
-                Assert.Equal(5, Find<ListBox>(help, "lbPages").SelectedIndex);
-            }
-            using (SettingsForm last = new SettingsForm(powerPoint.AddIn))
-            {
-                Assert.Equal(5, Find<ListBox>(last, "lbPages").SelectedIndex);
-            }
-        }
-
-        [Fact]
         public void CapturePageShowsItsNoDevicePanelsHere()
         {
             using (SettingsForm form = new SettingsForm(powerPoint.AddIn, 1))

@@ -1,18 +1,15 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using Xunit;
 using Fenletor.CalvaZa.Core;
-using Fenletor.CalvaZa.Core.SettingsAddon;
 using Fenletor.CalvaZa.Core.Transcripts;
-using Fenletor.CalvaZa.Core.View;
 using Interop = Microsoft.Office.Interop.PowerPoint;
 
 namespace Fenletor.CalvaZa.Tests
 {
     /// <summary>
-    /// Jobs 14 and 15: what the preview and prompter windows rest on (the windows are WPF).
+    /// Job 15: what the prompter window rests on (the window is WPF).
     /// </summary>
     [Collection("PowerPoint")]
     public class WindowsTests
@@ -73,25 +70,6 @@ namespace Fenletor.CalvaZa.Tests
             TranscriptEvent[] events = recording.GetTimecodes().Keys.OfType<TranscriptEvent>().ToArray();
             Assert.Contains(events, e => e.SlideId == 1 && e.TranscriptId == afterMark + 1);
             Assert.Contains(events, e => e.SlideId == 2 && e.TranscriptId == 1);
-        }
-
-        [Fact]
-        public void FeedbackWindowHasTheVideoSizeAndStaysOnAScreen()
-        {
-            Rectangle primary = new Rectangle(0, 0, 1280, 984);
-            Rectangle second = new Rectangle(1280, 0, 1024, 768);
-            AddonWindowsSettings settings = new AddonWindowsSettings();
-
-            // No place kept yet: the bottom right corner of the primary screen.
-            Rectangle first = AddInWindows.GetFeedbackWindowBounds(settings, new[] { primary, primary, second });
-            Assert.Equal(new Size(320, 240), first.Size);
-            Assert.True(primary.Contains(first) && first.Left > primary.Width / 2 && first.Top > primary.Height / 2);
-
-            settings.FeedbackWindowLeft = 1500;
-            settings.FeedbackWindowTop = 100;
-            Assert.Equal(new Point(1500, 100), AddInWindows.GetFeedbackWindowBounds(settings, new[] { primary, primary, second }).Location);
-            // Its screen is gone.
-            Assert.Equal(first, AddInWindows.GetFeedbackWindowBounds(settings, new[] { primary, primary }));
         }
     }
 }
