@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows;
-using Fenletor.CalvaZa.Core.SettingsAddon;
 
 namespace Fenletor.CalvaZa.Core.View
 {
@@ -16,11 +15,12 @@ namespace Fenletor.CalvaZa.Core.View
             InitializeComponent();
             this.Title = TimecoderAddIn.GetProductName();
 
-            AddonWindowsSettings settings = TimecoderAddIn.GetInstance().settings.windowsSettings;
-            this.Left = settings.FeedbackWindowLeft;
-            this.Top = settings.FeedbackWindowTop;
-            this.Width = settings.FeedbackWindowWidth;
-            this.Height = settings.FeedbackWindowHeight;
+            System.Drawing.Rectangle bounds = AddInWindows.GetFeedbackWindowBounds(TimecoderAddIn.GetInstance().settings.windowsSettings,
+                                                                                   AddInWindows.GetWorkingAreas());
+            this.Left = bounds.Left;
+            this.Top = bounds.Top;
+            this.Width = bounds.Width;
+            this.Height = bounds.Height;
 
             this.player.Source = new Uri(media);
             this.Show();
