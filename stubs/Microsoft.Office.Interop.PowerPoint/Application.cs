@@ -13,8 +13,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     public delegate void EApplication_SlideShowNextBuildEventHandler(SlideShowWindow Wn);
     public delegate void EApplication_SlideShowNextSlideEventHandler(SlideShowWindow Wn);
     public delegate void EApplication_SlideShowEndEventHandler(Presentation Pres);
-    public delegate void EApplication_SlideShowOnNextEventHandler(SlideShowWindow Wn);
-    public delegate void EApplication_SlideShowOnPreviousEventHandler(SlideShowWindow Wn);
 
     /// <summary>
     /// What the PowerPoint program does for its object model (not in the real library): its main
@@ -58,8 +56,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public event EApplication_SlideShowNextBuildEventHandler SlideShowNextBuild;
         public event EApplication_SlideShowNextSlideEventHandler SlideShowNextSlide;
         public event EApplication_SlideShowEndEventHandler SlideShowEnd;
-        public event EApplication_SlideShowOnNextEventHandler SlideShowOnNext;
-        public event EApplication_SlideShowOnPreviousEventHandler SlideShowOnPrevious;
 
         /// <summary>"12.0" for PowerPoint 2007, "16.0" for 2016 and later.</summary>
         public string Version { get; set; }
@@ -114,16 +110,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             Raise(SlideShowEnd, pres);
         }
 
-        internal void OnSlideShowOnNext(SlideShowWindow wn)
-        {
-            Raise(SlideShowOnNext, wn);
-        }
-
-        internal void OnSlideShowOnPrevious(SlideShowWindow wn)
-        {
-            Raise(SlideShowOnPrevious, wn);
-        }
-
         /// <summary>As with COM event sinks, a handler's failure goes back to PowerPoint, which goes on.</summary>
         private static void Raise(Delegate handlers, object argument)
         {
@@ -156,12 +142,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int Count
         {
             get { return presentations.Count; }
-        }
-
-        /// <summary>Index: 1-based position.</summary>
-        public Presentation this[object Index]
-        {
-            get { return presentations[Convert.ToInt32(Index) - 1]; }
         }
 
         /// <summary>Opens a .pptx file; it becomes the active presentation.</summary>

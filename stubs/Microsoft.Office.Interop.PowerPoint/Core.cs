@@ -21,20 +21,6 @@ namespace Microsoft.Office.Core
         RibbonControlSizeLarge = 1
     }
 
-    public enum MsoShapeType
-    {
-        msoShapeTypeMixed = -2,
-        msoAutoShape = 1,
-        msoChart = 3,
-        msoGroup = 6,
-        msoEmbeddedOLEObject = 7,
-        msoLine = 9,
-        msoPicture = 13,
-        msoPlaceholder = 14,
-        msoTextBox = 17,
-        msoTable = 19
-    }
-
     /// <summary>
     /// The COM add-ins known to the application. Office fills it from the registered add-ins; the
     /// PowerPoint stand-in adds the one it loads (Add is not in the real library).
@@ -42,11 +28,6 @@ namespace Microsoft.Office.Core
     public class COMAddIns
     {
         private readonly List<COMAddIn> addIns = new List<COMAddIn>();
-
-        public int Count
-        {
-            get { return addIns.Count; }
-        }
 
         /// <summary>Index: 1-based position or ProgId.</summary>
         public COMAddIn Item(ref object Index)

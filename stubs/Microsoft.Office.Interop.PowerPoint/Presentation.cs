@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using DocumentFormat.OpenXml.Packaging;
-using Microsoft.Office.Core;
 using P = DocumentFormat.OpenXml.Presentation;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -18,7 +17,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             FullName = System.IO.Path.GetFullPath(fileName);
             Name = System.IO.Path.GetFileName(FullName);
             Path = System.IO.Path.GetDirectoryName(FullName);
-            Saved = MsoTriState.msoTrue;
             SlideShowSettings = new SlideShowSettings(this);
 
             List<Slide> slides = new List<Slide>();
@@ -29,16 +27,11 @@ namespace Microsoft.Office.Interop.PowerPoint
                 PageSetup = new PageSetup(size == null ? 720f : size.Cx.Value / 12700f, size == null ? 540f : size.Cy.Value / 12700f);
                 int firstSlideNumber = part.Presentation.FirstSlideNum != null ? part.Presentation.FirstSlideNum.Value : 1;
 
-                Dictionary<uint, P.CommentAuthor> authors = new Dictionary<uint, P.CommentAuthor>();
-                if (part.CommentAuthorsPart != null)
-                    foreach (P.CommentAuthor author in part.CommentAuthorsPart.CommentAuthorList.Elements<P.CommentAuthor>())
-                        authors[author.Id.Value] = author;
-
                 if (part.Presentation.SlideIdList != null)
                     foreach (P.SlideId id in part.Presentation.SlideIdList.Elements<P.SlideId>())
                     {
                         SlidePart slidePart = (SlidePart)part.GetPartById(id.RelationshipId);
-                        slides.Add(new Slide(this, slides.Count + 1, firstSlideNumber + slides.Count, (int)id.Id.Value, id.RelationshipId, slidePart, authors));
+                        slides.Add(new Slide(this, slides.Count + 1, firstSlideNumber + slides.Count, slidePart));
                     }
             }
             Slides = new Slides(slides);
@@ -60,20 +53,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         /// <summary>The window of the running slide show; null when none runs.</summary>
         public SlideShowWindow SlideShowWindow { get; internal set; }
-
-        public MsoTriState Saved { get; set; }
-
-        /// <summary>Writes the notes edited since the file was opened back into the file.</summary>
-        public void Save()
-        {
-            using (PresentationDocument document = PresentationDocument.Open(FullName, true))
-            {
-                PresentationPart part = document.PresentationPart;
-                foreach (Slide slide in Slides)
-                    slide.SaveNotes(part, (SlidePart)part.GetPartById(slide.relationshipId));
-            }
-            Saved = MsoTriState.msoTrue;
-        }
     }
 
     public class Slides : IEnumerable

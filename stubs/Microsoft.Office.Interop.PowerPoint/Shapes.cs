@@ -28,23 +28,10 @@ namespace Microsoft.Office.Interop.PowerPoint
             List<Shape> shapes = new List<Shape>();
             foreach (OpenXmlElement e in tree.ChildElements)
             {
-                MsoShapeType type;
                 OpenXmlElement txBody = null;
                 if (e is P.Shape)
-                {
                     txBody = ((P.Shape)e).TextBody ?? (OpenXmlElement)new P.TextBody();
-                    P.NonVisualShapeDrawingProperties properties = ((P.Shape)e).NonVisualShapeProperties.NonVisualShapeDrawingProperties;
-                    type = properties.TextBox != null && properties.TextBox.Value ? MsoShapeType.msoTextBox : MsoShapeType.msoAutoShape;
-                }
-                else if (e is P.Picture)
-                    type = MsoShapeType.msoPicture;
-                else if (e is P.GraphicFrame)
-                    type = e.Descendants<D.Table>().Any() ? MsoShapeType.msoTable : MsoShapeType.msoEmbeddedOLEObject;
-                else if (e is P.GroupShape)
-                    type = MsoShapeType.msoGroup;
-                else if (e is P.ConnectionShape)
-                    type = MsoShapeType.msoLine;
-                else
+                else if (!(e is P.Picture || e is P.GraphicFrame || e is P.GroupShape || e is P.ConnectionShape))
                     continue;
 
                 P.NonVisualDrawingProperties drawing = e.FirstChild.GetFirstChild<P.NonVisualDrawingProperties>();
@@ -61,10 +48,8 @@ namespace Microsoft.Office.Interop.PowerPoint
                         bounds = inMaster == null ? null : Bounds(inMaster);
                     }
                 }
-                string link = drawing.HyperlinkOnClick != null && drawing.HyperlinkOnClick.Id != null ? address(drawing.HyperlinkOnClick.Id.Value) : null;
                 float size = kind == "title" || kind == "ctrTitle" ? 44 : kind == "subTitle" ? 32 : 18;
-                shapes.Add(new Shape(drawing.Name, placeholder == null ? type : MsoShapeType.msoPlaceholder,
-                    kind, bounds ?? new float[4], txBody == null ? null : new TextBody(txBody, size, address), link));
+                shapes.Add(new Shape(drawing.Name, kind, bounds ?? new float[4], txBody == null ? null : new TextBody(txBody, size, address)));
             }
             return shapes;
         }
@@ -99,23 +84,6 @@ namespace Microsoft.Office.Interop.PowerPoint
                     return e;
             }
             return null;
-        }
-
-        public int Count
-        {
-            get { return shapes.Count; }
-        }
-
-        /// <summary>Index: 1-based position.</summary>
-        public Shape this[object Index]
-        {
-            get
-            {
-                int i = Convert.ToInt32(Index);
-                if (i < 1 || i > shapes.Count)
-                    throw new COMException("Shapes.Item : Integer out of range.");
-                return shapes[i - 1];
-            }
         }
 
         public MsoTriState HasTitle
@@ -159,16 +127,6 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.shapes = shapes;
         }
 
-        public int Count
-        {
-            get { return shapes.Count; }
-        }
-
-        public Shape this[int Index]
-        {
-            get { return shapes[Index - 1]; }
-        }
-
         public IEnumerator GetEnumerator()
         {
             return shapes.GetEnumerator();
@@ -179,25 +137,20 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         internal readonly string kind;
         internal readonly TextBody body;
-        internal readonly string address;
 
         /// <param name="kind">the placeholder type as written in the file ("title", "body", ...), null if not a placeholder.</param>
-        internal Shape(string name, MsoShapeType type, string kind, float[] bounds, TextBody body, string address)
+        internal Shape(string name, string kind, float[] bounds, TextBody body)
         {
             Name = name;
-            Type = type;
             this.kind = kind;
             Left = bounds[0];
             Top = bounds[1];
             Width = bounds[2];
             Height = bounds[3];
             this.body = body;
-            this.address = address;
         }
 
         public string Name { get; private set; }
-
-        public MsoShapeType Type { get; private set; }
 
         /// <summary>In points, as are Top, Width and Height.</summary>
         public float Left { get; private set; }

@@ -37,22 +37,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             get { return window.Presentation.Slides[position]; }
         }
 
-        public int CurrentShowPosition
-        {
-            get { return position; }
-        }
-
         public PpSlideShowState State { get; set; }
 
         /// <summary>The number of click builds done on the current slide.</summary>
         public int GetClickIndex()
         {
             return clickIndex;
-        }
-
-        public int GetClickCount()
-        {
-            return Slide.clickCount;
         }
 
         /// <summary>
@@ -67,7 +57,6 @@ namespace Microsoft.Office.Interop.PowerPoint
                 Exit();
                 return;
             }
-            application.OnSlideShowOnNext(window);
             if (clickIndex < Slide.clickCount)
             {
                 clickIndex++;
@@ -88,7 +77,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void Previous()
         {
             Application application = window.Presentation.Application;
-            application.OnSlideShowOnPrevious(window);
             if (State == PpSlideShowState.ppSlideShowDone)
                 State = PpSlideShowState.ppSlideShowRunning;
             else if (clickIndex > 0)

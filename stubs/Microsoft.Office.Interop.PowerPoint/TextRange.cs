@@ -25,7 +25,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         internal readonly List<TextPiece> pieces = new List<TextPiece>();
         internal readonly float defaultSize;
-        internal Action changed;
 
         /// <param name="address">gives the target of a hyperlink relationship id.</param>
         internal TextBody(OpenXmlElement txBody, float defaultSize, Func<string, string> address)
@@ -97,29 +96,19 @@ namespace Microsoft.Office.Interop.PowerPoint
                 if (paragraphs[i] != "")
                     pieces.Add(new TextPiece() { Text = paragraphs[i], Size = defaultSize });
             }
-            if (changed != null)
-                changed();
         }
 
-        /// <summary>Start and length of each run, or of each paragraph with its "\r".</summary>
-        internal List<int[]> Spans(bool paragraphs)
+        /// <summary>Start and length of each run.</summary>
+        internal List<int[]> Spans()
         {
             List<int[]> spans = new List<int[]>();
             int position = 0;
-            int paragraphStart = 0;
             foreach (TextPiece piece in pieces)
             {
-                if (piece.Text == "\r" && paragraphs)
-                {
-                    spans.Add(new int[] { paragraphStart, position + 1 - paragraphStart });
-                    paragraphStart = position + 1;
-                }
-                else if (piece.Text != "\r" && !paragraphs)
+                if (piece.Text != "\r")
                     spans.Add(new int[] { position, piece.Text.Length });
                 position += piece.Text.Length;
             }
-            if (paragraphs)
-                spans.Add(new int[] { paragraphStart, position - paragraphStart });
             return spans;
         }
 
@@ -187,7 +176,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             get { return length; }
         }
 
-        /// <summary>The number of runs or paragraphs this range was made of.</summary>
+        /// <summary>The number of runs this range was made of.</summary>
         public int Count
         {
             get { return count; }
@@ -203,20 +192,14 @@ namespace Microsoft.Office.Interop.PowerPoint
             get
             {
                 List<TextPiece> pieces = body.PiecesIn(start, length);
-                return new ActionSettings(pieces.Count == 0 ? null : pieces[0].Address, Text);
+                return new ActionSettings(pieces.Count == 0 ? null : pieces[0].Address);
             }
         }
 
         /// <summary>Runs Start to Start + Length - 1 (1-based) of this range; all of them without Start.</summary>
         public TextRange Runs(int Start = -1, int Length = -1)
         {
-            return Items(body.Spans(false), Start, Length);
-        }
-
-        /// <summary>Paragraphs Start to Start + Length - 1 (1-based), each with its "\r"; all of them without Start.</summary>
-        public TextRange Paragraphs(int Start = -1, int Length = -1)
-        {
-            return Items(body.Spans(true), Start, Length);
+            return Items(body.Spans(), Start, Length);
         }
 
         private TextRange Items(List<int[]> spans, int first, int number)
@@ -272,25 +255,23 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class ActionSettings
     {
         private readonly string address;
-        private readonly string text;
 
-        internal ActionSettings(string address, string text)
+        internal ActionSettings(string address)
         {
             this.address = address;
-            this.text = text;
         }
 
         public ActionSetting this[PpMouseActivation Index]
         {
-            get { return new ActionSetting(Index == PpMouseActivation.ppMouseClick ? address : null, text); }
+            get { return new ActionSetting(Index == PpMouseActivation.ppMouseClick ? address : null); }
         }
     }
 
     public class ActionSetting
     {
-        internal ActionSetting(string address, string text)
+        internal ActionSetting(string address)
         {
-            Hyperlink = new Hyperlink(address, text);
+            Hyperlink = new Hyperlink(address);
         }
 
         public Hyperlink Hyperlink { get; private set; }
@@ -298,14 +279,11 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public class Hyperlink
     {
-        internal Hyperlink(string address, string text)
+        internal Hyperlink(string address)
         {
             Address = address ?? "";
-            TextToDisplay = text;
         }
 
         public string Address { get; private set; }
-
-        public string TextToDisplay { get; private set; }
     }
 }
