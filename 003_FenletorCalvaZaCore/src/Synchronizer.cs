@@ -103,8 +103,16 @@ namespace Fenletor.CalvaZa.Core
         public static Size GetImageSize(double widthOverHeight)
         {
             InternalSettings settings = TimecoderAddIn.GetInstance().settings.internalSettings;
-            return new Size(Math.Min(settings.ImageWidth, (int)Math.Round(settings.ImageHeight * widthOverHeight)),
-                            Math.Min(settings.ImageHeight, (int)Math.Round(settings.ImageWidth / widthOverHeight)));
+            return Fit(settings.ImageWidth, settings.ImageHeight, widthOverHeight);
+        }
+
+        /// <summary>
+        /// The largest size at the ratio widthOverHeight within width x height.
+        /// </summary>
+        private static Size Fit(int width, int height, double widthOverHeight)
+        {
+            return new Size(Math.Min(width, (int)Math.Round(height * widthOverHeight)),
+                            Math.Min(height, (int)Math.Round(width / widthOverHeight)));
         }
 
         /// <summary>
@@ -113,9 +121,8 @@ namespace Fenletor.CalvaZa.Core
         /// </summary>
         public string SaveCapture(ref Image image, double widthOverHeight)
         {
-            int width = Math.Min(image.Width, (int)Math.Round(image.Height * widthOverHeight));
-            int height = Math.Min(image.Height, (int)Math.Round(image.Width / widthOverHeight));
-            Rectangle slide = new Rectangle((image.Width - width) / 2, (image.Height - height) / 2, width, height);
+            Size cut = Fit(image.Width, image.Height, widthOverHeight);
+            Rectangle slide = new Rectangle(new Point((image.Width - cut.Width) / 2, (image.Height - cut.Height) / 2), cut);
 
             Size size = GetImageSize(widthOverHeight);
 
