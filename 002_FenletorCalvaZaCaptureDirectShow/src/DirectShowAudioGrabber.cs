@@ -83,24 +83,33 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
             // ReaderWriterLock throws ApplicationException if the lock is not acquired within 10
             // seconds.
             locker.AcquireWriterLock(10000);
-            // BufferLen is in bytes and the samples are 16-bit, so 4410 bytes become 2205 shorts.
-            if (savedArray.Length < BufferLen / 2)
-                savedArray = new short[BufferLen / 2];
-            Marshal.Copy(pBuffer, savedArray, 0, BufferLen / 2); // pass copy, not the original array, to main thread.
-
-            // New arrays on every callback, so listeners may keep them after the event returns.
-            short[] leftSample = new short[BufferLen / 2];
-            short[] rightSample = new short[BufferLen / 2];
-
-            for (int i = 0; i < BufferLen / 2; i += 2)
+            short[] leftSample;
+            short[] rightSample;
+            try
             {
-                leftSample[i] = savedArray[i];
-                rightSample[(i + 1)] = savedArray[(i + 1)];
-            }
+                // BufferLen is in bytes and the samples are 16-bit, so 4410 bytes become 2205 shorts.
+                if (savedArray.Length < BufferLen / 2)
+                    savedArray = new short[BufferLen / 2];
+                Marshal.Copy(pBuffer, savedArray, 0, BufferLen / 2); // pass copy, not the original array, to main thread.
 
-            // The lock is released before the event is raised, so listener code never runs while
-            // it is held.
-            locker.ReleaseLock();
+                // New arrays on every callback, so listeners may keep them after the event returns.
+                // The samples alternate left and right; an odd count gives the left one more.
+                leftSample = new short[(BufferLen / 2 + 1) / 2];
+                rightSample = new short[BufferLen / 4];
+
+                for (int i = 0; i < BufferLen / 2; i += 2)
+                {
+                    leftSample[i / 2] = savedArray[i];
+                    if (i + 1 < BufferLen / 2)
+                        rightSample[i / 2] = savedArray[(i + 1)];
+                }
+            }
+            finally
+            {
+                // The lock is released before the event is raised, so listener code never runs while
+                // it is held.
+                locker.ReleaseLock();
+            }
 
             if (FrameGrabbed != null)
                 FrameGrabbed(leftSample, rightSample);

@@ -11,8 +11,8 @@ using Fenletor.CalvaZa.DirectShow;
 namespace Fenletor.CalvaZa.Tests
 {
     /// <summary>
-    /// The DirectShow capture engine, where it runs without COM: the audio level meter and
-    /// the input sizes a camera offers.
+    /// The DirectShow capture engine, where it runs without COM: the audio level meter, the
+    /// audio grabber's channels and the input sizes a camera offers.
     /// </summary>
     public class CaptureEngineTests
     {
@@ -35,6 +35,23 @@ namespace Fenletor.CalvaZa.Tests
             Thread.Sleep(PeakLevelAudioHandler.PeakHoldTime + 100);
             handler.FrameGrabbed(new short[] { 300, 0 }, new short[] { 0, -200 });
             Assert.Equal(300, handler.Peak);
+        }
+
+        [Fact]
+        public void GrabbedAudioIsSplitIntoItsChannels()
+        {
+            short[] left = null, right = null;
+            IntPtr buffer = Marshal.AllocHGlobal(10);
+            using (DirectShowAudioGrabber grabber = new DirectShowAudioGrabber(null, null, null, false, false))
+            {
+                grabber.FrameGrabbed += (l, r) => { left = l; right = r; };
+                // Five 16-bit samples, an odd count.
+                Marshal.Copy(new short[] { 1, -2, 3, -4, 5 }, 0, buffer, 5);
+                ((ISampleGrabberCB) grabber).BufferCB(0, buffer, 10);
+            }
+            Marshal.FreeHGlobal(buffer);
+            Assert.Equal(new short[] { 1, 3, 5 }, left);
+            Assert.Equal(new short[] { -2, -4 }, right);
         }
 
         [Fact]
