@@ -66,6 +66,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 					Trace.WriteLine("Add video device =>" + filter.Name + " to video devices list done", "INFO");
 				} catch (IOException e) {
 					Trace.WriteLine("Unable to wrap the following video device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
+				} catch (COMException e) {
+					Trace.WriteLine("Unable to wrap the following video device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
 				}
 			}
             Trace.WriteLine("Exit GetVideoDevices()", "INFO");
@@ -103,6 +105,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 					audioDevices.Add(new DirectShowAudioDevice(filter));
 				} catch (IOException e) {
 					Trace.WriteLine("Unable to wrap the following audio device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
+				} catch (COMException e) {
+					Trace.WriteLine("Unable to wrap the following audio device into a DirectShowAudioDevice: " + filter.Name + ". " + e.Message, "WARNING");
 				}
 			}
             Trace.WriteLine("Exit GetAudioDevices()", "INFO");
@@ -131,6 +135,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 						return new DirectShowVideoDevice(filter);
 					} catch (IOException e) {
 						Trace.WriteLine("Unable to wrap the following video device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
+					} catch (COMException e) {
+						Trace.WriteLine("Unable to wrap the following video device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
 					}
 				}
 			}
@@ -157,6 +163,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 					try {
 						return new DirectShowAudioDevice(filter);
 					} catch (IOException e) {
+						Trace.WriteLine("Unable to wrap the following audio device into a DirectShowAudioDevice: " + filter.Name + ". " + e.Message, "WARNING");
+					} catch (COMException e) {
 						Trace.WriteLine("Unable to wrap the following audio device into a DirectShowAudioDevice: " + filter.Name + ". " + e.Message, "WARNING");
 					}
 				}
