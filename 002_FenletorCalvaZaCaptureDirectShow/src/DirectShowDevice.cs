@@ -156,10 +156,11 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 
         public override bool Equals(object obj)
         {
-            // Null and other types compare unequal. Two devices are equal when their names match.
+            // Null and other types compare unequal. Two devices are equal when their identifiers
+            // (device paths) match, as their hash codes do: two cameras of one model share a name.
             if (! (obj is DirectShowDevice)) return false;
             DirectShowDevice c=obj as DirectShowDevice;
-            return this.device.Name.Equals(c.GetName());
+            return this.GetIdentifier().Equals(c.GetIdentifier());
         }
 
         #endregion
