@@ -70,15 +70,16 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
         {
             if( this.CaptureGraphBuilder == null )
                 throw new CaptureException("Graph builder interface has not been defined for this device.");
-            // The source collection is built lazily and then cached. Any failure while creating it
-            // is swallowed, which leaves sources null for the Count access that follows.
+            // The source collection is built lazily and then cached. A failure while creating it
+            // is raised as a CaptureException, and the next call tries again.
             if( this.sources == null ) {
                 try {
                     // 入力ソースを作成する.
                     this.sources = new DShow.SourceCollection( CaptureGraphBuilder,
                                                                 this.filter,
                                                                 true);
-                } catch( Exception ) {
+                } catch( Exception e ) {
+                    throw new CaptureException("Unable to list the video sources of this device.", e);
                 }
             }
             List<ISource> sourceList = new List<ISource>( this.sources.Count );
@@ -257,10 +258,12 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
                     }
                     Marshal.ReleaseComObject( typeEnum);
                 }
+                Marshal.ReleaseComObject( pin[0]);
+                pin[0] = null;
             }
 
-            // Only the pin held last is released here. Pins from earlier iterations are
-            // overwritten in the array without being released.
+            // Each pin is released at the end of its turn; only a pin left by the break above is
+            // still held here.
             if( pin[0] != null)
                 Marshal.ReleaseComObject( pin[0]);
             Marshal.ReleaseComObject( pinEnum);
