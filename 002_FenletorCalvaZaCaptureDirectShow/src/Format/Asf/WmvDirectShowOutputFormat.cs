@@ -59,8 +59,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 			// the override, and renders separate audio. Video is rendered into the same mux
 			// afterwards.
 			base.Configure(captureGraphBuilder, videoSource, audioSource);
-			// Deinterlacing is set on the video source, before its stream is connected to the mux.
-			this.Desinterlace(videoSource);
+			// Deinterlacing is set on the ASF writer, before the video stream is connected to it.
+			this.Desinterlace(muxFilter);
 			if (this.videoConfigured && videoSource != audioSource) {
 				Guid cat = PinCategory.Capture;
 				Guid type = MediaType.Interleaved;
@@ -82,32 +82,34 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 			} else if (this.videoConfigured && videoSource == audioSource) {
 				Trace.WriteLine("[WMV] Rendering interleaved dv to wmv");
 
-				IBaseFilter splitter;
+				IBaseFilter splitter = null;
 				IGraphBuilder graph;
 				// A combined DV source needs a DV splitter: the interleaved stream goes through it
 				// to the mux, then the splitter's remaining output is rendered to the mux as well.
 				captureGraphBuilder.GetFiltergraph(out graph);
-				
-				// Reuses a splitter already in the graph under this name; a new one is added only
-				// when the lookup reports it missing.
-				int hr = graph.FindFilterByName("DV Splitter Capture", out splitter);
-				if (hr == unchecked((int) 0x80040216)) {
-					splitter = new DVSplitter() as IBaseFilter;
-					graph.AddFilter(splitter, "DV Splitter Capture");
+				try {
+					// Reuses a splitter already in the graph under this name; a new one is added only
+					// when the lookup reports it missing.
+					int hr = graph.FindFilterByName("DV Splitter Capture", out splitter);
+					if (hr == unchecked((int) 0x80040216)) {
+						splitter = new DVSplitter() as IBaseFilter;
+						graph.AddFilter(splitter, "DV Splitter Capture");
+					}
+					
+					Guid cat = PinCategory.Capture;
+					Guid type = MediaType.Interleaved;
+					hr = captureGraphBuilder.RenderStream(cat, type, videoSource, splitter, muxFilter);
+					DsError.ThrowExceptionForHR(hr);
+					
+					// Null category and type make the builder render whatever unconnected outputs of
+					// the splitter are left, which is the audio.
+					hr = captureGraphBuilder.RenderStream(null, null, splitter, null, muxFilter);
+					DsError.ThrowExceptionForHR(hr);
+				} finally {
+					if (splitter != null)
+						Marshal.ReleaseComObject(splitter);
+					Marshal.ReleaseComObject(graph);
 				}
-				
-				Guid cat = PinCategory.Capture;
-				Guid type = MediaType.Interleaved;
-				hr = captureGraphBuilder.RenderStream(cat, type, videoSource, splitter, muxFilter);
-				DsError.ThrowExceptionForHR(hr);
-				
-				// Null category and type make the builder render whatever unconnected outputs of
-				// the splitter are left, which is the audio.
-				hr = captureGraphBuilder.RenderStream(null, null, splitter, null, muxFilter);
-				DsError.ThrowExceptionForHR(hr);
-				
-				Marshal.ReleaseComObject(splitter);
-				Marshal.ReleaseComObject(graph);
 			}
 		}
 
@@ -185,11 +187,12 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 		}
 		
 		/// <summary>
-		/// Like the base version, but also adds a video stream. This override does not check
-		/// wm9AudioCodec for null first.
+		/// Like the base version, but also adds a video stream.
 		/// </summary>
 		protected override void ConfigureAsfWriter(IBaseFilter asfWriterFilter)
 		{
+			if (wm9AudioCodec == null)
+				throw new CaptureException("Unable to find the Windows Media Audio 9 codec.");
 			WindowsMediaLib.IConfigAsfWriter iConfigAsfWriter = asfWriterFilter as WindowsMediaLib.IConfigAsfWriter;
 			WindowsMediaFormatWM9FormatsProvider formatProvider = new WindowsMediaFormatWM9FormatsProvider();
 
