@@ -160,21 +160,31 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format
 	        colorInputPin = GetInputPin(colorConverterFilter); 
 	        colorOutputPin = GetOutputPin(colorConverterFilter); 
 
-	        // The size is set after the resizer's input is connected and before its output is, so
-	        // the downstream connection is made with the configured size already in place.
-	        int hr = graphBuilder.Connect(outputPin, scalarInputPin);
-            DsError.ThrowExceptionForHR(hr);
+	        try
+	        {
+	            // The size is set after the resizer's input is connected and before its output is, so
+	            // the downstream connection is made with the configured size already in place.
+	            int hr = graphBuilder.Connect(outputPin, scalarInputPin);
+                DsError.ThrowExceptionForHR(hr);
 
-	        // 2. Resize config
-	        ConfigureFrameResizer(frameSize);
+	            // 2. Resize config
+	            ConfigureFrameResizer(frameSize);
 
-	        // 3. MoonlightScalar -> ColorConverter
-	        hr = graphBuilder.Connect(scalarOutputPin, colorInputPin);
-            DsError.ThrowExceptionForHR(hr);
+	            // 3. MoonlightScalar -> ColorConverter
+	            hr = graphBuilder.Connect(scalarOutputPin, colorInputPin);
+                DsError.ThrowExceptionForHR(hr);
 	
-	        // 4. ColorConverter -> Capture/Preview
-	        hr = graphBuilder.Connect(colorOutputPin, inputPin);
-            DsError.ThrowExceptionForHR(hr);
+	            // 4. ColorConverter -> Capture/Preview
+	            hr = graphBuilder.Connect(colorOutputPin, inputPin);
+                DsError.ThrowExceptionForHR(hr);
+	        }
+	        finally
+	        {
+	            // The filters keep their pins; these references served only to connect them.
+	            foreach (IPin pin in new IPin[] { scalarInputPin, scalarOutputPin, colorInputPin, colorOutputPin })
+	                if (pin != null)
+	                    Marshal.ReleaseComObject(pin);
+	        }
         }
 
         /// <summary>
@@ -241,10 +251,13 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format
 
                 if (ePinDirection == PinDirection.Input) 
                 {
+                    Marshal.ReleaseComObject(pPin);
 			        return pPins[0]; 
                 }
+                Marshal.ReleaseComObject(pPins[0]);
             } 
 
+            Marshal.ReleaseComObject(pPin);
             return null; 
         }
 
@@ -264,10 +277,13 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format
 
                 if (ePinDirection == PinDirection.Output) 
 		        { 
+                    Marshal.ReleaseComObject(pPin);
 			        return pPins[0]; 
                 }
+                Marshal.ReleaseComObject(pPins[0]);
             } 
 
+            Marshal.ReleaseComObject(pPin);
             return null; 
         }
         #region Implementation of OutputFormat
