@@ -269,11 +269,11 @@ public enum MPDX4_AAC_NoiseShaping
             void GetCodecOpts2Version([Out]out int version);
 
             /// <summary>
-            /// The struct is passed by value together with the version id that tells the native
+            /// The struct is passed by pointer together with the version id that tells the native
             /// side how to read it.
             /// </summary>
             void SetRateControl(
-                MPDX4_RateControl pRateControl,
+                [In] ref MPDX4_RateControl pRateControl,
                 MPDX4_BaseCodecOpts_Version id);
     }
     [StructLayout(LayoutKind.Sequential)]
@@ -334,23 +334,31 @@ public enum MPDX4_AAC_NoiseShaping
     public interface INanocosmosMP4Muxer
     {
         /// <summary>
-        /// Without PreserveSig the runtime turns a failing HRESULT into an exception, so the int
-        /// returned here is not the HRESULT.
+        /// With PreserveSig each method returns the HRESULT itself, which the caller checks; a
+        /// failure is not turned into an exception.
         /// </summary>
+        [PreserveSig]
         int SetMuxType(MP4MuxType muxType);
 
+        [PreserveSig]
         int SetInterleaving(MP4MuxInterleaving muxInterleaving);
 
+        [PreserveSig]
         int GetMuxType([Out]out MP4MuxType muxType);
 
+        [PreserveSig]
         int GetInterleaving([Out]out MP4MuxInterleaving muxInterleaving);
 
+        [PreserveSig]
         int GetFirstTimecode([Out] out int timecode);
 
+        [PreserveSig]
         int GetWriteTimecodeTrack([Out] out bool write);
 
+        [PreserveSig]
         int SetFirstTimecode(int timecode);
 
+        [PreserveSig]
         int SetWriteTimecodeTrack(bool write);
     }
 }

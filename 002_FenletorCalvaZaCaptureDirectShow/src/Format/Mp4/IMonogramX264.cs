@@ -97,12 +97,14 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Mp4
 	public interface IMonogramX264
 	{        
 	/// <summary>
-	/// The interop marshaller turns a failing HRESULT into an exception before any value is
-	/// returned.
+	/// Each method returns its HRESULT (PreserveSig); the configuration is passed by pointer.
 	/// </summary>
+	[PreserveSig]
 	int                 SetBitrate      (int bitrate_kbps);         
+	[PreserveSig]
 	int                 GetConfig       (out MONOGRAM_X264_CONFIG config);
-	int                 SetConfig       (MONOGRAM_X264_CONFIG    config);
+	[PreserveSig]
+	int                 SetConfig       ([In] ref MONOGRAM_X264_CONFIG config);
 	} 
 
 	/// <summary>

@@ -55,7 +55,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Mp4
     int SetAllDefaults();
 
     [MethodImpl(MethodImplOptions.PreserveSig)]
-    int SetValueWithNotify([In, MarshalAs(UnmanagedType.LPStruct)] Guid Api, [In] object Value, out Guid[] ChangedParam, out int ChangedParamCount);
+    int SetValueWithNotify([In, MarshalAs(UnmanagedType.LPStruct)] Guid Api, [In] ref object Value, out Guid[] ChangedParam, out int ChangedParamCount);
 
     [MethodImpl(MethodImplOptions.PreserveSig)]
     int SetAllDefaultsWithNotify(out Guid[] ChangedParam, out int ChangedParamCount);

@@ -75,7 +75,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Mp4
 			codecOpts.GetCodecOpts2Version(out version);
 			MPDX4_RateControl rateControl = new MPDX4_RateControl();
 			rateControl.bitrate_kb = videoBitrate;
-			codecOpts.SetRateControl(rateControl, (MPDX4_BaseCodecOpts_Version) version);
+			codecOpts.SetRateControl(ref rateControl, (MPDX4_BaseCodecOpts_Version) version);
 		}
 
 		public override string GetFileExtension()
