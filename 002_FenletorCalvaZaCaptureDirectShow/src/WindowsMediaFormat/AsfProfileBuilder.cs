@@ -520,7 +520,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
                             break;
                         case VIDEO_VBR_MODE.VBR_CONSTRAINED:
                             pProps.SetProperty( "_RMAX",
-                                                AttrDataType.WORD,
+                                                AttrDataType.DWORD,
                                                 BitConverter.GetBytes( dwMaxBitrate),
                                                 BitConverter.GetBytes( dwMaxBitrate).Length );
                             if( dwMaxBufferWindow != 0) {
@@ -611,9 +611,9 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
             waveFormat.nAvgBytesPerSec = dwSamplesPerSec * (wNumChannels * wBitsPerSample / 8);
             waveFormat.nBlockAlign     = (short)(wNumChannels * wBitsPerSample / 8);
             waveFormat.wBitsPerSample  = wBitsPerSample;
-            // formatSize and the unmanaged allocation both take their size from this value. The
-            // caller owns formatPtr, which comes from AllocHGlobal.
-            waveFormat.cbSize          = (short)Marshal.SizeOf( typeof(WaveFormatEx));
+            // PCM has no extra format bytes. The caller owns formatPtr, which comes from
+            // AllocHGlobal.
+            waveFormat.cbSize          = 0;
 
             mediaType.majorType            = MediaType.Audio;
             mediaType.subType              = MediaSubType.PCM;
@@ -622,7 +622,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
             mediaType.sampleSize           = wNumChannels * wBitsPerSample / 8;
             mediaType.formatType           = FormatType.WaveEx;
             mediaType.unkPtr               = IntPtr.Zero;
-            mediaType.formatSize           = waveFormat.cbSize;
+            mediaType.formatSize           = Marshal.SizeOf( typeof(WaveFormatEx));
             mediaType.formatPtr            = Marshal.AllocHGlobal( mediaType.formatSize );
 
             Marshal.StructureToPtr( waveFormat, mediaType.formatPtr, false);
@@ -753,7 +753,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
                 pCodecInfo3.SetCodecEnumerationSetting( guidCodecType,
                                                         dwCodecIndex,
                                                         "_PASSESUSED",
-                                                        AttrDataType.WORD,
+                                                        AttrDataType.DWORD,
                                                         BitConverter.GetBytes( dwVBRPasses),
                                                         BitConverter.GetBytes( dwVBRPasses).Length );
             }
