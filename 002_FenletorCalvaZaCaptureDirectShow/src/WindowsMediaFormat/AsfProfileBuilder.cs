@@ -407,8 +407,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
                 try {
                     pProps.SetProperty( "_VBRENABLED",
                                         AttrDataType.BOOL,
-                                        BitConverter.GetBytes( fIsVBR),
-                                        BitConverter.GetBytes( fIsVBR).Length );
+                                        BitConverter.GetBytes( fIsVBR ? 1 : 0),
+                                        BitConverter.GetBytes( fIsVBR ? 1 : 0).Length );
 
                 } catch( ArgumentException ) {
 
@@ -443,7 +443,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
             pMediaProps.SetMediaType( mediaType);
 
             IWMPropertyVault pProps = pSConfig as IWMPropertyVault;
-            pProps.SetProperty( "_VBRENABLED", AttrDataType.BOOL, BitConverter.GetBytes( false), BitConverter.GetBytes( false).Length);
+            pProps.SetProperty( "_VBRENABLED", AttrDataType.BOOL, BitConverter.GetBytes( 0), BitConverter.GetBytes( 0).Length);
 
             return pSConfig;
         }
@@ -505,8 +505,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
                 try {
                     pProps.SetProperty( "_VBRENABLED",
                                             AttrDataType.BOOL,
-                                            BitConverter.GetBytes( fIsVBR),
-                                            BitConverter.GetBytes( fIsVBR).Length );
+                                            BitConverter.GetBytes( fIsVBR ? 1 : 0),
+                                            BitConverter.GetBytes( fIsVBR ? 1 : 0).Length );
 
                     // Only the quality-based and constrained modes carry extra properties. For the
                     // constrained mode, _BMAX is written only when a nonzero max buffer window was
@@ -580,8 +580,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
                 try {
                     pProps.SetProperty( "_VBRENABLED",
                                         AttrDataType.BOOL,
-                                        BitConverter.GetBytes( fIsVBR),
-                                        BitConverter.GetBytes( fIsVBR).Length );
+                                        BitConverter.GetBytes( fIsVBR ? 1 : 0),
+                                        BitConverter.GetBytes( fIsVBR ? 1 : 0).Length );
 
                 } catch( ArgumentException ) {
 
@@ -737,8 +737,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
                                                         dwCodecIndex,
                                                         "_VBRENABLED",
                                                         AttrDataType.BOOL,
-                                                        BitConverter.GetBytes( fIsVBR),
-                                                        BitConverter.GetBytes( fIsVBR).Length );
+                                                        BitConverter.GetBytes( fIsVBR ? 1 : 0),
+                                                        BitConverter.GetBytes( fIsVBR ? 1 : 0).Length );
             } catch( ArgumentException e) {
                 // A codec that rejects the _VBRENABLED setting is tolerated only when VBR was not
                 // requested.
