@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -13,6 +14,7 @@ using Xunit;
 using Fenletor.CalvaZa.Core;
 using Fenletor.CalvaZa.Core.Enum;
 using Fenletor.CalvaZa.Core.Interop;
+using Fenletor.CalvaZa.Core.Object;
 using Fenletor.CalvaZa.Core.SettingsAddon;
 using Fenletor.CalvaZa.Core.VideoEditing;
 using PowerPointModel = Microsoft.Office.Interop.PowerPoint;
@@ -123,6 +125,17 @@ namespace Fenletor.CalvaZa.Tests
             Assert.Equal(5, Directory.GetFiles(Path.Combine(saved, "images")).Length);
         }
 
+        private class Progress : IObserver
+        {
+            public readonly List<int> Percents = new List<int>();
+
+            public void Update(ProgressEvent progressEvent)
+            {
+                lock (Percents)
+                    Percents.Add(progressEvent.Progression);
+            }
+        }
+
         [Fact]
         public void MediaManagersFFmpegCallsCutAndJoinTheKeptParts()
         {
@@ -142,10 +155,27 @@ namespace Fenletor.CalvaZa.Tests
             FFmpeg ffmpeg = FFmpeg.GetInstance();
             string parts = Path.Combine(folder, "parts");
             Directory.CreateDirectory(parts);
-            List<string> cut = ffmpeg.SplitMedias(clip, parts, intervals.Intervals, intervals.Start);
-            ffmpeg.MergeMedias(cut.ToArray(), folder + "\\clip-final.mp4");
+            Progress progress = new Progress();
+            ffmpeg.Attach(progress);
+            // As on a French Windows, whose decimal separator is a comma.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+            List<string> cut;
+            try
+            {
+                cut = ffmpeg.SplitMedias(clip, parts, intervals.Intervals, intervals.Start);
+                ffmpeg.MergeMedias(cut.ToArray(), folder + "\\clip-final.mp4");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                ffmpeg.Detach(progress);
+            }
 
             Assert.Equal(2, cut.Count(File.Exists));
+            // The encoder's progress is followed up to the end of a part.
+            lock (progress.Percents)
+                Assert.InRange(progress.Percents.Max(), 90, 100);
             using (Process ffprobe = Process.Start(new ProcessStartInfo("ffprobe",
                 "-v error -show_entries format=duration -of csv=p=0 \"" + Path.Combine(folder, "clip-final.mp4") + "\"")
                 { UseShellExecute = false, RedirectStandardOutput = true }))

@@ -523,7 +523,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
             StreamReader sr = processFFmpeg.StandardError;
             if (ffmpegMode == FFmpegMode.Split)
             {
-                string time = args.Split(' ')[4];
+                string[] fields = args.Split(' ');
+                string time = fields[Array.LastIndexOf(fields, "-t") + 1];
                 DisplayPercentageSplit(sr, time);
             }
             else if (ffmpegMode == FFmpegMode.Merge)
@@ -674,7 +675,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
         /// <summary>
         /// Splits milliseconds into hours, minutes, seconds and milliseconds by rounding; TimeSpan
         /// adds up negative remainders. E.g. for 1500 ms, seconds round to 2 and milliseconds
-        /// become -500, giving 0:00:01.5 in the g format.
+        /// become -500, giving 00:00:01.500: always with a dot, whatever the culture.
         /// </summary>
         private String ConvertTimeToString(Double timeInMilliseconds)
         {
@@ -688,7 +689,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
             Int32 milliSec = Convert.ToInt32(timeInMilliseconds);
             TimeSpan timeOfInterest = new TimeSpan(0, hour, minute, second, milliSec);
             
-            return String.Format("{0:g}", timeOfInterest);
+            return String.Format(@"{0:hh\:mm\:ss\.fff}", timeOfInterest);
         }
 
         /// <summary>
