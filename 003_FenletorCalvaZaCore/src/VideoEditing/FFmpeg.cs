@@ -624,7 +624,9 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 
         private void DisplayPercentageMerge(StreamReader sr)
         {
-            //no progress information is available while merging
+            //no progress information is available while merging, but the output is read to its
+            //end so that the encoder never waits on a full error pipe
+            sr.ReadToEnd();
         }
 
         /// <summary>
