@@ -191,6 +191,10 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
                 Trace.WriteLine("## FFmpeg=>SplitMedia3, Split try number #" + tryNumber);
                 result = StartFFmpeg(arguments.ToString());
             } while (tryNumber < 4 && result != 0);
+            if (result != 0)
+            {
+                throw new FFmpegException("Error : FFmpeg exited with ExitCode=" + result);
+            }
             Trace.WriteLine("#out# FFmpeg=>SplitMedia3", "INFO");
             return result;
         }
@@ -294,6 +298,10 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
                     Trace.WriteLine("## FFmpeg=>MergeMedias2, Merge try number #" + tryNumber);
                     result = StartFFmpeg(arguments);
                 } while (tryNumber < 4 && result != 0);
+                if (result != 0)
+                {
+                    throw new FFmpegException("Error : FFmpeg exited with ExitCode=" + result);
+                }
             }
             //delete file
             if (result == 0 && filelistFFmpeg != null)
@@ -496,8 +504,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
         #region Tool
 
         /// <summary>
-        /// Runs the encoder and blocks until it exits. A non-zero exit code throws FFmpegException,
-        /// so any value this returns is 0.
+        /// Runs the encoder and blocks until it exits, and returns its exit code. SplitMedia and
+        /// MergeMedias try again on a non-zero code, and throw FFmpegException after the last try.
         /// </summary>
         private Int32 StartFFmpeg(String args)
         {
@@ -534,11 +542,6 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 
             processFFmpeg.WaitForExit();
 
-            if (processFFmpeg.ExitCode != 0)
-            {
-                Trace.WriteLine("## FFmpeg=>StartFFmpeg Exit code=" + processFFmpeg.ExitCode, "INFO");
-                throw new FFmpegException("Error : FFmpeg exited with ExitCode=" + processFFmpeg.ExitCode.ToString());
-            }
             Int32 returnValue = processFFmpeg.ExitCode;
             Trace.WriteLine("## FFmpeg=>StartFFmpeg Exit code=" + returnValue, "INFO");
             processFFmpeg.Close();
