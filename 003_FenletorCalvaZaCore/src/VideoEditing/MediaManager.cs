@@ -31,12 +31,13 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 		/// <summary>
 		/// Splits sourceMedia by the intervals into parts under mergedMediaPath, then joins them
 		/// into "&lt;name&gt;-final&lt;ext&gt;" beside the source. Each stage's errors are only
-		/// logged, so this returns normally even when no final file was produced.
+		/// logged, so this returns normally even when no final file was produced; MediaFinalName
+		/// is then null. The progress dialog is optional.
 		/// </summary>
 		public void GenerateFinalMedia(string sourceMedia, string mergedMediaPath, IntervalManager intervalManager)
 		{
 			Trace.WriteLine("#in# MediaManager=>GenerateFinalMedia", "INFO");
-			Trace.WriteLine("## MediaManager=>GenerateFinalMedia Save progress' step : " + SaveProgressDlg.CurrentStep, "INFO");
+			if (SaveProgressDlg != null) Trace.WriteLine("## MediaManager=>GenerateFinalMedia Save progress' step : " + SaveProgressDlg.CurrentStep, "INFO");
 
 			ffmpeg = FFmpeg.GetInstance();
 			if (SaveProgressDlg != null) ffmpeg.Attach(SaveProgressDlg);
@@ -46,12 +47,15 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 			// nothing if it already exists.
 			Directory.CreateDirectory(mediaName);
 
-			SaveProgressDlg.CurrentStep = SaveProgressDialog.Step.MediaManagement_SplitMedia;
-			Trace.WriteLine("## MediaManager=>GenerateFinalMedia Save progress' step : " + SaveProgressDlg.CurrentStep, "INFO");
+			if (SaveProgressDlg != null)
+			{
+				SaveProgressDlg.CurrentStep = SaveProgressDialog.Step.MediaManagement_SplitMedia;
+				Trace.WriteLine("## MediaManager=>GenerateFinalMedia Save progress' step : " + SaveProgressDlg.CurrentStep, "INFO");
 
-			// Cancelling during split or merge aborts the shared ffmpeg work. The handler is
-			// removed again before returning.
-			SaveProgressDlg.CancelProgress += new SaveProgressDialog.CancelEventHandler(SaveProgressDlg_CancelProgress);
+				// Cancelling during split or merge aborts the shared ffmpeg work. The handler is
+				// removed again before returning.
+				SaveProgressDlg.CancelProgress += new SaveProgressDialog.CancelEventHandler(SaveProgressDlg_CancelProgress);
+			}
 
 			try
 			{
@@ -75,8 +79,11 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 			}
 
 
-			SaveProgressDlg.CurrentStep = SaveProgressDialog.Step.MediaManagement_MergeMedia;
-			Trace.WriteLine("## MediaManager=>GenerateFinalMedia Save progress' step : " + SaveProgressDlg.CurrentStep, "INFO");
+			if (SaveProgressDlg != null)
+			{
+				SaveProgressDlg.CurrentStep = SaveProgressDialog.Step.MediaManagement_MergeMedia;
+				Trace.WriteLine("## MediaManager=>GenerateFinalMedia Save progress' step : " + SaveProgressDlg.CurrentStep, "INFO");
+			}
 
 			// For example, folder D with talk.mp4 gives D\talk-final.mp4.
 			MediaFinalName = Path.GetDirectoryName(sourceMedia) + "\\"
@@ -110,13 +117,14 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 			catch (Exception e)
 			{
 				Trace.WriteLine("## MediaManager=>GenerateFinalMedia ERROR IN MERGE : " + e.Message, "ERROR");
+				MediaFinalName = null;
 			}
 
-			// A new delegate on the same target and method compares equal, so this removes the
-			// handler added before the split.
-			SaveProgressDlg.CancelProgress -= new SaveProgressDialog.CancelEventHandler(SaveProgressDlg_CancelProgress);
 			if (SaveProgressDlg != null)
 			{
+				// A new delegate on the same target and method compares equal, so this removes the
+				// handler added before the split.
+				SaveProgressDlg.CancelProgress -= new SaveProgressDialog.CancelEventHandler(SaveProgressDlg_CancelProgress);
 				Trace.WriteLine("## MediaManager=>GenerateFinalMedia detach ffmpeg from ", "INFO");
 				ffmpeg.Detach(SaveProgressDlg);
 			}
