@@ -47,6 +47,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegCapture
 
         // write command on this stream writer for behind FFmpeg processing
         private static StreamWriter backgroundProcessStreamWriter;
+        // the thread that starts the recording; stopRecord waits for it
+        private Thread recordThread;
 
         // The file path of FFmpeg.exe
         private String ffmpegFilepath;
@@ -196,7 +198,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegCapture
             foreach (string outputLine in lines)
             {
                 // The "video devices" and "audio devices" header lines switch which list the
-                // following device lines go into. Device lines seen before any header are ignored.
+                // following device lines go into. Device lines seen before any header are ignored,
+                // and so is the "Alternative name" line that follows each device.
                 if (outputLine.Contains("dshow"))
                 {
                     if (outputLine.Contains("video devices"))
@@ -209,7 +212,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegCapture
                         isAudioDevice = true;
                         isVideoDevice = false;
                     }
-                    else if (!outputLine.Contains("Could not enumerate"))
+                    else if (!outputLine.Contains("Could not enumerate") && !outputLine.Contains("Alternative name"))
                     {
                         
                         if (isAudioDevice)
@@ -548,11 +551,11 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegCapture
 
             String commandLineString = commandLine.ToString();
 
-            // The encoder is started on its own thread so record returns immediately. The process
-            // and its input writer become available to stopRecord only after that thread has run
-            // ExecuteBackground.
-            Thread t = new Thread(() => ExecuteBackground(ffmpegFilepath, commandLineString, true));
-            t.Start();
+            // The encoder is started on its own thread so record returns immediately. stopRecord
+            // waits for that thread to have run ExecuteBackground before it uses the process and
+            // its input writer.
+            recordThread = new Thread(() => ExecuteBackground(ffmpegFilepath, commandLineString, true));
+            recordThread.Start();
             Trace.WriteLine("#out# FFmpegCapture=>record4", "INFO");
         }
 
@@ -637,8 +640,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegCapture
             commandLine.Append(" \"").Append(EscapeArgument(output)).Append("\"");
 
             String commandLineString = commandLine.ToString();
-            Thread t = new Thread(() => ExecuteBackground(ffmpegFilepath, commandLineString, true));
-            t.Start();
+            recordThread = new Thread(() => ExecuteBackground(ffmpegFilepath, commandLineString, true));
+            recordThread.Start();
             Trace.WriteLine("#out# FFmpegCapture=>audioRecord2", "INFO");
         }
 
@@ -651,6 +654,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegCapture
             // The settings are read before stopping because the video flag decides whether the
             // .mp4 finishing step runs.
             Setting settings = TimecoderAddIn.GetInstance().settings;
+            // The recording's process and input writer are set once its thread has started it.
+            recordThread.Join();
             // Write the character 'q' for stop recording.
             backgroundProcessStreamWriter.Write("q");
             // Closing the writer flushes the "q" to the encoder's standard input, which ends the
