@@ -126,9 +126,8 @@ namespace Fenletor.CalvaZa.Core.View
                     if (sendLogs)
                     {
                         archiveFilePath = GenerateLogArchive();
-                        // If zipping failed, GenerateLogArchive has only logged the error, so a
-                        // missing zip file is the sign to stop without sending or telling the
-                        // user.
+                        // An error while copying or zipping the logs is shown below; a zip file
+                        // still missing without one stops the send silently.
                         if (!File.Exists(archiveFilePath))
                         {
                             return;
@@ -150,6 +149,15 @@ namespace Fenletor.CalvaZa.Core.View
                 catch (System.Net.WebException e)
                 {
                     Trace.WriteLine("Failed to send the report\n "+e, "ERROR");
+                    Dispatcher.Invoke(new MethodInvoker(() =>
+                    {
+                        Errors.ShowError(e.Message);
+                    }));
+                    return;
+                }
+                catch (IOException e)
+                {
+                    Trace.WriteLine("Failed to create the log archive\n " + e, "ERROR");
                     Dispatcher.Invoke(new MethodInvoker(() =>
                     {
                         Errors.ShowError(e.Message);
@@ -206,15 +214,17 @@ namespace Fenletor.CalvaZa.Core.View
         /// <summary>
         /// Copies every *.log file from logFolder into a Report folder and zips that folder to
         /// logFile.zip in the user data path. Copies overwrite existing files, so repeated sends
-        /// reuse the same folder and zip. The zip path is returned even if compression failed.
+        /// reuse the same folder and zip. An IO error, as a compression failure, is logged and
+        /// thrown on to SendReport, which shows it.
         /// </summary>
         private string GenerateLogArchive()
         {
             Trace.WriteLine("Creating the report archive...", "INFO");
             string userDataPath = DirectoryTools.GetUserDataPath();
             archiveFolderPath = userDataPath +"\\Report";
-            // Throws if logFolder is still empty or the folder does not exist, because
-            // GetLogFolder did not match the product; that exception is not caught by SendReport.
+            // Throws if logFolder is still empty, because GetLogFolder did not match the product;
+            // that exception is not caught by SendReport. A folder that does not exist gives a
+            // DirectoryNotFoundException, an IOException that SendReport shows.
             string[] logFiles = Directory.GetFiles(logFolder, "*.log");
             
             Directory.CreateDirectory(archiveFolderPath);
@@ -230,6 +240,7 @@ namespace Fenletor.CalvaZa.Core.View
             catch (IOException e)
             {
                 Trace.WriteLine(e, "ERROR");
+                throw;
             }
             return zipPath;
         }
