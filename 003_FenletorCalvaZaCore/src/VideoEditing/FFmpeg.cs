@@ -191,6 +191,10 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
                 Trace.WriteLine("## FFmpeg=>SplitMedia3, Split try number #" + tryNumber);
                 result = StartFFmpeg(arguments.ToString());
             } while (tryNumber < 4 && result != 0);
+            if (result != 0)
+            {
+                throw new FFmpegException("Error : FFmpeg exited with ExitCode=" + result);
+            }
             Trace.WriteLine("#out# FFmpeg=>SplitMedia3", "INFO");
             return result;
         }
@@ -294,6 +298,10 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
                     Trace.WriteLine("## FFmpeg=>MergeMedias2, Merge try number #" + tryNumber);
                     result = StartFFmpeg(arguments);
                 } while (tryNumber < 4 && result != 0);
+                if (result != 0)
+                {
+                    throw new FFmpegException("Error : FFmpeg exited with ExitCode=" + result);
+                }
             }
             //delete file
             if (result == 0 && filelistFFmpeg != null)
@@ -496,8 +504,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
         #region Tool
 
         /// <summary>
-        /// Runs the encoder and blocks until it exits. A non-zero exit code throws FFmpegException,
-        /// so any value this returns is 0.
+        /// Runs the encoder and blocks until it exits, and returns its exit code. SplitMedia and
+        /// MergeMedias try again on a non-zero code, and throw FFmpegException after the last try.
         /// </summary>
         private Int32 StartFFmpeg(String args)
         {
@@ -523,7 +531,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
             StreamReader sr = processFFmpeg.StandardError;
             if (ffmpegMode == FFmpegMode.Split)
             {
-                string time = args.Split(' ')[4];
+                string[] fields = args.Split(' ');
+                string time = fields[Array.LastIndexOf(fields, "-t") + 1];
                 DisplayPercentageSplit(sr, time);
             }
             else if (ffmpegMode == FFmpegMode.Merge)
@@ -533,11 +542,6 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 
             processFFmpeg.WaitForExit();
 
-            if (processFFmpeg.ExitCode != 0)
-            {
-                Trace.WriteLine("## FFmpeg=>StartFFmpeg Exit code=" + processFFmpeg.ExitCode, "INFO");
-                throw new FFmpegException("Error : FFmpeg exited with ExitCode=" + processFFmpeg.ExitCode.ToString());
-            }
             Int32 returnValue = processFFmpeg.ExitCode;
             Trace.WriteLine("## FFmpeg=>StartFFmpeg Exit code=" + returnValue, "INFO");
             processFFmpeg.Close();
@@ -623,7 +627,9 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 
         private void DisplayPercentageMerge(StreamReader sr)
         {
-            //no progress information is available while merging
+            //no progress information is available while merging, but the output is read to its
+            //end so that the encoder never waits on a full error pipe
+            sr.ReadToEnd();
         }
 
         /// <summary>
@@ -674,7 +680,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
         /// <summary>
         /// Splits milliseconds into hours, minutes, seconds and milliseconds by rounding; TimeSpan
         /// adds up negative remainders. E.g. for 1500 ms, seconds round to 2 and milliseconds
-        /// become -500, giving 0:00:01.5 in the g format.
+        /// become -500, giving 00:00:01.500: always with a dot, whatever the culture.
         /// </summary>
         private String ConvertTimeToString(Double timeInMilliseconds)
         {
@@ -688,7 +694,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
             Int32 milliSec = Convert.ToInt32(timeInMilliseconds);
             TimeSpan timeOfInterest = new TimeSpan(0, hour, minute, second, milliSec);
             
-            return String.Format("{0:g}", timeOfInterest);
+            return String.Format(@"{0:hh\:mm\:ss\.fff}", timeOfInterest);
         }
 
         /// <summary>
