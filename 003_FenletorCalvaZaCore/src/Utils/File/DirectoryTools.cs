@@ -38,14 +38,6 @@ namespace Fenletor.CalvaZa.Core.Utils.File
         }
 
         /// <summary>
-        /// Returns the folder the add-in is installed in, where its tools are shipped.
-        /// </summary>
-        public static string GetInstallationPath()
-        {
-            return Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-        }
-
-        /// <summary>
         /// Create the temporary directory in the user data folder
         /// and inside a sub-directory for images
         /// Sub-directory shoudn't exist
