@@ -41,26 +41,30 @@ namespace Fenletor.CalvaZa.Core
         /// <param name="synchronizer">The synchronizer to add to pool.</param>
         public static void QueueSynchronizer(EventSynchronizer synchronizer)
         {
-            synchronizers.Enqueue(synchronizer);
-            totalSynchronizersCount++;
-
-            // A new worker starts only when none is marked as running. A running worker also takes
-            // items queued after it started.
-            if (!started)
+            lock (synchronizers)
             {
-                worker = new Thread(DoWork);
-                // The synchronizers work with PowerPoint COM objects, so the worker runs in a
-                // single-threaded apartment.
-                worker.SetApartmentState(ApartmentState.STA);
-                // This is a background thread, so a pending queue does not keep the process alive
-                // on exit.
-                worker.IsBackground = true;
-                worker.Priority = ThreadPriority.BelowNormal;
-                // Copies the caller's cultures so that formatting and resource lookups match the
-                // UI thread.
-                worker.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
-                worker.CurrentCulture = Thread.CurrentThread.CurrentCulture;
-                worker.Start(); // Hop hop hop, on y va bois!
+                synchronizers.Enqueue(synchronizer);
+                totalSynchronizersCount++;
+
+                // A new worker starts only when none is marked as running, and is marked at once
+                // under the queue's lock. A running worker also takes items queued after it started.
+                if (!started)
+                {
+                    started = true;
+                    worker = new Thread(DoWork);
+                    // The synchronizers work with PowerPoint COM objects, so the worker runs in a
+                    // single-threaded apartment.
+                    worker.SetApartmentState(ApartmentState.STA);
+                    // This is a background thread, so a pending queue does not keep the process alive
+                    // on exit.
+                    worker.IsBackground = true;
+                    worker.Priority = ThreadPriority.BelowNormal;
+                    // Copies the caller's cultures so that formatting and resource lookups match the
+                    // UI thread.
+                    worker.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
+                    worker.CurrentCulture = Thread.CurrentThread.CurrentCulture;
+                    worker.Start(); // Hop hop hop, on y va bois!
+                }
             }
         }
 
@@ -68,15 +72,23 @@ namespace Fenletor.CalvaZa.Core
         {
             try
             {
-                started = true;
                 // Runs until the queue is empty, then clears started so that the next enqueue
-                // starts a fresh worker.
-                while (synchronizers.Count > 0)
+                // starts a fresh worker. Both are done under the queue's lock, so an item queued
+                // meanwhile is either taken here or starts that worker.
+                while (true)
                 {
                     EventSynchronizer sync = null;
+                    lock (synchronizers)
+                    {
+                        if (synchronizers.Count == 0)
+                        {
+                            started = false;
+                            break;
+                        }
+                        sync = synchronizers.Dequeue();
+                    }
                     try
                     {
-                        sync = synchronizers.Dequeue();
                         sync.Synchronize(null);
                     }
                     catch (ThreadAbortException ex)
@@ -87,11 +99,9 @@ namespace Fenletor.CalvaZa.Core
                     catch (Exception ex)
                     {
                         // Any other failure is logged and reported through ErrorOccured, and the
-                        // loop goes on with the next synchronizer. Clearing worker means
-                        // WaitForAllSynchronizers and StopAll no longer see this thread.
+                        // loop goes on with the next synchronizer on this same worker.
                         System.Diagnostics.Trace.WriteLine("Error occured when synchronizing event.", "ERROR");
                         System.Diagnostics.Trace.WriteLine(ex);
-                        worker = null;
                         if (ErrorOccured != null)
                             ErrorOccured(ex);
                     }
@@ -103,13 +113,17 @@ namespace Fenletor.CalvaZa.Core
                     }
 
                 }
-                started = false;
             }
             catch (ThreadAbortException)
             {
-                // On abort the rest of the queue is dropped and the count is reset to zero.
-                synchronizers.Clear();
-                totalSynchronizersCount = 0;
+                // On abort the rest of the queue is dropped, the count is reset to zero and
+                // started is cleared, so that the next enqueue starts a fresh worker.
+                lock (synchronizers)
+                {
+                    synchronizers.Clear();
+                    totalSynchronizersCount = 0;
+                    started = false;
+                }
             }
         }
         /// <summary>

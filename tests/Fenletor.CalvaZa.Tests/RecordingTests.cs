@@ -179,6 +179,66 @@ namespace Fenletor.CalvaZa.Tests
             Assert.Equal(new[] { 200, 2900 }, timecodes.Values);
         }
 
+        /// <summary>
+        /// A step of the synchronizer pool that runs the given action.
+        /// </summary>
+        private class Step : EventSynchronizer
+        {
+            private static Synchronizer none;
+            private readonly System.Action run;
+
+            public Step(System.Action run)
+                : base(ref none, null)
+            {
+                this.run = run;
+            }
+
+            public override void Synchronize(object param)
+            {
+                run();
+            }
+
+            public override void Dispose()
+            {
+            }
+        }
+
+        [Fact]
+        public void SynchronizerPoolRunsItsStepsOneAtATimeThroughFailuresAndStops()
+        {
+            List<string> ran = new List<string>();
+            int running = 0;
+            Func<string, int, Step> step = (name, wait) => new Step(() =>
+            {
+                if (Interlocked.Increment(ref running) > 1)
+                    lock (ran) ran.Add("together");
+                Thread.Sleep(wait);
+                lock (ran) ran.Add(name);
+                Interlocked.Decrement(ref running);
+            });
+
+            // Two events at once: one after the other, in order.
+            EventSynchronizerPool.QueueSynchronizer(step("a", 300));
+            EventSynchronizerPool.QueueSynchronizer(step("b", 0));
+            EventSynchronizerPool.WaitForAllSynchronizers();
+            // A failed step: the wait still lasts until the next one has run.
+            EventSynchronizerPool.QueueSynchronizer(new Step(() => { throw new InvalidOperationException("failed step"); }));
+            EventSynchronizerPool.QueueSynchronizer(step("c", 500));
+            Thread.Sleep(200);
+            EventSynchronizerPool.WaitForAllSynchronizers();
+            Assert.Equal(new[] { "a", "b", "c" }, ran);
+            // Stopped while a step runs: a later step still runs.
+            Thread stopped = null;
+            EventSynchronizerPool.QueueSynchronizer(new Step(() => { stopped = Thread.CurrentThread; Thread.Sleep(5000); }));
+            Thread.Sleep(200);
+            EventSynchronizerPool.StopAll();
+            stopped.Join();
+            EventSynchronizerPool.QueueSynchronizer(step("d", 0));
+            EventSynchronizerPool.WaitForAllSynchronizers();
+
+            Assert.Equal(new[] { "a", "b", "c", "d" }, ran);
+        }
+
         private class Host : PowerPointModel.IHostWindow
         {
             public bool QuitCalled;
