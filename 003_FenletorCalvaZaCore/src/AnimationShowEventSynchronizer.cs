@@ -36,8 +36,8 @@ namespace Fenletor.CalvaZa.Core
                 oldPlayerWindowTop = TimecoderAddIn.GetInstance().PlayerWindow.Top;
 
                 // hide the richorder main window
-                TimecoderAddIn.GetInstance().PlayerWindow.Left = TimecoderAddIn.GetInstance().PlayerWindow.Height * -1;
-                TimecoderAddIn.GetInstance().PlayerWindow.Top = TimecoderAddIn.GetInstance().PlayerWindow.Width * -1;
+                TimecoderAddIn.GetInstance().PlayerWindow.Left = TimecoderAddIn.GetInstance().PlayerWindow.Width * -1;
+                TimecoderAddIn.GetInstance().PlayerWindow.Top = TimecoderAddIn.GetInstance().PlayerWindow.Height * -1;
 
                 // make sure it's hidden
                 Win32Adapter.UpdateWindow(new IntPtr(wn.HWND));
@@ -62,13 +62,18 @@ namespace Fenletor.CalvaZa.Core
             }
             catch (Exception ex)
             {
-                // A failed capture only skips this animation, after visibility and focus are given
-                // back to the slideshow.
+                // A failed capture only skips this animation, after visibility, the player window's
+                // place and focus are given back to the slideshow.
                 Trace.WriteLine("get capture animation failed: " + ex.Message, "ERROR");
 
                 if (TimecoderAddIn.version == Enum.Enums.AddonVersion.Version2016)
                 {
                     TimecoderAddIn.GetInstance().SetWindowsVisibility(true);
+                }
+                if (TimecoderAddIn.GetInstance().PlayerWindow != null)
+                {
+                    TimecoderAddIn.GetInstance().PlayerWindow.Left = oldPlayerWindowLeft;
+                    TimecoderAddIn.GetInstance().PlayerWindow.Top = oldPlayerWindowTop;
                 }
                 Win32Adapter.SetActiveWindow(new IntPtr(wn.HWND));
 

@@ -30,15 +30,15 @@ namespace Fenletor.CalvaZa.Core
                 top = TimecoderAddIn.GetInstance().PlayerWindow.Top;
                 // The player window is moved to negative coordinates so it stays out of the
                 // capture. Its position is put back after the image is saved.
-                TimecoderAddIn.GetInstance().PlayerWindow.Left = TimecoderAddIn.GetInstance().PlayerWindow.Height * -1;
-                TimecoderAddIn.GetInstance().PlayerWindow.Top = TimecoderAddIn.GetInstance().PlayerWindow.Width * -1;
+                TimecoderAddIn.GetInstance().PlayerWindow.Left = TimecoderAddIn.GetInstance().PlayerWindow.Width * -1;
+                TimecoderAddIn.GetInstance().PlayerWindow.Top = TimecoderAddIn.GetInstance().PlayerWindow.Height * -1;
                 Win32Adapter.UpdateWindow((IntPtr)wn.HWND);
             }
             System.Drawing.Image pptImage=null;
             try
             {
                 // On the 2016 version the add-in's windows are hidden during the capture. They are
-                // shown again whether or not the capture throws.
+                // shown again whether or not the capture throws (then by the catch below).
                 if (TimecoderAddIn.version == Fenletor.CalvaZa.Core.Enum.Enums.AddonVersion.Version2016)
                 {
                     TimecoderAddIn.GetInstance().SetWindowsVisibility(false);
@@ -49,6 +49,7 @@ namespace Fenletor.CalvaZa.Core
                     catch (Exception e)
                     {
                         Trace.WriteLine("PowerPoint 2016 slide capture : " + e.Message, "ERROR");
+                        throw;
                     }
                      TimecoderAddIn.GetInstance().SetWindowsVisibility(true);
         
@@ -65,6 +66,11 @@ namespace Fenletor.CalvaZa.Core
                 if (TimecoderAddIn.version == Fenletor.CalvaZa.Core.Enum.Enums.AddonVersion.Version2016)
                 {
                     TimecoderAddIn.GetInstance().SetWindowsVisibility(true);
+                }
+                if (TimecoderAddIn.GetInstance().PlayerWindow != null)
+                {
+                    TimecoderAddIn.GetInstance().PlayerWindow.Left = left;
+                    TimecoderAddIn.GetInstance().PlayerWindow.Top = top;
                 }
               
                 // If the capture fails, nothing is saved and capturedImage stays null.

@@ -239,6 +239,56 @@ namespace Fenletor.CalvaZa.Tests
             Assert.Equal(new[] { "a", "b", "c", "d" }, ran);
         }
 
+        private class Player : IPlayerWindow
+        {
+            public readonly List<string> Places = new List<string>();
+            private double top;
+
+            public double Left { get; set; }
+
+            public double Top
+            {
+                get { return top; }
+                set { top = value; Places.Add(Left + "," + value); }
+            }
+
+            public double Height { get; set; }
+
+            public double Width { get; set; }
+
+            public void Stop()
+            {
+            }
+        }
+
+        /// <summary>
+        /// The player of an imported media leaves the slide's and the animation's captures by its
+        /// own width and height, and comes back after each.
+        /// </summary>
+        [Fact]
+        public void PlayerWindowLeavesTheCapturesAndComesBack()
+        {
+            DirectoryInfo temporary = new DirectoryInfo(NewFolder());
+            Synchronizer synchronizer = new Synchronizer(temporary, temporary.CreateSubdirectory("images"), 1);
+            Player player = new Player() { Left = 10, Width = 400, Height = 300 };
+            player.Top = 20;
+            player.Places.Clear();
+            powerPoint.PowerPoint.ActivePresentation.SlideShowSettings.Run();
+            PowerPointModel.SlideShowWindow window = powerPoint.PowerPoint.ActivePresentation.SlideShowWindow;
+            powerPoint.AddIn.PlayerWindow = player;
+            try
+            {
+                new SlideShowEventSynchronizer(ref synchronizer, ref window).Dispose();
+                new AnimationShowEventSynchronizer(ref synchronizer, ref window).Dispose();
+            }
+            finally
+            {
+                powerPoint.AddIn.PlayerWindow = null;
+                window.View.Exit();
+            }
+            Assert.Equal(new[] { "-400,-300", "10,20", "-400,-300", "10,20" }, player.Places);
+        }
+
         private class Host : PowerPointModel.IHostWindow
         {
             public bool QuitCalled;
