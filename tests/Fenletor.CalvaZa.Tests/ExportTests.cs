@@ -154,6 +154,16 @@ namespace Fenletor.CalvaZa.Tests
             });
         }
 
+        [Fact]
+        public void TitlesKeepTheirCharactersBeyondTheBasicPlaneInTheSlidesXml()
+        {
+            PowerPointModel.Presentation deck = OpenDeck();
+            deck.Slides[1].Shapes.Title.TextFrame.TextRange.Text = "Recording a talk \U0001F3A4";
+            XmlSlidesDocument slides = new XmlSlidesDocument();
+            slides.AddSlide(new PresentationResources(EveryImport()).GetSlides(deck)[0]);
+            Assert.Equal("Recording a talk \U0001F3A4", slides.SelectSingleNode("/slides/slide/@title").Value);
+        }
+
         private static string NewFolder()
         {
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid().ToString("N"))).FullName;

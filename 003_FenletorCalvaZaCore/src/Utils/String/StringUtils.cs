@@ -48,13 +48,15 @@ namespace Fenletor.CalvaZa.Core.Utils.String
             {
                 ch = textIn[i];
                 // A char is one UTF-16 unit and never exceeds 0xFFFF, so the last range never
-                // matches. Surrogate halves (0xD800 to 0xDFFF) fall outside the others, so
-                // characters beyond the basic plane are dropped.
+                // matches: a character beyond the basic plane (0x10000 to 0x10FFFF) comes as a
+                // surrogate pair, kept whole. A lone surrogate half is dropped.
                 if ((ch == 0x9) || (ch == 0xA) || (ch == 0xD) ||
                         ((ch >= 0x20) && (ch <= 0xD7FF)) ||
                         ((ch >= 0xE000) && (ch <= 0xFFFD)) ||
                         ((ch >= 0x10000) && (ch <= 0x10FFFF)))
                     textOut.Append(ch);
+                else if (char.IsSurrogatePair(textIn, i))
+                    textOut.Append(textIn, i++, 2);
             }
             return textOut.ToString();
         }
