@@ -164,6 +164,23 @@ namespace Fenletor.CalvaZa.Tests
             Assert.Equal("Recording a talk \U0001F3A4", slides.SelectSingleNode("/slides/slide/@title").Value);
         }
 
+        /// <summary>
+        /// A link found twice weighs two, and a title may be weighed: each still hashes as what it
+        /// equals.
+        /// </summary>
+        [Fact]
+        public void EqualLinksAndTitlesHashAlike()
+        {
+            ResourceManager resources = new ResourceManager();
+            resources.AddUrl(1, "https://example.com/guide", "user guide", false, false, true, false, true, ShapeType.SLIDE);
+            resources.AddUrl(1, "https://example.com/guide", "user guide", true, false, false, false, false, ShapeType.NOTEPAGES);
+            Url link = new Url(1, "https://example.com/guide", "user guide", false, false, true, false, ShapeType.SLIDE);
+            Assert.True(new HashSet<Url>(resources.Urls[1]).Contains(link));
+
+            Title title = new Title(1, "Recording a talk", false, false, false, false, ShapeType.SLIDE);
+            Assert.True(new HashSet<Title> { title }.Contains(new Title(1, "Recording a talk", false, false, false, false, ShapeType.SLIDE) { Weight = 2 }));
+        }
+
         private static string NewFolder()
         {
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid().ToString("N"))).FullName;

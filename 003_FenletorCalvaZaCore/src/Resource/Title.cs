@@ -84,9 +84,9 @@ namespace Fenletor.CalvaZa.Core.Resource
         }
 
         /// <summary>
-        /// Mixes each field by multiplying by 8 and adding its hash, starting from 2. For example,
-        /// the first step gives 16 + SlideId's hash. Overflow wraps in an unchecked context. Text
-        /// must not be null.
+        /// Mixes each field that Equals compares (not the weight) by multiplying by 8 and adding its
+        /// hash, starting from 2. For example, the first step gives 16 + SlideId's hash. Overflow
+        /// wraps in an unchecked context. Text must not be null.
         /// </summary>
         public override int GetHashCode()
         {
@@ -94,7 +94,6 @@ namespace Fenletor.CalvaZa.Core.Resource
             int hashCode = 2;
             hashCode = prime * hashCode + this.SlideId.GetHashCode();
             hashCode = prime * hashCode + this.Text.GetHashCode();
-            hashCode = prime * hashCode + this.Weight.GetHashCode();
             hashCode = prime * hashCode + this.IsBold.GetHashCode();
             hashCode = prime * hashCode + this.IsItalic.GetHashCode();
             hashCode = prime * hashCode + this.IsUnderlined.GetHashCode();

@@ -58,8 +58,8 @@ namespace Fenletor.CalvaZa.Core.Resource
         }
 
         /// <summary>
-        /// Mixes the fields with a factor of 9, so the order of the steps changes the result. Each
-        /// step may overflow and wrap, which is harmless here.
+        /// Mixes the slide and the text, fields that Equals compares, with a factor of 9, so equal
+        /// urls always get equal hashes. Each step may overflow and wrap, which is harmless here.
         /// </summary>
         public override int GetHashCode()
         {
@@ -67,13 +67,6 @@ namespace Fenletor.CalvaZa.Core.Resource
 
             hashCode = 9 * hashCode + SlideId.GetHashCode();
             hashCode = 9 * hashCode + Text.GetHashCode();
-            hashCode = 9 * hashCode + Weight.GetHashCode();
-            hashCode = 9 * hashCode + IsBold.GetHashCode();
-            hashCode = 9 * hashCode + IsItalic.GetHashCode();
-            hashCode = 9 * hashCode + IsUnderlined.GetHashCode();
-            hashCode = 9 * hashCode + IsQuoted.GetHashCode();
-            hashCode = 9 * hashCode + ShapeType.GetHashCode();
-            hashCode = 9 * hashCode + Synchronized.GetHashCode();
             return hashCode;
         }
     }
