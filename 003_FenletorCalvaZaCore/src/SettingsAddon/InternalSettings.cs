@@ -63,8 +63,8 @@ namespace Fenletor.CalvaZa.Core.SettingsAddon
             this.CaptureProfileHDPlusSize = new Size(1440, 1080);
             this.CaptureProfileAudioBitrate = 128;
             this.CaptureProfileAudioChannels = 2;
-            // This value is ten times 44100.
-            this.CaptureProfileAudioSamplingRate = 441000;
+            // The standard 44.1 kHz of audio.
+            this.CaptureProfileAudioSamplingRate = 44100;
             this.CaptureProfileFrameRate = 25;
         }
 
