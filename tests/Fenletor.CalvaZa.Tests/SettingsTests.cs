@@ -1,12 +1,15 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
+using Fenletor.CalvaZa.Capture;
 using Fenletor.CalvaZa.Core;
 using Fenletor.CalvaZa.Core.Transcripts;
 using Fenletor.CalvaZa.Core.Utils.File;
 using Fenletor.CalvaZa.Core.View;
+using Fenletor.CalvaZa.Core.View.Capture;
 
 namespace Fenletor.CalvaZa.Tests
 {
@@ -63,6 +66,49 @@ namespace Fenletor.CalvaZa.Tests
                 Assert.True(Find<Panel>(form, "plNoAudioDevice").Visible);
                 Assert.False(Find<Button>(form, "btnTest").Enabled);
             }
+        }
+
+        /// <summary>
+        /// A camera or microphone, with or without DV.
+        /// </summary>
+        private class Device : IVideoDevice, IAudioDevice
+        {
+            private readonly bool dv;
+
+            public Device(bool dv)
+            {
+                this.dv = dv;
+            }
+
+            public bool IsOutputDeviceDV() { return dv; }
+            public bool HasPropertiesDialog() { return false; }
+            public string GetName() { return dv ? "DV camera" : "webcam"; }
+            public object GetIdentifier() { return GetName(); }
+            public object GetDevice() { return null; }
+            public void SetDevice(object o) { }
+            public void ShowPropertiesDialog(IntPtr parent) { }
+            public ISource[] GetVideoSources() { return new ISource[0]; }
+            public void SetInputFrameRate(double rate) { }
+            public double GetInputFrameRate() { return 25; }
+            public void SetInputFrameSize(Size size) { }
+            public Size GetInputFrameSize() { return new Size(640, 480); }
+            public Size GetMaxFrameSize() { return new Size(640, 480); }
+            public Size GetInputFrameSizeFor(Size outputFrameSize) { return outputFrameSize; }
+            public object Clone() { return new Device(dv); }
+            public void Dispose() { }
+        }
+
+        /// <summary>
+        /// The capture page's device dialog takes DV only from a camera that gives it, and opens
+        /// with a microphone and no camera.
+        /// </summary>
+        [Fact]
+        public void DevicesDialogTakesDVOnlyFromACameraThatGivesIt()
+        {
+            using (DevicesSettingsDialog dialog = new DevicesSettingsDialog(new Device(false), null, 50, true))
+                Assert.False(dialog.IsDVCapture);
+            using (DevicesSettingsDialog dialog = new DevicesSettingsDialog(null, new Device(false), 50, false))
+                Assert.Null(dialog.VideoDevice);
         }
 
         [Fact]

@@ -87,10 +87,10 @@ namespace Fenletor.CalvaZa.Core.View.Capture
 			// The meter spans 0 to 32767, the positive range of a 16-bit sample.
 			vpbVolume.Maximum = short.MaxValue;
 
-			// This raises CheckedChanged, which sets the helper's DV flag. The preview restart in
-			// it returns early while hidden.
+			// Enabled is set first: setting Checked raises CheckedChanged, which sets the helper's
+			// DV flag from both. The preview restart in it returns early while hidden.
+            chkDVCapture.Enabled = defaultVideoDevice != null && defaultVideoDevice.IsOutputDeviceDV();
 			chkDVCapture.Checked = isDV;
-            chkDVCapture.Enabled = defaultVideoDevice.IsOutputDeviceDV();
 
 			lblMessage.Text = Messages.CapturePreviewStarting;
 		}
