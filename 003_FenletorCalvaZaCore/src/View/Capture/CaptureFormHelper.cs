@@ -153,8 +153,9 @@ namespace Fenletor.CalvaZa.Core.View.Capture {
 
         protected void UpdateVolume(object param) {
             try {
-                // Invoke marshals each update onto the UI thread. If the form is disposed between
-                // the check and the call, ObjectDisposedException ends the loop.
+                // Invoke marshals each update onto the UI thread. If the form is disposed or its
+                // handle destroyed between the check and the call, ObjectDisposedException or
+                // InvalidOperationException ends the loop.
                 while (!parentForm.IsDisposed && parentForm.IsHandleCreated) {
                     if (audioHandler != null && VolumeChanged != null) {
                         parentForm.Invoke(
@@ -167,7 +168,8 @@ namespace Fenletor.CalvaZa.Core.View.Capture {
                 }
             } catch (ThreadAbortException) {
             } catch (ThreadInterruptedException) { 
-            } catch (ObjectDisposedException) { } // The app was closed
+            } catch (ObjectDisposedException) { // The app was closed
+            } catch (InvalidOperationException) { } // The form's handle was destroyed
         }
 
         /// <summary>
