@@ -401,7 +401,7 @@ namespace Fenletor.CalvaZa.Core.View {
                     }
                 }
                 cbVideoDevice.SelectedItem = v;
-                this.cbQuality.Enabled = true;
+                this.cbQuality.Enabled = v != null;
             }
             else
             {
