@@ -691,27 +691,29 @@ namespace Fenletor.CalvaZa.Core.View {
 		
 		string BrowseForProgram()
 		{
-			FileDialog fd = new OpenFileDialog();
-			fd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-			
-			StringBuilder sb = new StringBuilder();
-			sb.Append(Messages.TextPrograms);
-			sb.Append(" (*.exe,*.pif,*.bat,*.cmd)|*.exe;*.pif;*.bat;*.cmd|");
-			sb.Append(Messages.TextAllFiles);
-			sb.Append(" (*.*)|*.*");
-			fd.Filter = sb.ToString();
-			
-			fd.FilterIndex = 0;
-			fd.AddExtension = true;
-			
-			DialogResult res = fd.ShowDialog();
-			if (res == DialogResult.OK)
+			using (FileDialog fd = new OpenFileDialog())
 			{
-				return fd.FileName;
-			}
-			else
-			{
-				return null;
+				fd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+				
+				StringBuilder sb = new StringBuilder();
+				sb.Append(Messages.TextPrograms);
+				sb.Append(" (*.exe,*.pif,*.bat,*.cmd)|*.exe;*.pif;*.bat;*.cmd|");
+				sb.Append(Messages.TextAllFiles);
+				sb.Append(" (*.*)|*.*");
+				fd.Filter = sb.ToString();
+				
+				fd.FilterIndex = 0;
+				fd.AddExtension = true;
+				
+				DialogResult res = fd.ShowDialog();
+				if (res == DialogResult.OK)
+				{
+					return fd.FileName;
+				}
+				else
+				{
+					return null;
+				}
 			}
 		}
 		
