@@ -209,6 +209,116 @@ namespace Fenletor.CalvaZa.Tests
             Assert.Equal(new[] { 200, 2900 }, timecodes.Values);
         }
 
+        /// <summary>
+        /// A step of the synchronizer pool that runs the given action.
+        /// </summary>
+        private class Step : EventSynchronizer
+        {
+            private static Synchronizer none;
+            private readonly System.Action run;
+
+            public Step(System.Action run)
+                : base(ref none, null)
+            {
+                this.run = run;
+            }
+
+            public override void Synchronize(object param)
+            {
+                run();
+            }
+
+            public override void Dispose()
+            {
+            }
+        }
+
+        [Fact]
+        public void SynchronizerPoolRunsItsStepsOneAtATimeThroughFailuresAndStops()
+        {
+            List<string> ran = new List<string>();
+            int running = 0;
+            Func<string, int, Step> step = (name, wait) => new Step(() =>
+            {
+                if (Interlocked.Increment(ref running) > 1)
+                    lock (ran) ran.Add("together");
+                Thread.Sleep(wait);
+                lock (ran) ran.Add(name);
+                Interlocked.Decrement(ref running);
+            });
+
+            // Two events at once: one after the other, in order.
+            EventSynchronizerPool.QueueSynchronizer(step("a", 300));
+            EventSynchronizerPool.QueueSynchronizer(step("b", 0));
+            EventSynchronizerPool.WaitForAllSynchronizers();
+            // A failed step: the wait still lasts until the next one has run.
+            EventSynchronizerPool.QueueSynchronizer(new Step(() => { throw new InvalidOperationException("failed step"); }));
+            EventSynchronizerPool.QueueSynchronizer(step("c", 500));
+            Thread.Sleep(200);
+            EventSynchronizerPool.WaitForAllSynchronizers();
+            Assert.Equal(new[] { "a", "b", "c" }, ran);
+            // Stopped while a step runs: a later step still runs.
+            Thread stopped = null;
+            EventSynchronizerPool.QueueSynchronizer(new Step(() => { stopped = Thread.CurrentThread; Thread.Sleep(5000); }));
+            Thread.Sleep(200);
+            EventSynchronizerPool.StopAll();
+            stopped.Join();
+            EventSynchronizerPool.QueueSynchronizer(step("d", 0));
+            EventSynchronizerPool.WaitForAllSynchronizers();
+
+            Assert.Equal(new[] { "a", "b", "c", "d" }, ran);
+        }
+
+        private class Player : IPlayerWindow
+        {
+            public readonly List<string> Places = new List<string>();
+            private double top;
+
+            public double Left { get; set; }
+
+            public double Top
+            {
+                get { return top; }
+                set { top = value; Places.Add(Left + "," + value); }
+            }
+
+            public double Height { get; set; }
+
+            public double Width { get; set; }
+
+            public void Stop()
+            {
+            }
+        }
+
+        /// <summary>
+        /// The player of an imported media leaves the slide's and the animation's captures by its
+        /// own width and height, and comes back after each.
+        /// </summary>
+        [Fact]
+        public void PlayerWindowLeavesTheCapturesAndComesBack()
+        {
+            DirectoryInfo temporary = new DirectoryInfo(NewFolder());
+            Synchronizer synchronizer = new Synchronizer(temporary, temporary.CreateSubdirectory("images"), 1);
+            Player player = new Player() { Left = 10, Width = 400, Height = 300 };
+            player.Top = 20;
+            player.Places.Clear();
+            powerPoint.PowerPoint.ActivePresentation.SlideShowSettings.Run();
+            PowerPointModel.SlideShowWindow window = powerPoint.PowerPoint.ActivePresentation.SlideShowWindow;
+            powerPoint.AddIn.PlayerWindow = player;
+            try
+            {
+                new SlideShowEventSynchronizer(ref synchronizer, ref window).Dispose();
+                new AnimationShowEventSynchronizer(ref synchronizer, ref window).Dispose();
+            }
+            finally
+            {
+                powerPoint.AddIn.PlayerWindow = null;
+                window.View.Exit();
+            }
+            Assert.Equal(new[] { "-400,-300", "10,20", "-400,-300", "10,20" }, player.Places);
+        }
+
         private class Host : PowerPointModel.IHostWindow
         {
             public bool QuitCalled;
