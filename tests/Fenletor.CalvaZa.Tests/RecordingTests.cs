@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -10,6 +11,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
+using Fenletor.Media.Edition;
 using Fenletor.CalvaZa.Core;
 using Fenletor.CalvaZa.Core.Enum;
 using Fenletor.CalvaZa.Core.Interop;
@@ -22,7 +24,8 @@ namespace Fenletor.CalvaZa.Tests
     /// <summary>
     /// Jobs 3, 4, 5 and 12: what a recording rests on here (no capture device): the automation's
     /// recording of the slide show with a pause, a resume and a rollback, saved; the cut and join
-    /// of a media by MediaManager's FFmpeg calls; the capture interval; the post-record actions.
+    /// of a media by MediaManager's FFmpeg calls, and by MP4Box (not here); the capture interval;
+    /// the post-record actions.
     /// </summary>
     [Collection("PowerPoint")]
     public class RecordingTests
@@ -153,6 +156,14 @@ namespace Fenletor.CalvaZa.Tests
                 double duration = double.Parse(ffprobe.StandardOutput.ReadToEnd(), System.Globalization.CultureInfo.InvariantCulture);
                 Assert.InRange(duration, 2.3, 2.7);
             }
+        }
+
+        [Fact]
+        public void MP4JoinWithoutMP4BoxFails()
+        {
+            string clip = NewFolder() + "\\clip.mp4";
+            File.WriteAllBytes(clip, new byte[0]);
+            Assert.Throws<Win32Exception>(() => new MP4Joiner().Join(new List<JoinItem> { new JoinItem(clip, 0, 1000) }, clip + ".joined.mp4"));
         }
 
         [Fact]

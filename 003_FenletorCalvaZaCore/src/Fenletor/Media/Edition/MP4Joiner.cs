@@ -7,6 +7,7 @@ namespace Fenletor.Media.Edition
     using System.IO;
     using System.Text;
     using System.Reflection;
+    using System.Threading.Tasks;
 
     /// <summary>
     /// Each item is cut with MP4Box -splitx, and the resulting pieces are then joined with -cat
@@ -18,8 +19,8 @@ namespace Fenletor.Media.Edition
 
         public void Join(List<JoinItem> items, String output)
         {
-            // Inputs must all exist and the output must not exist. Only these checks throw; MP4Box
-            // failures later are just traced.
+            // Inputs must all exist and the output must not exist. An MP4Box that does not start or
+            // exits with an error is traced and thrown as well.
             items.ForEach((JoinItem p) =>
             {
                 if (!File.Exists(p.Filename))
@@ -57,11 +58,17 @@ namespace Fenletor.Media.Edition
 
                 foreach (JoinItem item in items)
                 {
-                    // The directory is taken up to the last backslash. Only the last item's
-                    // directory and extension are used afterwards.
+                    // The directory is taken up to the last backslash. MP4Box writes the item's piece
+                    // there, with the item's extension: the files there before the split are noted.
                     int lastIndex = item.Filename.LastIndexOf(@"\");
                     extension = Path.GetExtension(item.Filename);
                     directory = item.Filename.Substring(0, lastIndex);
+                    DirectoryInfo dir = new DirectoryInfo(directory);
+                    Dictionary<String, DateTime> before = new Dictionary<String, DateTime>();
+                    foreach (FileInfo fi in dir.GetFiles("*" + extension))
+                    {
+                        before[fi.FullName] = fi.LastWriteTimeUtc;
+                    }
                     // Times are in milliseconds and are cut to whole seconds. For example,
                     // Starttime 65500 with Duration 30000 gives -splitx 65:95.
                     psi.Arguments = String.Format(@"-splitx {0}:{1} ""{2}"" ",
@@ -69,21 +76,28 @@ namespace Fenletor.Media.Edition
 
                     using (Process proc = Process.Start(psi))
                     {
+                        // Standard error is read alongside standard output, so that neither pipe
+                        // fills and stalls MP4Box.
+                        Task<String> errors = proc.StandardError.ReadToEndAsync();
                         String tmp = proc.StandardOutput.ReadToEnd();
                         Trace.WriteLine(tmp);
                         proc.WaitForExit();
+                        if (proc.ExitCode != 0)
+                        {
+                            throw new IOException("MP4Box exited with code " + proc.ExitCode + ": " + errors.Result);
+                        }
                     }
-                }
 
-                DirectoryInfo dir = new DirectoryInfo(directory);
-                FileInfo[] fis = dir.GetFiles("*" + extension);
-                foreach (FileInfo fi in fis)
-                {
-                    // Every file with that extension and at least two underscores in its name is
-                    // treated as a split piece. The join order follows GetFiles.
-                    if(fi.Name.IndexOf("_") != fi.Name.LastIndexOf("_"))
+                    FileInfo[] fis = dir.GetFiles("*" + extension);
+                    foreach (FileInfo fi in fis)
                     {
-                       filesInDir.Add(fi.FullName);
+                        // A file with at least two underscores in its name that the split added or
+                        // rewrote is the item's piece. The pieces are joined in the items' order.
+                        if(fi.Name.IndexOf("_") != fi.Name.LastIndexOf("_")
+                            && (!before.ContainsKey(fi.FullName) || before[fi.FullName] != fi.LastWriteTimeUtc))
+                        {
+                           filesInDir.Add(fi.FullName);
+                        }
                     }
                 }
 
@@ -103,9 +117,16 @@ namespace Fenletor.Media.Edition
 
                     using (Process proc = Process.Start(psi))
                     {
+                        // Standard error is read alongside standard output, so that neither pipe
+                        // fills and stalls MP4Box.
+                        Task<String> errors = proc.StandardError.ReadToEndAsync();
                         String tmp = proc.StandardOutput.ReadToEnd();
                         Trace.WriteLine(tmp);
                         proc.WaitForExit();
+                        if (proc.ExitCode != 0)
+                        {
+                            throw new IOException("MP4Box exited with code " + proc.ExitCode + ": " + errors.Result);
+                        }
                     }
                 }
 
@@ -113,6 +134,7 @@ namespace Fenletor.Media.Edition
             catch (Exception e)
             {
                 Trace.WriteLine(e);
+                throw;
             }
         }
 
