@@ -24,11 +24,13 @@ namespace Fenletor.Media.Edition
 
         public void Join(List<Fenletor.Media.Edition.JoinItem> items, String output)
         {
-            // Each Join call creates a fresh event, so the instance is not meant for concurrent
-            // joins.
+            // Each Join call creates a fresh event and clears the error and writer of an earlier
+            // join, so the instance is not meant for concurrent joins.
             wmReaders = new List<IWMReader>(items.Count);
 
             autoResetEvent = new AutoResetEvent(false);
+            lastError = null;
+            outputWriter = null;
 
             Int64 dataWindow = 0;
 

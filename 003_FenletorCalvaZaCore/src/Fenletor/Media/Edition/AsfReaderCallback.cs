@@ -152,6 +152,7 @@ namespace Fenletor.Media.Edition
                 {
                     if (FileRead != null)
                         FileRead(this, null);
+                    Marshal.ReleaseComObject(pSample);
                     return;
                 }
             }
@@ -160,7 +161,7 @@ namespace Fenletor.Media.Edition
             {
                 // Writing begins at the first clean point after the start time. From then on every
                 // sample is written, whatever its flags.
-                if ((!firstKeyframe && dwFlags == SampleFlag.CleanPoint) || firstKeyframe)
+                if ((!firstKeyframe && (dwFlags & SampleFlag.CleanPoint) != 0) || firstKeyframe)
                 {
                     // Samples at or before the start time are never written.
                     if (cnsSampleTime <= starttime) return;
@@ -168,7 +169,7 @@ namespace Fenletor.Media.Edition
                     writer.WriteStreamSample(mapper.Map(wStreamNum), InputTimeToOutputTime(cnsSampleTime),
                         0, cnsSampleDuration, dwFlags, pSample);
                     firstKeyframe = true;
-                    lastKeyframe = (dwFlags == SampleFlag.CleanPoint);
+                    lastKeyframe = ((dwFlags & SampleFlag.CleanPoint) != 0);
                 }
             }
             catch (COMException exc)
