@@ -1,18 +1,20 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using DirectShowLib;
 using Xunit;
 using Fenletor.CalvaZa.Capture.DirectShow;
+using Fenletor.CalvaZa.Core.Capture.Profile;
 using Fenletor.CalvaZa.Core.Media.Capture;
 using Fenletor.CalvaZa.DirectShow;
 
 namespace Fenletor.CalvaZa.Tests
 {
     /// <summary>
-    /// The DirectShow capture engine, where it runs without COM: the audio level meter and
-    /// the input sizes a camera offers.
+    /// The DirectShow capture engine, where it runs without COM: the audio level meter, the
+    /// input sizes a camera offers and the encoding profiles a user saves.
     /// </summary>
     public class CaptureEngineTests
     {
@@ -45,6 +47,18 @@ namespace Fenletor.CalvaZa.Tests
                 new Size(320, 240), new Size(640, 480), new Size(800, 600)));
             Assert.Equal(new[] { new Size(320, 240), new Size(640, 480), new Size(800, 600), new Size(1280, 720), new Size(1024, 768) },
                 caps.InputSizes);
+        }
+
+        [Fact]
+        public void SavedProfileLoadsAndCanBeDeleted()
+        {
+            ProfileManager manager = new ProfileManager();
+            EncodingProfile profile = new EncodingProfile() { name = "talk-" + Guid.NewGuid().ToString("N") };
+            manager.Save(profile);
+            EncodingProfile loaded = manager.LoadAll().Single(p => p.name == profile.name);
+
+            manager.Delete(loaded);
+            Assert.DoesNotContain(manager.LoadAll(), p => p.name == profile.name);
         }
 
         /// <summary>

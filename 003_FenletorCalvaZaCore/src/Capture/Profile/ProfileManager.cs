@@ -19,23 +19,43 @@ namespace Fenletor.CalvaZa.Core.Capture.Profile
         {
             List<EncodingProfile> profiles = new List<EncodingProfile>();
 
-            // Profiles are read from the all-users application data folder. GetFiles throws
-            // DirectoryNotFoundException when that folder is missing.
+            // Profiles are read from the all-users application data folder, then from the per-user
+            // one where Save writes. A missing folder holds no profile.
             DirectoryInfo appFolder
                 = new DirectoryInfo(Path.Combine
                                         (Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
                                          , "Fenletor CalvaZa")
                                          , "profiles"));
+            DirectoryInfo userFolder
+                = new DirectoryInfo(Path.Combine
+                                        (Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
+                                         , "Fenletor CalvaZa")
+                                         , "profiles"));
+            List<FileInfo> files = new List<FileInfo>();
+            if (appFolder.Exists)
+            {
+                files.AddRange(appFolder.GetFiles("*.xml"));
+            }
+            if (userFolder.Exists)
+            {
+                files.AddRange(userFolder.GetFiles("*.xml"));
+            }
 
             // Files that fail to deserialize are skipped without notice.
-            foreach (FileInfo file in appFolder.GetFiles("*.xml"))
+            foreach (FileInfo file in files)
             {
                 try
                 {
                     XmlSerializer s = new XmlSerializer(typeof(EncodingProfile));
-                    EncodingProfile profile = s.Deserialize(new StreamReader(file.FullName)) as EncodingProfile;
-                    // Loaded profiles are marked not editable, so Save and Delete ignore them.
-                    profile.isEditable = false;
+                    EncodingProfile profile;
+                    // The file is closed once read, so that Delete can remove it.
+                    using (StreamReader reader = new StreamReader(file.FullName))
+                    {
+                        profile = s.Deserialize(reader) as EncodingProfile;
+                    }
+                    // The all-users profiles are marked not editable, so Save and Delete ignore
+                    // them; the user's own stay editable.
+                    profile.isEditable = file.DirectoryName == userFolder.FullName;
                     profiles.Add(profile);
                 }
                 catch (Exception) { }
@@ -46,7 +66,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Profile
 
         /// <summary>
         /// Does nothing for a profile that is not editable. Writes to the per-user application data
-        /// folder, which must already exist.
+        /// folder, created when missing.
         /// </summary>
         public void Save(EncodingProfile profile)
         {
@@ -62,6 +82,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Profile
                                         (Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
                                          , "Fenletor CalvaZa")
                                          , "profiles"));
+            appFolder.Create();
             FileInfo file = new FileInfo((Path.Combine(appFolder.FullName, profile.name)) + ".xml");
             // An existing file is never overwritten; a duplicate name throws
             // ProfileManagerException.
