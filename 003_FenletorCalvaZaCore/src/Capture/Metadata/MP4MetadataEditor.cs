@@ -120,27 +120,39 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
               else if(value is UInt16)
               {
                   type = WindowsMediaLib.AttrDataType.WORD;
+                  b = BitConverter.GetBytes((UInt16)value);
+                  valueLen = b.Length;
               }
               else if(value is UInt32)
               {
                    type = WindowsMediaLib.AttrDataType.DWORD;
+                   b = BitConverter.GetBytes((UInt32)value);
+                   valueLen = b.Length;
               }
               else if(value is UInt64)
               {
                   type = WindowsMediaLib.AttrDataType.QWORD;
+                  b = BitConverter.GetBytes((UInt64)value);
+                  valueLen = b.Length;
               }
               else if(value is Guid)
               {
                   type = WindowsMediaLib.AttrDataType.GUID;
-                  
+                  b = ((Guid)value).ToByteArray();
+                  valueLen = b.Length;
               }
               else if(value is bool)
               {
+                  // A BOOL attribute is 32 bits wide.
                   type = WindowsMediaLib.AttrDataType.BOOL;
+                  b = BitConverter.GetBytes((bool)value ? 1 : 0);
+                  valueLen = b.Length;
               }
               else // Everything else will be passed in as binary
               {
                   type = WindowsMediaLib.AttrDataType.BINARY;
+                  b = value as byte[];
+                  valueLen = b != null ? b.Length : 0;
               }
             try
             {
@@ -208,9 +220,10 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
          
 
         /// <summary>
-        /// A label is prefixed when the first two bytes form a byte-order mark. Bytes are read as
-        /// pairs with BitConverter.ToChar from offset 0, stopping before the last two terminator
-        /// bytes. For example, "Hi" plus its terminator is 6 bytes, read at offsets 0 and 2.
+        /// A label is prefixed when the first two bytes form a byte-order mark, which is then
+        /// skipped. Bytes are read as pairs, in the mark's byte order or else with
+        /// BitConverter.ToChar, stopping before the last two terminator bytes. For example, "Hi"
+        /// plus its terminator is 6 bytes, read at offsets 0 and 2.
         /// </summary>
         private string ConvertAttrToString(byte[] pbValue, short dwValueLen)
         {
@@ -224,27 +237,27 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             {
 
                 if (0xFE == Convert.ToInt16(pbValue[0])
-                     && 0xFF == Convert.ToInt16(pbValue[1]))  //UTF16 file - Little Endian format
+                     && 0xFF == Convert.ToInt16(pbValue[1]))  //UTF16 file - Big Endian format
                 {
                     //Wide (ASCII) string that uses 16 bits to represent each character.
-                    s = "UTF-16LE BOM+";
+                    s = "UTF-16BE BOM+";
 
                     if (4 <= dwValueLen)
                     {
-                        for (Int32 i = 0; i < pbValue.Length - 2; i += 2) s
-                            += Convert.ToString(BitConverter.ToChar(pbValue, i));
+                        for (Int32 i = 2; i < pbValue.Length - 2; i += 2) s
+                            += Convert.ToString((char)((pbValue[i] << 8) | pbValue[i + 1]));
 
                     }
 
                 }
                 else if (0xFF == Convert.ToInt16(pbValue[0])
-                     && 0xFE == Convert.ToInt16(pbValue[1])) //UTF16 file - Big Endian format
+                     && 0xFE == Convert.ToInt16(pbValue[1])) //UTF16 file - Little Endian format
                 {
                     //Wide (ASCII) string that uses 16 bits to represent each character.
-                    s = "UTF-16BE BOM+";
+                    s = "UTF-16LE BOM+";
                     if (4 <= dwValueLen)
                     {
-                        for (Int32 i = 0; i < pbValue.Length - 2; i += 2) 
+                        for (Int32 i = 2; i < pbValue.Length - 2; i += 2) 
                             s+= Convert.ToString(BitConverter.ToChar(pbValue, i));
                     }
                 }

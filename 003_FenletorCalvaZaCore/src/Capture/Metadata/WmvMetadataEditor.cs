@@ -24,28 +24,34 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             metaEditor.Open(@filename);
             headerInfo = metaEditor as IWMHeaderInfo3;
 
-            object value;
-            value = GetValue("Title");
-            // A missing attribute comes back as null and is stored as an empty string; Save treats
-            // an empty string as "not set" and skips writing it.
-            this.Title = value != null ? value as String : "";
+            try
+            {
+                object value;
+                value = GetValue("Title");
+                // A missing attribute comes back as null and is stored as an empty string; Save treats
+                // an empty string as "not set" and skips writing it.
+                this.Title = value != null ? value as String : "";
 			
-            value = GetValue("WM/EncodedBy");
-			this.EncodedBy = value != null ? value as String : "";
+                value = GetValue("WM/EncodedBy");
+				this.EncodedBy = value != null ? value as String : "";
 
-            value = GetValue("WM/EncodingTime");
-			// The encoding time is stored as a Windows file time; when absent, DateTime.MaxValue
-			// marks it as unknown, and Save skips that value.
-			this.CreationDate = value != null ? DateTime.FromFileTime((Int64)value) : DateTime.MaxValue;
+                value = GetValue("WM/EncodingTime");
+				// The encoding time is stored as a Windows file time; when absent, DateTime.MaxValue
+				// marks it as unknown, and Save skips that value.
+				this.CreationDate = value != null ? DateTime.FromFileTime((Int64)value) : DateTime.MaxValue;
 			
-			// Duration is cast without a null check, so a file with no Duration attribute makes
-			// this cast throw and the editor is never closed.
-			Int64 d = (Int64)GetValue("Duration");
-			// The raw value is in 100-nanosecond units, so dividing by 10,000,000 gives whole
-			// seconds, e.g. 1,234,567,890 becomes 123.
-			duration = d / 10000000; // Remove ms
-
-            metaEditor.Close();
+				// A file with no Duration attribute has a duration of 0.
+				value = GetValue("Duration");
+				Int64 d = value != null ? (Int64)value : 0;
+				// The raw value is in 100-nanosecond units, so dividing by 10,000,000 gives whole
+				// seconds, e.g. 1,234,567,890 becomes 123.
+				duration = d / 10000000; // Remove ms
+            }
+            finally
+            {
+                // The editor is closed even when a read fails, so the file is not kept locked.
+                metaEditor.Close();
+            }
 		}
 
 
@@ -211,27 +217,27 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             }
             else if ((0xfe == System.Convert.ToInt16(pbValue[0])) && (0xff == System.Convert.ToInt16(pbValue[1])))
             {
-                convertedString = "UTF-16LE BOM+";
-
-                if (4 <= dwValueLen)
-                {// contains something other than BOM
-
-                    // The loop stops two bytes before the end so the trailing null terminator is
-                    // not added to the result.
-                    for (int i = 0; i < pbValue.Length - 2; i = i + 2)
-                    {
-                        convertedString = convertedString + System.Convert.ToString(System.BitConverter.ToChar(pbValue, i));
-                    }
-                }
-            }
-            else if ((0xff == System.Convert.ToInt16(pbValue[0])) && (0xfe == System.Convert.ToInt16(pbValue[1])))
-            {
                 convertedString = "UTF-16BE BOM+";
 
                 if (4 <= dwValueLen)
                 {// contains something other than BOM
 
-                    for (int i = 0; i < pbValue.Length - 2; i = i + 2)
+                    // The loop starts after the mark and stops two bytes before the end so the
+                    // trailing null terminator is not added to the result; each pair is big-endian.
+                    for (int i = 2; i < pbValue.Length - 2; i = i + 2)
+                    {
+                        convertedString = convertedString + System.Convert.ToString((char)((pbValue[i] << 8) | pbValue[i + 1]));
+                    }
+                }
+            }
+            else if ((0xff == System.Convert.ToInt16(pbValue[0])) && (0xfe == System.Convert.ToInt16(pbValue[1])))
+            {
+                convertedString = "UTF-16LE BOM+";
+
+                if (4 <= dwValueLen)
+                {// contains something other than BOM
+
+                    for (int i = 2; i < pbValue.Length - 2; i = i + 2)
                     {
                         convertedString = convertedString + System.Convert.ToString(System.BitConverter.ToChar(pbValue, i));
                     }
