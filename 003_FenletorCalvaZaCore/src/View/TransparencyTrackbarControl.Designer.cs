@@ -227,7 +227,7 @@ namespace Fenletor.CalvaZa.Core.View
             {
                 picSlider.Left = leftmargin;
             }
-            else if (delta > 0 && picSlider.Left + picSlider.Width + delta >= this.Width - rightmargin - picSlider.Width)
+            else if (delta > 0 && picSlider.Left + delta >= this.Width - rightmargin - picSlider.Width)
             {
                 picSlider.Left = this.Width - picSlider.Width - rightmargin;
             }
@@ -247,8 +247,8 @@ namespace Fenletor.CalvaZa.Core.View
 		private void CalculateSliderValue() {
 			int realmax = this.Width - picSlider.Width - leftmargin-rightmargin;
 			float ratio = (float)(picSlider.Left - leftmargin) / realmax;
-			int mid = Convert.ToInt32(ratio*( Math.Abs(_maxValue) - Math.Abs(_minValue))) + _minValue ;
-			_value = _maxValue >= 0 ? mid : _maxValue + mid;
+			int mid = Convert.ToInt32(ratio*(_maxValue - _minValue)) + _minValue ;
+			_value = mid;
             if (ValueChanged != null) { ValueChanged(this, new EventArgs()); };
 		}
         
