@@ -1,12 +1,15 @@
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using Fenletor.Controls;
 using Fenletor.CalvaZa.Core.View;
 
 namespace Fenletor.CalvaZa.Tests
 {
     /// <summary>
-    /// The drawn controls of the dialogs: the transparency slider.
+    /// The drawn controls of the dialogs: the transparency slider and the volume meter of the
+    /// capture test (job 13).
     /// </summary>
     public class ControlsTests
     {
@@ -37,6 +40,19 @@ namespace Fenletor.CalvaZa.Tests
                 Raise(slider, "OnMouseMove", 8 + 35);
                 Assert.Equal(195, slider.Left);
                 Assert.Equal(88, trackbar.Value);
+            }
+        }
+
+        [Fact]
+        public void AudioMeterDrawsAtAnyWidth()
+        {
+            using (AudioMeter meter = new AudioMeter())
+            using (Bitmap bitmap = new Bitmap(17, 105))
+            {
+                meter.Width = 4;
+                meter.Volume = 16384;
+                meter.DrawToBitmap(bitmap, new Rectangle(0, 0, 4, 105));
+                Assert.Equal(Color.FromArgb(50, 150, 50).ToArgb(), bitmap.GetPixel(1, 100).ToArgb());
             }
         }
     }

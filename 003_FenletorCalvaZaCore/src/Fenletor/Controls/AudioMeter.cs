@@ -175,7 +175,8 @@ namespace Fenletor.Controls
         {
             this.blockWidth = this.Size.Width;
             // At the default 17x105 size: 51 / 14 = 3 px per block, giving 105 / 3 = 35 blocks.
-            this.blockHeight = 3 * this.blockWidth / 14;
+            // At least 1 px, so a width below 5 px does not divide by zero below.
+            this.blockHeight = Math.Max(1, 3 * this.blockWidth / 14);
             this.blockCount = this.Size.Height / (this.blockHeight + this.blockMargin);
             // At least one block, so later divisions by blockCount never hit zero.
             this.blockCount = this.blockCount == 0 ? 1 : this.blockCount;
