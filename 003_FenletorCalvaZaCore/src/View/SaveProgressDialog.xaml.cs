@@ -170,16 +170,17 @@ namespace Fenletor.CalvaZa.Core.View
             {
                 lblPercent.Visibility = Visibility.Hidden;
                 lblStep.Visibility = Visibility.Visible;
-                // Only split and merge update the step text; in other steps the label set by
-                // ChangeStep stays.
+                // Only split and merge update the step text and show the percent; in other steps
+                // the label set by ChangeStep stays.
                 switch (currentStep)
                 {
                     case Step.MediaManagement_SplitMedia:
+                        lblPercent.Visibility = Visibility.Visible;
                         lblStep.Content = Messages.SaveProgressStep + step;
                         lblPercent.Content = percent + "%";
                         break;
                     case Step.MediaManagement_MergeMedia:
-                        lblPercent.Visibility = Visibility.Hidden;
+                        lblPercent.Visibility = Visibility.Visible;
                         // Merging is always shown as one step, whatever step count arrives.
                         lblStep.Content = Messages.SaveProgressStep + "1/1";
                         lblPercent.Content = percent + "%";
@@ -227,11 +228,13 @@ namespace Fenletor.CalvaZa.Core.View
             e.Cancel = !hasToClose;
         }
         /// <summary>
-        /// The window has no title bar, so a press anywhere on it drags it.
+        /// The window has no title bar, so a left press anywhere on it drags it.
         /// </summary>
         private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            this.DragMove();
+            // DragMove throws unless the left button is down.
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
         #endregion
     }
