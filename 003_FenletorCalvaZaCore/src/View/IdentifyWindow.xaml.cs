@@ -34,6 +34,8 @@ namespace Fenletor.CalvaZa.Core.View
 
         public void Each_Tick(object o, EventArgs sender)
         {
+            // Stopped, or the dispatcher keeps the timer and the closed window alive.
+            ((DispatcherTimer)o).Stop();
             Close();
           
         }
