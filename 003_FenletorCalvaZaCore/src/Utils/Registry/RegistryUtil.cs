@@ -58,18 +58,21 @@ namespace Fenletor.CalvaZa.Core.Utils.Registry
             RegistryKey rkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path32);
             if (rkey == null)
             rkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path64);
-            if (rkey != null && rkey.GetValue("DirPath")!=null)
+            using (rkey)
             {
-                // Plain concatenation, so DirPath must already end with a separator for the file
-                // to be found.
-                string pluginsPath = rkey.GetValue("DirPath").ToString() + applicationName;
-                FileInfo file = new FileInfo(pluginsPath);
-                // A key with DirPath but no such file counts as not found, and localPath stays
-                // unchanged.
-                if (file.Exists)
+                if (rkey != null && rkey.GetValue("DirPath")!=null)
                 {
-                    localPath = pluginsPath;
-                    return true;
+                    // Plain concatenation, so DirPath must already end with a separator for the file
+                    // to be found.
+                    string pluginsPath = rkey.GetValue("DirPath").ToString() + applicationName;
+                    FileInfo file = new FileInfo(pluginsPath);
+                    // A key with DirPath but no such file counts as not found, and localPath stays
+                    // unchanged.
+                    if (file.Exists)
+                    {
+                        localPath = pluginsPath;
+                        return true;
+                    }
                 }
             }
             return false;
