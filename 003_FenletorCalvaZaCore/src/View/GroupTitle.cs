@@ -81,8 +81,9 @@ namespace Fenletor.CalvaZa.Core.View
 					//
 					// Paint left
 					//
-					g.DrawString(title,
-						Font, new SolidBrush(ForeColor), padding, LeftMargin);
+					using (SolidBrush brush = new SolidBrush(ForeColor))
+						g.DrawString(title,
+							Font, brush, padding, LeftMargin);
 					//
 					// Paint right
 					//
@@ -90,11 +91,12 @@ namespace Fenletor.CalvaZa.Core.View
 					// The rule starts 3 px past the measured title plus the left padding and stops
 					// two paddings short of the right edge. A 50 px title gives x from 63 to Width
 					// - 20.
-					g.DrawLine(new Pen(new SolidBrush(SystemColors.ButtonShadow)),
-						ts.Width + 3 + padding,
-						this.Height / 2,
-						this.Width - padding * 2,
-						this.Height / 2);
+					using (Pen pen = new Pen(SystemColors.ButtonShadow))
+						g.DrawLine(pen,
+							ts.Width + 3 + padding,
+							this.Height / 2,
+							this.Width - padding * 2,
+							this.Height / 2);
 					break;
 				case GroupTitle.TitleStyle.Office2003Subtitle:
 					//
@@ -110,19 +112,21 @@ namespace Fenletor.CalvaZa.Core.View
 					//
 					// Paint left
 					//
-					g.DrawString(title,
-						Font, new SolidBrush(ForeColor), 0, LeftMargin);
+					using (SolidBrush brush = new SolidBrush(ForeColor))
+						g.DrawString(title,
+							Font, brush, 0, LeftMargin);
 					//
 					// Paint right
 					//
 					SizeF ts1 = g.MeasureString(title, Font);
 					// The subtitle text sits at x = 0, so the rule starts just 3 px after it and
 					// stops one padding short of the right edge.
-					g.DrawLine(new Pen(new SolidBrush(SystemColors.ButtonShadow)),
-						ts1.Width + 3,
-						this.Height / 2,
-						this.Width - padding,
-						this.Height / 2);
+					using (Pen pen = new Pen(SystemColors.ButtonShadow))
+						g.DrawLine(pen,
+							ts1.Width + 3,
+							this.Height / 2,
+							this.Width - padding,
+							this.Height / 2);
 					break;
 				case GroupTitle.TitleStyle.Office2007Title:
 					//
@@ -144,19 +148,24 @@ namespace Fenletor.CalvaZa.Core.View
 					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
 					// Four 1 px rows, from Height - 3 down to Height, form the shaded underline.
 					// The text below is raised 4 px to clear them.
-					g.DrawLine(new Pen(new SolidBrush(topLine), 1), 0, this.Height - 3,
-						this.Width, this.Height - 3);
-					g.DrawLine(new Pen(new SolidBrush(center), 1), 0, this.Height - 2,
-						this.Width, this.Height - 2);
-					g.DrawLine(new Pen(new SolidBrush(bottomLine), 1), 0, this.Height - 1,
-						this.Width, this.Height - 1);
-					g.DrawLine(new Pen(new SolidBrush(shadowLine), 1), 0, this.Height,
-						this.Width, this.Height);
+					using (Pen pen = new Pen(topLine, 1))
+						g.DrawLine(pen, 0, this.Height - 3,
+							this.Width, this.Height - 3);
+					using (Pen pen = new Pen(center, 1))
+						g.DrawLine(pen, 0, this.Height - 2,
+							this.Width, this.Height - 2);
+					using (Pen pen = new Pen(bottomLine, 1))
+						g.DrawLine(pen, 0, this.Height - 1,
+							this.Width, this.Height - 1);
+					using (Pen pen = new Pen(shadowLine, 1))
+						g.DrawLine(pen, 0, this.Height,
+							this.Width, this.Height);
 					//
 					// Paint text
 					//
-					g.DrawString(title, this.Font,
-						new SolidBrush(this.ForeColor), padding, LeftMargin - 4);
+					using (SolidBrush brush = new SolidBrush(this.ForeColor))
+						g.DrawString(title, this.Font,
+							brush, padding, LeftMargin - 4);
 					break;
 				case GroupTitle.TitleStyle.Office2007Subtitle:
 					//
@@ -176,15 +185,18 @@ namespace Fenletor.CalvaZa.Core.View
 					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
 					// Two 1 px rows form the subtitle underline. The text is raised 2 px to clear
 					// them.
-					g.DrawLine(new Pen(new SolidBrush(topLine1), 1),
-						0, this.Height - 1, this.Width, this.Height - 1);
-					g.DrawLine(new Pen(new SolidBrush(bottomLine1), 1),
-						0, this.Height, this.Width, this.Height);
+					using (Pen pen = new Pen(topLine1, 1))
+						g.DrawLine(pen,
+							0, this.Height - 1, this.Width, this.Height - 1);
+					using (Pen pen = new Pen(bottomLine1, 1))
+						g.DrawLine(pen,
+							0, this.Height, this.Width, this.Height);
 					//
 					// Paint text
 					//
-					g.DrawString(title, this.Font, new SolidBrush(this.ForeColor),
-						padding, LeftMargin - 2);
+					using (SolidBrush brush = new SolidBrush(this.ForeColor))
+						g.DrawString(title, this.Font, brush,
+							padding, LeftMargin - 2);
 					break;
 				// An enum can hold values outside its members, and those paint nothing.
 				default:

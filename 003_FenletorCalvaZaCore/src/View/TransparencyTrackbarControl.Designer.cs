@@ -190,9 +190,13 @@ namespace Fenletor.CalvaZa.Core.View
             Graphics g = e.Graphics;
             
             this.BackColor = Color.Transparent;
-            g.DrawLine(new Pen(Color.White,2), new Point(leftmargin, yMiddle), new Point(this.Size.Width-rightmargin, yMiddle));
-            g.DrawImage(global::Fenletor.CalvaZa.Resources.Properties.Resources.remove, 0, yMiddle-imgSize/2, imgSize, imgSize);
-            g.DrawImage(global::Fenletor.CalvaZa.Resources.Properties.Resources.add, this.Size.Width-imgSize, yMiddle - imgSize / 2, 16, 16); 
+            using (Pen pen = new Pen(Color.White,2))
+                g.DrawLine(pen, new Point(leftmargin, yMiddle), new Point(this.Size.Width-rightmargin, yMiddle));
+            // Each read of a resource image makes a new bitmap.
+            using (Image remove = global::Fenletor.CalvaZa.Resources.Properties.Resources.remove)
+                g.DrawImage(remove, 0, yMiddle-imgSize/2, imgSize, imgSize);
+            using (Image add = global::Fenletor.CalvaZa.Resources.Properties.Resources.add)
+                g.DrawImage(add, this.Size.Width-imgSize, yMiddle - imgSize / 2, 16, 16); 
         }
         #endregion
 

@@ -193,7 +193,8 @@ namespace Fenletor.Controls
                 // Peak is tested first so the red marker also shows inside the lit range.
                 if (showPeakVolume && i == peakBlockLevel)
                 {
-                    graph.FillRectangle(new SolidBrush(Color.FromArgb(255, 0, 0)), new Rectangle(0, drawLocation, this.blockWidth, this.blockHeight));
+                    using (SolidBrush peakBrush = new SolidBrush(Color.FromArgb(255, 0, 0)))
+                        graph.FillRectangle(peakBrush, new Rectangle(0, drawLocation, this.blockWidth, this.blockHeight));
                 }
                 else if (i > blockLevel)
                 {
@@ -202,10 +203,12 @@ namespace Fenletor.Controls
                 else
                 {
                     gValue = greenValueMin + i * greenValueIncrement;
-                    graph.FillRectangle(new SolidBrush(Color.FromArgb(50, gValue, 50)), new Rectangle(0, drawLocation, this.blockWidth, this.blockHeight));
+                    using (SolidBrush levelBrush = new SolidBrush(Color.FromArgb(50, gValue, 50)))
+                        graph.FillRectangle(levelBrush, new Rectangle(0, drawLocation, this.blockWidth, this.blockHeight));
                 }
                 drawLocation -= this.blockHeight + this.blockMargin;
             }
+            backBrush.Dispose();
         }
 
         private void AudioMeter_Resize(object sender, EventArgs e)

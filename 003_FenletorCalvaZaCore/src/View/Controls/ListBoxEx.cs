@@ -38,7 +38,8 @@ namespace Fenletor.CalvaZa.Core.View.Controls
             currentContext = BufferedGraphicsManager.Current;
             // The buffer is sized to the display rectangle at construction, so it does not follow
             // later resizes.
-            myBuffer = currentContext.Allocate(this.CreateGraphics(), this.DisplayRectangle);
+            using (Graphics graphics = this.CreateGraphics())
+                myBuffer = currentContext.Allocate(graphics, this.DisplayRectangle);
         }
         #endregion
 
@@ -71,8 +72,10 @@ namespace Fenletor.CalvaZa.Core.View.Controls
                 e.DrawBackground();
                 // Two one-pixel lines in slightly different greys, one row apart, give the
                 // separator its etched look.
-                e.Graphics.DrawLine(new Pen(Color.FromArgb(221, 231, 238), 1), 5, e.Bounds.Top + 2, e.Bounds.Width - 5, e.Bounds.Top + 2);
-                e.Graphics.DrawLine(new Pen(Color.FromArgb(197, 197, 197), 1), 5, e.Bounds.Top + 3, e.Bounds.Width - 5, e.Bounds.Top + 3);
+                using (Pen pen = new Pen(Color.FromArgb(221, 231, 238), 1))
+                    e.Graphics.DrawLine(pen, 5, e.Bounds.Top + 2, e.Bounds.Width - 5, e.Bounds.Top + 2);
+                using (Pen pen = new Pen(Color.FromArgb(197, 197, 197), 1))
+                    e.Graphics.DrawLine(pen, 5, e.Bounds.Top + 3, e.Bounds.Width - 5, e.Bounds.Top + 3);
                 return;
             }
 
@@ -106,6 +109,7 @@ namespace Fenletor.CalvaZa.Core.View.Controls
                 backImage = this.selectedBitmap;
                 // White text stays readable on the selection bitmap whatever the item's usual fore
                 // color.
+                brush.Dispose();
                 brush = Brushes.White;
 
             }
@@ -124,6 +128,8 @@ namespace Fenletor.CalvaZa.Core.View.Controls
             // Text starts 5 pixels in and is centred vertically: with a 22 pixel row and a 16
             // pixel text height it starts 3 pixels below the row top.
             graphics.DrawString(itemText, e.Font, brush, 5, e.Bounds.Top + (e.Bounds.Height - sf.Height) / 2);
+            if (brush != Brushes.White)
+                brush.Dispose();
 
 
             e.DrawFocusRectangle();
@@ -146,6 +152,11 @@ namespace Fenletor.CalvaZa.Core.View.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                myBuffer.Dispose();
+                selectedBitmap.Dispose();
             }
             base.Dispose(disposing);
         }
