@@ -146,20 +146,20 @@ namespace Fenletor.CalvaZa.Core.View
 					Color shadowLine = Color.FromArgb(0XF3, 0XF3, 0XF3);
 
 					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
-					// Four 1 px rows, from Height - 3 down to Height, form the shaded underline.
-					// The text below is raised 4 px to clear them.
+					// Four 1 px rows, from Height - 4 down to Height - 1, the last row of the control,
+					// form the shaded underline. The text below is raised 4 px to clear them.
 					using (Pen pen = new Pen(topLine, 1))
+						g.DrawLine(pen, 0, this.Height - 4,
+							this.Width, this.Height - 4);
+					using (Pen pen = new Pen(center, 1))
 						g.DrawLine(pen, 0, this.Height - 3,
 							this.Width, this.Height - 3);
-					using (Pen pen = new Pen(center, 1))
+					using (Pen pen = new Pen(bottomLine, 1))
 						g.DrawLine(pen, 0, this.Height - 2,
 							this.Width, this.Height - 2);
-					using (Pen pen = new Pen(bottomLine, 1))
+					using (Pen pen = new Pen(shadowLine, 1))
 						g.DrawLine(pen, 0, this.Height - 1,
 							this.Width, this.Height - 1);
-					using (Pen pen = new Pen(shadowLine, 1))
-						g.DrawLine(pen, 0, this.Height,
-							this.Width, this.Height);
 					//
 					// Paint text
 					//
@@ -183,14 +183,14 @@ namespace Fenletor.CalvaZa.Core.View
 					Color bottomLine1 = Color.FromArgb(0XD9, 0XD9, 0xD9);
 
 					this.BorderStyle = System.Windows.Forms.BorderStyle.None;
-					// Two 1 px rows form the subtitle underline. The text is raised 2 px to clear
-					// them.
+					// Two 1 px rows, the last two of the control, form the subtitle underline. The
+					// text is raised 2 px to clear them.
 					using (Pen pen = new Pen(topLine1, 1))
 						g.DrawLine(pen,
-							0, this.Height - 1, this.Width, this.Height - 1);
+							0, this.Height - 2, this.Width, this.Height - 2);
 					using (Pen pen = new Pen(bottomLine1, 1))
 						g.DrawLine(pen,
-							0, this.Height, this.Width, this.Height);
+							0, this.Height - 1, this.Width, this.Height - 1);
 					//
 					// Paint text
 					//
