@@ -190,9 +190,13 @@ namespace Fenletor.CalvaZa.Core.View
             Graphics g = e.Graphics;
             
             this.BackColor = Color.Transparent;
-            g.DrawLine(new Pen(Color.White,2), new Point(leftmargin, yMiddle), new Point(this.Size.Width-rightmargin, yMiddle));
-            g.DrawImage(global::Fenletor.CalvaZa.Resources.Properties.Resources.remove, 0, yMiddle-imgSize/2, imgSize, imgSize);
-            g.DrawImage(global::Fenletor.CalvaZa.Resources.Properties.Resources.add, this.Size.Width-imgSize, yMiddle - imgSize / 2, 16, 16); 
+            using (Pen pen = new Pen(Color.White,2))
+                g.DrawLine(pen, new Point(leftmargin, yMiddle), new Point(this.Size.Width-rightmargin, yMiddle));
+            // Each read of a resource image makes a new bitmap.
+            using (Image remove = global::Fenletor.CalvaZa.Resources.Properties.Resources.remove)
+                g.DrawImage(remove, 0, yMiddle-imgSize/2, imgSize, imgSize);
+            using (Image add = global::Fenletor.CalvaZa.Resources.Properties.Resources.add)
+                g.DrawImage(add, this.Size.Width-imgSize, yMiddle - imgSize / 2, 16, 16); 
         }
         #endregion
 
@@ -227,7 +231,7 @@ namespace Fenletor.CalvaZa.Core.View
             {
                 picSlider.Left = leftmargin;
             }
-            else if (delta > 0 && picSlider.Left + picSlider.Width + delta >= this.Width - rightmargin - picSlider.Width)
+            else if (delta > 0 && picSlider.Left + delta >= this.Width - rightmargin - picSlider.Width)
             {
                 picSlider.Left = this.Width - picSlider.Width - rightmargin;
             }
@@ -247,8 +251,8 @@ namespace Fenletor.CalvaZa.Core.View
 		private void CalculateSliderValue() {
 			int realmax = this.Width - picSlider.Width - leftmargin-rightmargin;
 			float ratio = (float)(picSlider.Left - leftmargin) / realmax;
-			int mid = Convert.ToInt32(ratio*( Math.Abs(_maxValue) - Math.Abs(_minValue))) + _minValue ;
-			_value = _maxValue >= 0 ? mid : _maxValue + mid;
+			int mid = Convert.ToInt32(ratio*(_maxValue - _minValue)) + _minValue ;
+			_value = mid;
             if (ValueChanged != null) { ValueChanged(this, new EventArgs()); };
 		}
         

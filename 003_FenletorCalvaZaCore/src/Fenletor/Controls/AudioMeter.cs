@@ -175,7 +175,8 @@ namespace Fenletor.Controls
         {
             this.blockWidth = this.Size.Width;
             // At the default 17x105 size: 51 / 14 = 3 px per block, giving 105 / 3 = 35 blocks.
-            this.blockHeight = 3 * this.blockWidth / 14;
+            // At least 1 px, so a width below 5 px does not divide by zero below.
+            this.blockHeight = Math.Max(1, 3 * this.blockWidth / 14);
             this.blockCount = this.Size.Height / (this.blockHeight + this.blockMargin);
             // At least one block, so later divisions by blockCount never hit zero.
             this.blockCount = this.blockCount == 0 ? 1 : this.blockCount;
@@ -192,7 +193,8 @@ namespace Fenletor.Controls
                 // Peak is tested first so the red marker also shows inside the lit range.
                 if (showPeakVolume && i == peakBlockLevel)
                 {
-                    graph.FillRectangle(new SolidBrush(Color.FromArgb(255, 0, 0)), new Rectangle(0, drawLocation, this.blockWidth, this.blockHeight));
+                    using (SolidBrush peakBrush = new SolidBrush(Color.FromArgb(255, 0, 0)))
+                        graph.FillRectangle(peakBrush, new Rectangle(0, drawLocation, this.blockWidth, this.blockHeight));
                 }
                 else if (i > blockLevel)
                 {
@@ -201,10 +203,12 @@ namespace Fenletor.Controls
                 else
                 {
                     gValue = greenValueMin + i * greenValueIncrement;
-                    graph.FillRectangle(new SolidBrush(Color.FromArgb(50, gValue, 50)), new Rectangle(0, drawLocation, this.blockWidth, this.blockHeight));
+                    using (SolidBrush levelBrush = new SolidBrush(Color.FromArgb(50, gValue, 50)))
+                        graph.FillRectangle(levelBrush, new Rectangle(0, drawLocation, this.blockWidth, this.blockHeight));
                 }
                 drawLocation -= this.blockHeight + this.blockMargin;
             }
+            backBrush.Dispose();
         }
 
         private void AudioMeter_Resize(object sender, EventArgs e)
