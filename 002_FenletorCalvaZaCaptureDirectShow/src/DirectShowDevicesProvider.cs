@@ -64,9 +64,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 					Trace.WriteLine("Add video device =>" + filter.Name + " to video devices list", "INFO");
 					videoDevices.Add(new DirectShowVideoDevice(filter));
 					Trace.WriteLine("Add video device =>" + filter.Name + " to video devices list done", "INFO");
-				} catch (IOException e) {
-					Trace.WriteLine("Unable to wrap the following video device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
-				} catch (COMException e) {
+				} catch (Exception e) when (e is IOException || e is COMException) {
 					Trace.WriteLine("Unable to wrap the following video device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
 				}
 			}
@@ -103,10 +101,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 				try {
                     Trace.WriteLine("GetAudioDevices add " + filter.Name, "INFO");
 					audioDevices.Add(new DirectShowAudioDevice(filter));
-				} catch (IOException e) {
+				} catch (Exception e) when (e is IOException || e is COMException) {
 					Trace.WriteLine("Unable to wrap the following audio device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
-				} catch (COMException e) {
-					Trace.WriteLine("Unable to wrap the following audio device into a DirectShowAudioDevice: " + filter.Name + ". " + e.Message, "WARNING");
 				}
 			}
             Trace.WriteLine("Exit GetAudioDevices()", "INFO");
@@ -133,9 +129,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 					try {
                         Trace.WriteLine("GetDefaultVideoDevice DirectShowVideoDevice=" + filter, "ERROR");
 						return new DirectShowVideoDevice(filter);
-					} catch (IOException e) {
-						Trace.WriteLine("Unable to wrap the following video device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
-					} catch (COMException e) {
+					} catch (Exception e) when (e is IOException || e is COMException) {
 						Trace.WriteLine("Unable to wrap the following video device into a DirectShowVideoDevice: " + filter.Name + ". " + e.Message, "WARNING");
 					}
 				}
@@ -162,9 +156,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 				{
 					try {
 						return new DirectShowAudioDevice(filter);
-					} catch (IOException e) {
-						Trace.WriteLine("Unable to wrap the following audio device into a DirectShowAudioDevice: " + filter.Name + ". " + e.Message, "WARNING");
-					} catch (COMException e) {
+					} catch (Exception e) when (e is IOException || e is COMException) {
 						Trace.WriteLine("Unable to wrap the following audio device into a DirectShowAudioDevice: " + filter.Name + ". " + e.Message, "WARNING");
 					}
 				}
