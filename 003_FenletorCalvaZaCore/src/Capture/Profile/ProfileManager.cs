@@ -21,16 +21,8 @@ namespace Fenletor.CalvaZa.Core.Capture.Profile
 
             // Profiles are read from the all-users application data folder, then from the per-user
             // one where Save writes. A missing folder holds no profile.
-            DirectoryInfo appFolder
-                = new DirectoryInfo(Path.Combine
-                                        (Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
-                                         , "Fenletor CalvaZa")
-                                         , "profiles"));
-            DirectoryInfo userFolder
-                = new DirectoryInfo(Path.Combine
-                                        (Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
-                                         , "Fenletor CalvaZa")
-                                         , "profiles"));
+            DirectoryInfo appFolder = GetProfilesFolder(Environment.SpecialFolder.CommonApplicationData);
+            DirectoryInfo userFolder = GetProfilesFolder(Environment.SpecialFolder.ApplicationData);
             List<FileInfo> files = new List<FileInfo>();
             if (appFolder.Exists)
             {
@@ -77,11 +69,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Profile
 
             List<EncodingProfile> profiles = new List<EncodingProfile>();
 
-            DirectoryInfo appFolder
-                = new DirectoryInfo(Path.Combine
-                                        (Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
-                                         , "Fenletor CalvaZa")
-                                         , "profiles"));
+            DirectoryInfo appFolder = GetProfilesFolder(Environment.SpecialFolder.ApplicationData);
             appFolder.Create();
             FileInfo file = new FileInfo((Path.Combine(appFolder.FullName, profile.name)) + ".xml");
             // An existing file is never overwritten; a duplicate name throws
@@ -107,16 +95,24 @@ namespace Fenletor.CalvaZa.Core.Capture.Profile
             {
                 return;
             }
-            DirectoryInfo appFolder
-                        = new DirectoryInfo(Path.Combine
-                                                (Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)
-                                                 , "Fenletor CalvaZa")
-                                                 , "profiles"));
+            DirectoryInfo appFolder = GetProfilesFolder(Environment.SpecialFolder.ApplicationData);
             FileInfo file = new FileInfo((Path.Combine(appFolder.FullName, profile.name)) + ".xml");
             if (file.Exists)
             {
                 file.Delete();
             }
+        }
+
+        /// <summary>
+        /// The profiles folder under the given application data folder: the all-users one or the
+        /// per-user one.
+        /// </summary>
+        private static DirectoryInfo GetProfilesFolder(Environment.SpecialFolder applicationData)
+        {
+            return new DirectoryInfo(Path.Combine
+                                        (Path.Combine(Environment.GetFolderPath(applicationData)
+                                         , "Fenletor CalvaZa")
+                                         , "profiles"));
         }
     }
 }
