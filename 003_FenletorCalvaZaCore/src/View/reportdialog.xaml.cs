@@ -146,18 +146,9 @@ namespace Fenletor.CalvaZa.Core.View
                         }));
                     }
                 }
-                catch (System.Net.WebException e)
+                catch (Exception e) when (e is System.Net.WebException || e is IOException)
                 {
                     Trace.WriteLine("Failed to send the report\n "+e, "ERROR");
-                    Dispatcher.Invoke(new MethodInvoker(() =>
-                    {
-                        Errors.ShowError(e.Message);
-                    }));
-                    return;
-                }
-                catch (IOException e)
-                {
-                    Trace.WriteLine("Failed to create the log archive\n " + e, "ERROR");
                     Dispatcher.Invoke(new MethodInvoker(() =>
                     {
                         Errors.ShowError(e.Message);
