@@ -28,7 +28,7 @@ namespace Fenletor.CalvaZa.Office2007
             InitializeComponent();
         }
 
-        private void Ribbon1_Load(object sender, RibbonUIEventArgs e)
+        private void Ribbon_Load(object sender, RibbonUIEventArgs e)
         {
             // These three subscriptions let the add-in drive the ribbon's state. They are never
             // removed, so the add-in holds a reference to this ribbon for its lifetime.
@@ -284,7 +284,7 @@ namespace Fenletor.CalvaZa.Office2007
             this.Name = "Ribbon";
             this.RibbonType = "Microsoft.PowerPoint.Presentation";
             this.Tabs.Add(this.tabTimecoder);
-            this.Load += new System.EventHandler<Microsoft.Office.Tools.Ribbon.RibbonUIEventArgs>(this.Ribbon1_Load);
+            this.Load += new System.EventHandler<Microsoft.Office.Tools.Ribbon.RibbonUIEventArgs>(this.Ribbon_Load);
             this.tabTimecoder.ResumeLayout(false);
             this.tabTimecoder.PerformLayout();
             this.grpRecord.ResumeLayout(false);
@@ -379,9 +379,9 @@ namespace Fenletor.CalvaZa.Office2007
         /// buttons even when no capture device is set. A state outside these cases leaves the
         /// controls unchanged.
         /// </summary>
-        public void ribbon_SetButtonsState(TimecoderAddIn.ButtonsStates s)
+        public void ribbon_SetButtonsState(TimecoderAddIn.ButtonsStates state)
         {
-            switch (s)
+            switch (state)
             {
                 case TimecoderAddIn.ButtonsStates.AddInNotActivated:
                     btnRecordVideo.Enabled = false;
@@ -522,7 +522,7 @@ namespace Fenletor.CalvaZa.Office2007
         {
             Setting settings = TimecoderAddIn.GetInstance().settings;
 
-            if (settings.internalSettings.CaptureMedia && (object)TimecoderAddIn.GetInstance().FeedbackWindow != null)
+            if (settings.internalSettings.CaptureMedia && TimecoderAddIn.GetInstance().FeedbackWindow != null)
             {
                 Globals.Office2007AddIn.CalvaZa.UpdateCapture();
                 TimecoderAddIn.GetInstance().ShowFeedbackWindow(true);
@@ -533,7 +533,7 @@ namespace Fenletor.CalvaZa.Office2007
 
             // The && binds tighter than ||, so this reads as (no capture and no import) or no
             // transcript window.
-            if (!settings.internalSettings.CaptureMedia && !settings.internalSettings.ImportMedia || (object)TimecoderAddIn.GetInstance().TranscriptWindow == null)
+            if (!settings.internalSettings.CaptureMedia && !settings.internalSettings.ImportMedia || TimecoderAddIn.GetInstance().TranscriptWindow == null)
                 TimecoderAddIn.GetInstance().ShowTranscriptWindow(false);
         }
 
