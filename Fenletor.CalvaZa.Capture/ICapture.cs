@@ -15,7 +15,7 @@ namespace Fenletor.CalvaZa.Capture
         /// <summary>
         /// Receives a block of audio samples and a buffer length for that block.
         /// </summary>
-        public delegate void AudioFrame(short[] AS, int BufferLen);
+        public delegate void AudioFrame(short[] samples, int BufferLen);
         
         public abstract bool CaptureVideo { get; set; }
         public abstract bool CaptureAudio { get; set; }
