@@ -15,12 +15,12 @@ namespace Fenletor.CalvaZa.WPF
         public bool Mirror { get; set; }
         public bool Linebreak { get; set; }
         public bool Bold { get; set; }
-        public bool Hightline { get; set; }
+        public bool Highlight { get; set; }
 
         public bool FullScreen { get; set; }
         public int ScreenNumber { get; set; }
         public int Fontsize { get; set; }
-        public Color HightlineColor { get; set; }
+        public Color HighlightColor { get; set; }
         public bool ShowButtons { get; set; }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Fenletor.CalvaZa.WPF
         /// Plain settings holder: every argument is copied as given, with no range or null checks,
         /// so ScreenNumber, Fontsize and the hook path must be validated by the caller.
         /// </summary>
-        public TranscriptConfigurer(Application powerpointApp, object product, bool synchronized, bool mirror, bool linebreak, bool bold, bool hightline, bool fullscreen, int screenNumber, int fontsize, Color hightlineColor, bool showButtons, bool tcpHook , string tcpHookpath)
+        public TranscriptConfigurer(Application powerpointApp, object product, bool synchronized, bool mirror, bool linebreak, bool bold, bool highlight, bool fullscreen, int screenNumber, int fontsize, Color highlightColor, bool showButtons, bool tcpHook , string tcpHookpath)
         {
             PowerpointApp = powerpointApp;
             Product = product;
@@ -42,11 +42,11 @@ namespace Fenletor.CalvaZa.WPF
             Mirror = mirror;
             Linebreak = linebreak;
             Bold = bold;
-            Hightline = hightline;
+            Highlight = highlight;
             FullScreen = fullscreen;
             ScreenNumber = screenNumber;
             Fontsize = fontsize;
-            HightlineColor = hightlineColor;
+            HighlightColor = highlightColor;
             ShowButtons = showButtons;
             TCPHook = tcpHook;
             TCPhookServerPath = tcpHookpath;

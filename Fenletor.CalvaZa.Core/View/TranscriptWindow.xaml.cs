@@ -83,8 +83,8 @@ namespace Fenletor.CalvaZa.Core.View
                     run.Foreground = Brushes.White;
                     if (configurer.Bold)
                         run.FontWeight = FontWeights.Bold;
-                    if (configurer.Hightline)
-                        run.Background = new SolidColorBrush(configurer.HightlineColor);
+                    if (configurer.Highlight)
+                        run.Background = new SolidColorBrush(configurer.HighlightColor);
                 }
                 this.tbTranscripts.Inlines.Add(run);
             }
