@@ -240,24 +240,24 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format
         /// </summary>
         protected static IPin GetInputPin(IBaseFilter filter) 
         {
-            IEnumPins pPin; 
-	        filter.EnumPins(out pPin); 
+            IEnumPins pinEnum; 
+	        filter.EnumPins(out pinEnum); 
 
-	        IPin[] pPins = new IPin[1];
-	        while(pPin.Next(1, pPins, IntPtr.Zero) == 0) 
+	        IPin[] pins = new IPin[1];
+	        while(pinEnum.Next(1, pins, IntPtr.Zero) == 0) 
 	        { 
 		    	PinDirection ePinDirection;
-		    	pPins[0].QueryDirection(out ePinDirection); 
+		    	pins[0].QueryDirection(out ePinDirection); 
 
                 if (ePinDirection == PinDirection.Input) 
                 {
-                    Marshal.ReleaseComObject(pPin);
-			        return pPins[0]; 
+                    Marshal.ReleaseComObject(pinEnum);
+			        return pins[0]; 
                 }
-                Marshal.ReleaseComObject(pPins[0]);
+                Marshal.ReleaseComObject(pins[0]);
             } 
 
-            Marshal.ReleaseComObject(pPin);
+            Marshal.ReleaseComObject(pinEnum);
             return null; 
         }
 
@@ -266,24 +266,24 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format
         /// </summary>
         protected static IPin GetOutputPin(IBaseFilter filter) 
         {
-            IEnumPins pPin; 
-	        filter.EnumPins(out pPin); 
+            IEnumPins pinEnum; 
+	        filter.EnumPins(out pinEnum); 
     
-	        IPin[] pPins = new IPin[1];
-	        while(pPin.Next(1, pPins, IntPtr.Zero) == 0) 
+	        IPin[] pins = new IPin[1];
+	        while(pinEnum.Next(1, pins, IntPtr.Zero) == 0) 
 	        { 
                 PinDirection ePinDirection; 
-		        pPins[0].QueryDirection(out ePinDirection); 
+		        pins[0].QueryDirection(out ePinDirection); 
 
                 if (ePinDirection == PinDirection.Output) 
 		        { 
-                    Marshal.ReleaseComObject(pPin);
-			        return pPins[0]; 
+                    Marshal.ReleaseComObject(pinEnum);
+			        return pins[0]; 
                 }
-                Marshal.ReleaseComObject(pPins[0]);
+                Marshal.ReleaseComObject(pins[0]);
             } 
 
-            Marshal.ReleaseComObject(pPin);
+            Marshal.ReleaseComObject(pinEnum);
             return null; 
         }
         #region Implementation of OutputFormat
