@@ -21,9 +21,9 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
     public class DirectShowCapture : ICapture
     {
         // VFW_E_CANNOT_CONNECT: the device gives no stream, as when another program holds it.
-        const int VFW_E_CANNOT_CONNECT = unchecked((int) 0x80040217);
+        internal const int VFW_E_CANNOT_CONNECT = unchecked((int) 0x80040217);
         // REGDB_E_CLASSNOTREG: the class is not registered on this machine.
-        const int REGDB_E_CLASSNOTREG = unchecked((int) 0x80040154);
+        internal const int REGDB_E_CLASSNOTREG = unchecked((int) 0x80040154);
 
         IVideoDevice videoDevice;
         IAudioDevice audioDevice;

@@ -102,7 +102,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format
             {
                 // 0x80040154 is REGDB_E_CLASSNOTREG, meaning the filter's class is not registered
                 // on this machine.
-                if (comEx.ErrorCode == unchecked((int)0X80040154))
+                if (comEx.ErrorCode == DirectShowCapture.REGDB_E_CLASSNOTREG)
                 {
                     throw new MustBeInstalledException("Moonlight Scalar filter");
                 }

@@ -72,7 +72,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 					hr = captureGraphBuilder.RenderStream(cat, type, videoSource, null, muxFilter);
 					// This HRESULT from the video render is reported as the device being in use;
 					// any other failure is thrown as a Windows Media error.
-					if (hr == unchecked((int) 0x80040217))
+					if (hr == DirectShowCapture.VFW_E_CANNOT_CONNECT)
 						throw new DeviceInUseException();
 					else if (hr < 0) {
 						WindowsMediaLib.WMError.ThrowExceptionForHR(hr);

@@ -50,7 +50,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Mp4
 		public override void Configure(ICaptureGraphBuilder2 captureGraphBuilder, IBaseFilter videoSource, IBaseFilter audioSource)
 		{
 			int hr = captureGraphBuilder.SetOutputFileName(NanocosmosFilters.MP4MuxerGuid, this.outputFilename, out muxFilter, out fileWriterFilter);
-			if (hr == unchecked((int) 0x80040154))
+			if (hr == DirectShowCapture.REGDB_E_CLASSNOTREG)
 				throw new MustBeInstalledException("nanocosmos MP4 muxer");
 			DsError.ThrowExceptionForHR(hr);
 
