@@ -32,27 +32,27 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 		{
 			wmprovider = new WindowsMediaFormatWM9CodecsProvider();
 			List<IWM9AudioCodec> audioCodecs = wmprovider.GetAudioCodecs();
-			WindowsMediaFormatWM9AudioCodec codec1 = null;
-			WindowsMediaFormatWM9AudioCodec codec2 = null;
-			WindowsMediaFormatWM9AudioCodec codec3 = null;
+			WindowsMediaFormatWM9AudioCodec wma9Codec = null;
+			WindowsMediaFormatWM9AudioCodec wma91Codec = null;
+			WindowsMediaFormatWM9AudioCodec wma92Codec = null;
 			// Matching is by exact display name, so a codec whose name differs in any way is not
 			// picked up. If two codecs share a name, the last one in the list wins.
 			foreach (WindowsMediaFormatWM9AudioCodec codec in audioCodecs)
 			{
 				if ("Windows Media Audio 9.2".Equals(codec.GetName()))
 				{
-					codec3 = codec;
+					wma92Codec = codec;
 				}
 				if ("Windows Media Audio 9.1".Equals(codec.GetName()))
 				{
-					codec2 = codec;
+					wma91Codec = codec;
 				}
 				if ("Windows Media Audio 9".Equals(codec.GetName()))
 				{
-					codec1 = codec;
+					wma9Codec = codec;
 				}
 			}
-			if (codec3 == null && codec2 == null && codec1 == null)
+			if (wma92Codec == null && wma91Codec == null && wma9Codec == null)
 			{
 				Trace.WriteLine("Unable to find the Windows Media Audio 9[.1|.2] codec. The following codecs are installed:", "ERROR");
 				// Indents the list of installed codec names under the error line, and restores the
@@ -65,12 +65,12 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 				Trace.IndentLevel -= 4;
 				return;
 			}
-			if (codec3 != null)
-				wm9AudioCodec = codec3;
-			else if (codec2 != null)
-				wm9AudioCodec = codec2;
-			else if (codec1 != null)
-				wm9AudioCodec = codec1;
+			if (wma92Codec != null)
+				wm9AudioCodec = wma92Codec;
+			else if (wma91Codec != null)
+				wm9AudioCodec = wma91Codec;
+			else if (wma9Codec != null)
+				wm9AudioCodec = wma9Codec;
 		}
 		
 		protected override void Dispose(bool disposing)
