@@ -20,7 +20,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 		
 		protected IBaseFilter muxFilter;		
 		protected IFileSinkFilter fileWriterFilter;
-		protected IWM9CodecsProvider wmprovider;
+		protected IWM9CodecsProvider codecsProvider;
 		protected WindowsMediaFormatWM9AudioCodec wm9AudioCodec;
 
 		/// <summary>
@@ -30,8 +30,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 		/// </summary>
 		public WmaDirectShowOutputFormat()
 		{
-			wmprovider = new WindowsMediaFormatWM9CodecsProvider();
-			List<IWM9AudioCodec> audioCodecs = wmprovider.GetAudioCodecs();
+			codecsProvider = new WindowsMediaFormatWM9CodecsProvider();
+			List<IWM9AudioCodec> audioCodecs = codecsProvider.GetAudioCodecs();
 			WindowsMediaFormatWM9AudioCodec wma9Codec = null;
 			WindowsMediaFormatWM9AudioCodec wma91Codec = null;
 			WindowsMediaFormatWM9AudioCodec wma92Codec = null;

@@ -23,7 +23,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 		/// </summary>
 		public WmvDirectShowOutputFormat() : base()
 		{
-			List<IWM9VideoCodec> videoCodecs = wmprovider.GetVideoCodecs();
+			List<IWM9VideoCodec> videoCodecs = codecsProvider.GetVideoCodecs();
 			foreach (WindowsMediaFormatWM9VideoCodec wm9VCodec in videoCodecs)
 			{
 				if ("Windows Media Video 9".Equals(wm9VCodec.GetName()))
