@@ -121,8 +121,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 		private void Desinterlace(IBaseFilter muxer)
 		{
 			DirectShowLib.IServiceProvider serviceProvider;
-			Guid g = new Guid("962dc1ec-c046-4db8-9cc7-26ceae500817");
-			DsGuid serviceGuid = DsGuid.FromGuid(g);
+			Guid writerAdvanced2Iid = new Guid("962dc1ec-c046-4db8-9cc7-26ceae500817");
+			DsGuid serviceGuid = DsGuid.FromGuid(writerAdvanced2Iid);
 			object unknown = null;
 
 			try
@@ -136,9 +136,9 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 					// Writes the value 1 as a little-endian DWORD, giving bytes {1, 0, 0, 0}.
 					for (int subIndex = 0; subIndex < 4; subIndex++)
 					{
-						deinterlaceMode[subIndex] = (byte)(((int)1 >> (subIndex * 8)) & 0xFF);
+						deinterlaceMode[subIndex] = (byte)((1 >> (subIndex * 8)) & 0xFF);
 					}
-					writer.SetInputSetting(0, "DeinterlaceMode", WindowsMediaLib.AttrDataType.DWORD, deinterlaceMode, (short)4);
+					writer.SetInputSetting(0, "DeinterlaceMode", WindowsMediaLib.AttrDataType.DWORD, deinterlaceMode, 4);
 				}
 			}
 			catch (InvalidCastException)
