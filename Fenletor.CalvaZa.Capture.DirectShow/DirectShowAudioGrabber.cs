@@ -19,7 +19,6 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 
         protected ISampleGrabber audioSampleGrabber;
         IBaseFilter audioGrabFlt;
-        ReaderWriterLock bufferLock;
 
         IBaseFilter nullRenderer;
         IGraphBuilder graphBuilder;
@@ -234,8 +233,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
                     throw new NotSupportedException("Unknown Grabber Media Format");
                 }
 
-                WaveFormatEx audioFormat = new WaveFormatEx();
-                audioFormat = (WaveFormatEx)Marshal.PtrToStructure(media.formatPtr, typeof(WaveFormatEx));
+                WaveFormatEx audioFormat = (WaveFormatEx)Marshal.PtrToStructure(media.formatPtr, typeof(WaveFormatEx));
 
                 avgBytesPerSec = audioFormat.nAvgBytesPerSec;
                 audioBlockAlign = audioFormat.nBlockAlign;
