@@ -38,7 +38,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
         int audioSamplesPerSec;
         int audioBitsPerSample;
 
-        bool snapShotValid;
+        bool formatRead;
 
         public DirectShowAudioGrabber(IGraphBuilder builder, ICaptureGraphBuilder2 captureBuilder, DirectShowDevice device, bool isDVCapture, bool isVideoPreviewRendered)
         {
@@ -154,7 +154,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
 
             // Only the major and sub type are fixed, so any PCM rate or channel count is accepted.
             // This must be set before RenderStream connects the grabber. The agreed format is read
-            // afterwards in SetMediaSampleGrabber.
+            // afterwards in ReadConnectedAudioFormat.
             hr = audioSampleGrabber.SetMediaType(m); // MUST
             DsError.ThrowExceptionForHR(hr);
 
@@ -181,16 +181,16 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
                     // This replaces the graphBuilder field with the capture builder's own graph.
                     captureGraphBuilder.GetFiltergraph(out graphBuilder);
 
-                    IBaseFilter DVSplitter;
+                    IBaseFilter dvSplitter;
                     // The preview path has already put the DV Splitter in the graph. Audio is
                     // rendered from it, and the lookup fails if no filter has that exact name.
-                    hr = graphBuilder.FindFilterByName("DV Splitter", out DVSplitter);
+                    hr = graphBuilder.FindFilterByName("DV Splitter", out dvSplitter);
                     DsError.ThrowExceptionForHR(hr);
 
-                    hr = captureGraphBuilder.RenderStream(null, null, DVSplitter, audioGrabFlt, nullRenderer);
+                    hr = captureGraphBuilder.RenderStream(null, null, dvSplitter, audioGrabFlt, nullRenderer);
                     DsError.ThrowExceptionForHR(hr);
 
-                    Marshal.ReleaseComObject(DVSplitter);
+                    Marshal.ReleaseComObject(dvSplitter);
                 }
                 else
                 {
@@ -208,16 +208,16 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
                 DsError.ThrowExceptionForHR(hr);
             }
 
-            SetMediaSampleGrabber();
+            ReadConnectedAudioFormat();
         }
 
         /// <summary>
         /// Reads the format negotiated at connection time into the audio fields. If no grabber
         /// exists, all of them are zero.
         /// </summary>
-        private void SetMediaSampleGrabber()
+        private void ReadConnectedAudioFormat()
         {
-            snapShotValid = false;
+            formatRead = false;
 
             if (audioGrabFlt != null)
             {
@@ -244,10 +244,10 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
                 // Frees the format block that GetConnectedMediaType allocated.
                 DsUtils.FreeAMMediaType(media);
 
-                snapShotValid = true;
+                formatRead = true;
             }
 
-            if (!snapShotValid)
+            if (!formatRead)
             {
                 avgBytesPerSec = 0;
                 audioBlockAlign = 0;
