@@ -159,8 +159,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
             // Null and other types compare unequal. Two devices are equal when their identifiers
             // (device paths) match, as their hash codes do: two cameras of one model share a name.
             if (! (obj is DirectShowDevice)) return false;
-            DirectShowDevice c=obj as DirectShowDevice;
-            return this.GetIdentifier().Equals(c.GetIdentifier());
+            DirectShowDevice other=obj as DirectShowDevice;
+            return this.GetIdentifier().Equals(other.GetIdentifier());
         }
 
         #endregion

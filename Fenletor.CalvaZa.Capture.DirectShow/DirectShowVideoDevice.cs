@@ -84,8 +84,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow
             }
             List<ISource> sourceList = new List<ISource>( this.sources.Count );
 
-            IEnumerator sIt = this.sources.GetEnumerator();
-            while( sIt.MoveNext()) {
+            IEnumerator sourceEnum = this.sources.GetEnumerator();
+            while( sourceEnum.MoveNext()) {
             }
 
             return sourceList.ToArray();
