@@ -670,7 +670,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
 
             // This is the bit rate of the raw frames, for example 115,200 bytes per frame * 30 fps
             // * 8 = 27,648,000 bits per second.
-            videoInfoHeader.BitRate            = (int)mediaType.sampleSize * dwFPS * 8;
+            videoInfoHeader.BitRate            = mediaType.sampleSize * dwFPS * 8;
             videoInfoHeader.SrcRect            = new Rectangle( 0, 0, dwWidth, dwHeight);
             videoInfoHeader.TargetRect         = new Rectangle( 0, 0, dwWidth, dwHeight);
             videoInfoHeader.BmiHeader.ImageSize = mediaType.sampleSize;
@@ -681,7 +681,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
             videoInfoHeader.BmiHeader.Compression = dwFourCC;
             videoInfoHeader.BmiHeader.BitCount = wBitsPerPixel;
             // The frame duration is in 100-ns units, so 30 fps gives 333,333.
-            videoInfoHeader.AvgTimePerFrame    = (long)(10000000 / dwFPS);
+            videoInfoHeader.AvgTimePerFrame    = 10000000 / dwFPS;
 
             Marshal.StructureToPtr( videoInfoHeader, mediaType.formatPtr, false);
 
@@ -766,7 +766,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
         private AMMediaType CreateVideoMediaType( IWMCodecInfo3 pCodecInfo3, int dwCodecIndex, int dwFPS,
                                                   int dwWidth, int dwHeight, int dwBitrate, bool fIsVBR, int dwNumberOfPasses )
         {
-            AMMediaType mediaType = new AMMediaType();
+            AMMediaType mediaType;
             VideoInfoHeader videoInfoHeader = new VideoInfoHeader();
             IWMStreamConfig formatConfig = null;
     
@@ -781,7 +781,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
             videoInfoHeader.BmiHeader.Width    = dwWidth;
             videoInfoHeader.BmiHeader.Height   = dwHeight;
             // If dwFPS is 0, this line throws DivideByZeroException.
-            videoInfoHeader.AvgTimePerFrame    = (long)(10000000 / dwFPS);
+            videoInfoHeader.AvgTimePerFrame    = 10000000 / dwFPS;
             Marshal.StructureToPtr( videoInfoHeader, mediaType.formatPtr, false);
 
             return mediaType;

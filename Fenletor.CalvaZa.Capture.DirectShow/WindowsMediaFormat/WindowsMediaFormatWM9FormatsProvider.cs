@@ -51,7 +51,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.WindowsMediaFormat
                     if (wave.nSamplesPerSec != samplingRate || wave.nChannels != channels)
                         continue;
                     // Format bitrates are in bit/s and not round (e.g. 128016 for 128 kbit/s).
-                    long gap = Math.Abs((long) formatBitrate - bitrate * 1000L);
+                    long gap = Math.Abs(formatBitrate - bitrate * 1000L);
                     if (gap < bestGap)
                     {
                         bestGap = gap;
