@@ -23,7 +23,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 		/// </summary>
 		public WmvDirectShowOutputFormat() : base()
 		{
-			List<IWM9VideoCodec> videoCodecs = wmprovider.GetVideoCodecs();
+			List<IWM9VideoCodec> videoCodecs = codecsProvider.GetVideoCodecs();
 			foreach (WindowsMediaFormatWM9VideoCodec wm9VCodec in videoCodecs)
 			{
 				if ("Windows Media Video 9".Equals(wm9VCodec.GetName()))
@@ -72,7 +72,7 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 					hr = captureGraphBuilder.RenderStream(cat, type, videoSource, null, muxFilter);
 					// This HRESULT from the video render is reported as the device being in use;
 					// any other failure is thrown as a Windows Media error.
-					if (hr == unchecked((int) 0x80040217))
+					if (hr == DirectShowCapture.VFW_E_CANNOT_CONNECT)
 						throw new DeviceInUseException();
 					else if (hr < 0) {
 						WindowsMediaLib.WMError.ThrowExceptionForHR(hr);
@@ -121,8 +121,8 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 		private void Desinterlace(IBaseFilter muxer)
 		{
 			DirectShowLib.IServiceProvider serviceProvider;
-			Guid g = new Guid("962dc1ec-c046-4db8-9cc7-26ceae500817");
-			DsGuid serviceGuid = DsGuid.FromGuid(g);
+			Guid writerAdvanced2Iid = new Guid("962dc1ec-c046-4db8-9cc7-26ceae500817");
+			DsGuid serviceGuid = DsGuid.FromGuid(writerAdvanced2Iid);
 			object unknown = null;
 
 			try
@@ -136,9 +136,9 @@ namespace Fenletor.CalvaZa.Capture.DirectShow.Format.Asf
 					// Writes the value 1 as a little-endian DWORD, giving bytes {1, 0, 0, 0}.
 					for (int subIndex = 0; subIndex < 4; subIndex++)
 					{
-						deinterlaceMode[subIndex] = (byte)(((int)1 >> (subIndex * 8)) & 0xFF);
+						deinterlaceMode[subIndex] = (byte)((1 >> (subIndex * 8)) & 0xFF);
 					}
-					writer.SetInputSetting(0, "DeinterlaceMode", WindowsMediaLib.AttrDataType.DWORD, deinterlaceMode, (short)4);
+					writer.SetInputSetting(0, "DeinterlaceMode", WindowsMediaLib.AttrDataType.DWORD, deinterlaceMode, 4);
 				}
 			}
 			catch (InvalidCastException)
