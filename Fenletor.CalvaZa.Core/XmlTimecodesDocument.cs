@@ -63,14 +63,14 @@ namespace Fenletor.CalvaZa.Core
                     eventElement.AppendChild(imageIdElement);
                     break;
                 case EventType.AnimationShow:
-                    AnimationShowEvent asloticE = e as AnimationShowEvent;
+                    AnimationShowEvent ase = e as AnimationShowEvent;
 
                     System.Xml.XmlElement aslslideIdElement = this.CreateElement("slideId");
-                    System.Xml.XmlText aslslideIdTxt = this.CreateTextNode(asloticE.SlideId.ToString());
+                    System.Xml.XmlText aslslideIdTxt = this.CreateTextNode(ase.SlideId.ToString());
                     aslslideIdElement.AppendChild(aslslideIdTxt);
 
                     System.Xml.XmlElement aslimageIdElement = this.CreateElement("imageId");
-                    aslslideIdTxt = this.CreateTextNode(asloticE.ImageId.ToString());
+                    aslslideIdTxt = this.CreateTextNode(ase.ImageId.ToString());
                     aslimageIdElement.AppendChild(aslslideIdTxt);
 
                     eventElement.AppendChild(aslslideIdElement);
