@@ -598,7 +598,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
                         if (duration.Ticks != 0)
                         {
                             // E.g. progress 00:00:45 of a 00:01:30 piece gives 50.
-                            percent = Convert.ToInt32(((Double)progress.Ticks / (Double)duration.Ticks) * 100);
+                            percent = Convert.ToInt32(((Double)progress.Ticks / duration.Ticks) * 100);
                         }
 
                         //only notify when the percentage does not go down

@@ -223,7 +223,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegCapture
                             // separate instance, not the one stored in the dictionary.
                             this.microphones[m.name] = m;
 
-                            devices.Add((Device)new Microphone(getDeviceNamefromFFMPEGline(outputLine)));
+                            devices.Add(new Microphone(getDeviceNamefromFFMPEGline(outputLine)));
                             Trace.WriteLine("## FFmpegCapture=>getDevices Add microphone: " + m.name, "INFO");
                         }
                         else if (isVideoDevice)
@@ -234,7 +234,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegCapture
                             // object.
                             this.cameras[c.name] = c;
 
-                            devices.Add((Device)new Camera(getDeviceNamefromFFMPEGline(outputLine)));
+                            devices.Add(new Camera(getDeviceNamefromFFMPEGline(outputLine)));
                             Trace.WriteLine("## FFmpegCapture=>getDevices Add camera: " + c.name, "INFO");
                         }
                     }
