@@ -29,12 +29,12 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 		#region Public methods
 
 		/// <summary>
-		/// Splits sourceMedia by the intervals into parts under mergedMediaPath, then joins them
+		/// Splits sourceMedia by the intervals into parts under partsFolder, then joins them
 		/// into "&lt;name&gt;-final&lt;ext&gt;" beside the source. Each stage's errors are only
 		/// logged, so this returns normally even when no final file was produced; MediaFinalName
 		/// is then null. The progress dialog is optional.
 		/// </summary>
-		public void GenerateFinalMedia(string sourceMedia, string mergedMediaPath, IntervalManager intervalManager)
+		public void GenerateFinalMedia(string sourceMedia, string partsFolder, IntervalManager intervalManager)
 		{
 			Trace.WriteLine("#in# MediaManager=>GenerateFinalMedia", "INFO");
 			if (SaveProgressDlg != null) Trace.WriteLine("## MediaManager=>GenerateFinalMedia Save progress' step : " + SaveProgressDlg.CurrentStep, "INFO");
@@ -42,10 +42,9 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 			ffmpeg = FFmpeg.GetInstance();
 			if (SaveProgressDlg != null) ffmpeg.Attach(SaveProgressDlg);
 
-			string mediaName = mergedMediaPath;
-			// mergedMediaPath is used as the folder for the split parts. Creating it again does
+			// The split parts go into partsFolder. Creating it again does
 			// nothing if it already exists.
-			Directory.CreateDirectory(mediaName);
+			Directory.CreateDirectory(partsFolder);
 
 			if (SaveProgressDlg != null)
 			{
@@ -71,7 +70,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
 			List<string> lst = null;
 			try
 			{
-				lst = SplitMedia(sourceMedia, mediaName, intervalManager);
+				lst = SplitMedia(sourceMedia, partsFolder, intervalManager);
 			}
 			catch (Exception e)
 			{
