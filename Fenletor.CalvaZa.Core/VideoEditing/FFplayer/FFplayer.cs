@@ -11,7 +11,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFplayer
 	{
 		#region Variables
 
-		public Process ffmpegProcess;
+		public Process ffplayProcess;
 		private static StreamWriter backgroundProcessStreamWriter;
 
 		#endregion
@@ -32,7 +32,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFplayer
 			process.StartInfo.RedirectStandardInput = true;
 			process.Start();
 
-			ffmpegProcess = process;
+			ffplayProcess = process;
 			backgroundProcessStreamWriter = process.StandardInput;
 		}
 		#endregion
@@ -65,8 +65,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFplayer
 			backgroundProcessStreamWriter.Write("q");
 			backgroundProcessStreamWriter.Close();
 			backgroundProcessStreamWriter.Dispose();
-			ffmpegProcess.CloseMainWindow();
-			ffmpegProcess.Close();
+			ffplayProcess.CloseMainWindow();
+			ffplayProcess.Close();
 		}
 		#endregion
 	}
