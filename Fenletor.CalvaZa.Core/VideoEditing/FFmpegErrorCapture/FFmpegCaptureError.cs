@@ -50,7 +50,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFmpegErrorCapture
 
 
 			// If media ended
-			if (synchronizationSettings.ImportMedia && TimeSpan.FromTicks(0) == synchronization.TimeMediaEnded)
+			if (synchronizationSettings.ImportMedia && TimeSpan.Zero == synchronization.TimeMediaEnded)
 			{
 				TimecoderAddIn.GetInstance().PlayerWindow.Stop();
 				synchronization.TimeMediaEnded = DateTime.Now.TimeOfDay;
