@@ -455,7 +455,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
             ffmpegRecorder.stopRecord();
         }
 
-        public Process getRecordingProcessName()
+        public Process getRecordingProcess()
         {
             return this.ffmpegRecorder.ffmpegProcess;
         }
