@@ -557,11 +557,11 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
         private void DisplayPercentageSplit(StreamReader sr, String time)
         {
             //Allows to retrieve the duration of the file
-            String pattern1 = @"(\d{1,2}):(\d{1,2}):(\d{1,2}).(\d{1,2})";
-            Regex regex = new Regex(pattern1);
+            String timePattern = @"(\d{1,2}):(\d{1,2}):(\d{1,2}).(\d{1,2})";
+            Regex regex = new Regex(timePattern);
 
             //Allows to retreive the progression
-            Regex regexProgress = new Regex(@".*time=" + pattern1 + @".*");
+            Regex regexProgress = new Regex(@".*time=" + timePattern + @".*");
 
             TimeSpan duration = TimeSpan.Zero;
             TimeSpan progress = TimeSpan.Zero;
