@@ -11,7 +11,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFplayer
 	{
 		#region Variables
 
-		public Process ffplayProcess;
+		public Process ffmpegProcess;
 		private static StreamWriter backgroundProcessStreamWriter;
 
 		#endregion
@@ -32,7 +32,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFplayer
 			process.StartInfo.RedirectStandardInput = true;
 			process.Start();
 
-			ffplayProcess = process;
+			ffmpegProcess = process;
 			backgroundProcessStreamWriter = process.StandardInput;
 		}
 		#endregion
@@ -65,8 +65,8 @@ namespace Fenletor.CalvaZa.Core.VideoEditing.FFplayer
 			backgroundProcessStreamWriter.Write("q");
 			backgroundProcessStreamWriter.Close();
 			backgroundProcessStreamWriter.Dispose();
-			ffplayProcess.CloseMainWindow();
-			ffplayProcess.Close();
+			ffmpegProcess.CloseMainWindow();
+			ffmpegProcess.Close();
 		}
 		#endregion
 	}
