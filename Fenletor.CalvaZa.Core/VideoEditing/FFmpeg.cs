@@ -455,7 +455,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
             ffmpegRecorder.stopRecord();
         }
 
-        public Process getRecordingProcessName()
+        public Process getRecordingProcess()
         {
             return this.ffmpegRecorder.ffmpegProcess;
         }
@@ -557,11 +557,11 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
         private void DisplayPercentageSplit(StreamReader sr, String time)
         {
             //Allows to retrieve the duration of the file
-            String pattern1 = @"(\d{1,2}):(\d{1,2}):(\d{1,2}).(\d{1,2})";
-            Regex regex = new Regex(pattern1);
+            String timePattern = @"(\d{1,2}):(\d{1,2}):(\d{1,2}).(\d{1,2})";
+            Regex regex = new Regex(timePattern);
 
             //Allows to retreive the progression
-            Regex regexProgress = new Regex(@".*time=" + pattern1 + @".*");
+            Regex regexProgress = new Regex(@".*time=" + timePattern + @".*");
 
             TimeSpan duration = TimeSpan.Zero;
             TimeSpan progress = TimeSpan.Zero;
@@ -598,7 +598,7 @@ namespace Fenletor.CalvaZa.Core.VideoEditing
                         if (duration.Ticks != 0)
                         {
                             // E.g. progress 00:00:45 of a 00:01:30 piece gives 50.
-                            percent = Convert.ToInt32(((Double)progress.Ticks / (Double)duration.Ticks) * 100);
+                            percent = Convert.ToInt32(((Double)progress.Ticks / duration.Ticks) * 100);
                         }
 
                         //only notify when the percentage does not go down
