@@ -91,7 +91,7 @@ namespace Fenletor.CalvaZa.Core.View
 			this.chkFixWeblinks.Name = "chkFixWeblinks";
 			this.toolTip.SetToolTip(this.chkFixWeblinks, resources.GetString("chkFixWeblinks.ToolTip"));
 			this.chkFixWeblinks.UseVisualStyleBackColor = true;
-			this.chkFixWeblinks.CheckedChanged += new System.EventHandler(this.checkBox3_CheckedChanged);
+			this.chkFixWeblinks.CheckedChanged += new System.EventHandler(this.chkFixWeblinks_CheckedChanged);
 			// 
 			// chkFixPrompter
 			// 
@@ -176,8 +176,8 @@ namespace Fenletor.CalvaZa.Core.View
 			this.Controls.Add(this.lblCustomize);
 			this.Controls.Add(this.gtGeneral);
 			this.Name = "CustomizeSettingsControl";
-			this.Load += new System.EventHandler(this.GeneralSettingsControl_Load);
-			this.Paint += new System.Windows.Forms.PaintEventHandler(this.GeneralSettingsControl_Paint);
+			this.Load += new System.EventHandler(this.CustomizeSettingsControl_Load);
+			this.Paint += new System.Windows.Forms.PaintEventHandler(this.CustomizeSettingsControl_Paint);
 			this.flowLayoutPanel1.ResumeLayout(false);
 			this.ResumeLayout(false);
 			this.PerformLayout();
@@ -246,7 +246,7 @@ namespace Fenletor.CalvaZa.Core.View
             }
 		}
 
-		private void GeneralSettingsControl_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		private void CustomizeSettingsControl_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			// Versions other than these two leave the background and border as they are.
 			switch (powerpointVersion)
@@ -262,10 +262,10 @@ namespace Fenletor.CalvaZa.Core.View
 			}
 		}
 
-		private void GeneralSettingsControl_Load(object sender, System.EventArgs e) {
+		private void CustomizeSettingsControl_Load(object sender, System.EventArgs e) {
 		}
 
-		private void checkBox3_CheckedChanged(object sender, System.EventArgs e) {
+		private void chkFixWeblinks_CheckedChanged(object sender, System.EventArgs e) {
 		}
 
 		public void Save()
