@@ -19,7 +19,7 @@ namespace Fenletor.CalvaZa.Core.View
         private IContainer components;
         private WF.Label label1;
         public WF.NumericUpDown numMinCaptureTime;
-        private WF.FlowLayoutPanel flowLayoutPanel2;
+        private WF.FlowLayoutPanel flpKeywordSources;
         public WF.CheckBox chkTitles;
         public WF.CheckBox chkComments;
         public WF.CheckBox chkBold;
@@ -60,7 +60,7 @@ namespace Fenletor.CalvaZa.Core.View
             this.chkImportUrls = new System.Windows.Forms.CheckBox();
             this.label1 = new System.Windows.Forms.Label();
             this.numMinCaptureTime = new System.Windows.Forms.NumericUpDown();
-            this.flowLayoutPanel2 = new System.Windows.Forms.FlowLayoutPanel();
+            this.flpKeywordSources = new System.Windows.Forms.FlowLayoutPanel();
             this.chkTitles = new System.Windows.Forms.CheckBox();
             this.chkBold = new System.Windows.Forms.CheckBox();
             this.chkQuotationMarks = new System.Windows.Forms.CheckBox();
@@ -73,7 +73,7 @@ namespace Fenletor.CalvaZa.Core.View
             this.label3 = new System.Windows.Forms.Label();
             this.gtGeneral = new Fenletor.CalvaZa.Core.View.GroupTitle();
             ((System.ComponentModel.ISupportInitialize)(this.numMinCaptureTime)).BeginInit();
-            this.flowLayoutPanel2.SuspendLayout();
+            this.flpKeywordSources.SuspendLayout();
             this.SuspendLayout();
             // 
             // chkImportUrls
@@ -103,17 +103,17 @@ namespace Fenletor.CalvaZa.Core.View
             0,
             0});
             // 
-            // flowLayoutPanel2
+            // flpKeywordSources
             // 
-            resources.ApplyResources(this.flowLayoutPanel2, "flowLayoutPanel2");
-            this.flowLayoutPanel2.Controls.Add(this.chkTitles);
-            this.flowLayoutPanel2.Controls.Add(this.chkBold);
-            this.flowLayoutPanel2.Controls.Add(this.chkQuotationMarks);
-            this.flowLayoutPanel2.Controls.Add(this.chkItalic);
-            this.flowLayoutPanel2.Controls.Add(this.chkComments);
-            this.flowLayoutPanel2.Controls.Add(this.chkUnderline);
-            this.flowLayoutPanel2.Name = "flowLayoutPanel2";
-            this.flowLayoutPanel2.TabStop = true;
+            resources.ApplyResources(this.flpKeywordSources, "flpKeywordSources");
+            this.flpKeywordSources.Controls.Add(this.chkTitles);
+            this.flpKeywordSources.Controls.Add(this.chkBold);
+            this.flpKeywordSources.Controls.Add(this.chkQuotationMarks);
+            this.flpKeywordSources.Controls.Add(this.chkItalic);
+            this.flpKeywordSources.Controls.Add(this.chkComments);
+            this.flpKeywordSources.Controls.Add(this.chkUnderline);
+            this.flpKeywordSources.Name = "flpKeywordSources";
+            this.flpKeywordSources.TabStop = true;
             // 
             // chkTitles
             // 
@@ -195,15 +195,15 @@ namespace Fenletor.CalvaZa.Core.View
             this.Controls.Add(this.label3);
             this.Controls.Add(this.gtGeneral);
             this.Controls.Add(this.chkImportUrls);
-            this.Controls.Add(this.flowLayoutPanel2);
+            this.Controls.Add(this.flpKeywordSources);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.numMinCaptureTime);
             this.MinimumSize = new System.Drawing.Size(398, 227);
             this.Name = "SlideSettingsControl";
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.SlideSettingsControl_Paint);
             ((System.ComponentModel.ISupportInitialize)(this.numMinCaptureTime)).EndInit();
-            this.flowLayoutPanel2.ResumeLayout(false);
-            this.flowLayoutPanel2.PerformLayout();
+            this.flpKeywordSources.ResumeLayout(false);
+            this.flpKeywordSources.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -248,7 +248,7 @@ namespace Fenletor.CalvaZa.Core.View
             chkImportTranscript.Checked = settings.slideSettings.synchronizeTranscripts;
             // This is set explicitly because CheckedChanged fires only when the value changes.
             // Loading false onto an already unchecked box would leave the panel enabled.
-            flowLayoutPanel2.Enabled = chkImportKeywords.Checked;
+            flpKeywordSources.Enabled = chkImportKeywords.Checked;
         }
 
         public void Save()
@@ -298,7 +298,7 @@ namespace Fenletor.CalvaZa.Core.View
         /// </summary>
         private void chkImportKeywords_CheckedChanged(object sender, System.EventArgs e)
         {
-            flowLayoutPanel2.Enabled = chkImportKeywords.Checked;
+            flpKeywordSources.Enabled = chkImportKeywords.Checked;
 
         }
 
