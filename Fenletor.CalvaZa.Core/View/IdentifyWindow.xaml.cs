@@ -18,7 +18,7 @@ namespace Fenletor.CalvaZa.Core.View
         public IdentifyWindow(Int32 screen)
         {
             InitializeComponent();
-            this.textBlock1.Text = (screen+1).ToString();
+            this.tbNumber.Text = (screen+1).ToString();
             DispatcherTimer timer = new DispatcherTimer();
               Screen[] screens = System.Windows.Forms.Screen.AllScreens;
               this.Left = screens[screen].Bounds.Left+25;
@@ -27,15 +27,15 @@ namespace Fenletor.CalvaZa.Core.View
            
                 // The window closes itself 2.5 seconds after it opens.
                 timer.Interval = new TimeSpan(0, 0, 0, 2, 500);
-                timer.Tick += new EventHandler(Each_Tick);
+                timer.Tick += new EventHandler(timer_Tick);
                 timer.Start();
             
         }
 
-        public void Each_Tick(object o, EventArgs sender)
+        public void timer_Tick(object sender, EventArgs e)
         {
             // Stopped, or the dispatcher keeps the timer and the closed window alive.
-            ((DispatcherTimer)o).Stop();
+            ((DispatcherTimer)sender).Stop();
             Close();
           
         }
