@@ -613,10 +613,10 @@ namespace Fenletor.CalvaZa.Core.View {
 		{
 			switch (TimecoderAddIn.GetInstance().settings.recordSettings.RecordFolderOption)
 			{
-				case 0:
+				case (int)Enums.RecordFolderOptions.InPresentationFolder:
 					this.rbSameFolder.Checked = true;
 					break;
-				case 1:
+				case (int)Enums.RecordFolderOptions.OtherFolder:
 					this.rbSpecificFolder.Checked = true;
 					break;
 				default:
@@ -832,15 +832,15 @@ namespace Fenletor.CalvaZa.Core.View {
 
 			if (this.rbSameFolder.Checked)
 			{
-				settings.recordSettings.RecordFolderOption = 0;
+				settings.recordSettings.RecordFolderOption = (int)Enums.RecordFolderOptions.InPresentationFolder;
 			}
 			else if (this.rbSpecificFolder.Checked)
 			{
-				settings.recordSettings.RecordFolderOption = 1;
+				settings.recordSettings.RecordFolderOption = (int)Enums.RecordFolderOptions.OtherFolder;
 			}
 			else
 			{
-				settings.recordSettings.RecordFolderOption = 0;
+				settings.recordSettings.RecordFolderOption = (int)Enums.RecordFolderOptions.InPresentationFolder;
 			}
 			
 			settings.write();
