@@ -808,9 +808,7 @@ namespace Fenletor.CalvaZa.Core.View {
 				settings.recordSettings.PostRecordOption = PostRecordAction.StartFenletorSoftware;
 			}
 
-			Fenletor.CalvaZa.Core.Enum.Enums.AddonProductName mc = Configurer.currentProduct;
-			
-			switch (mc)
+			switch (Configurer.currentProduct)
 			{
 				case Fenletor.CalvaZa.Core.Enum.Enums.AddonProductName.FenletorMaker:
 				{
