@@ -346,8 +346,8 @@ namespace Fenletor.CalvaZa.Core.View {
 			// gtGeneral
 			// 
 			resources.ApplyResources(this.gtGeneral, "gtGeneral");
-			this.gtGeneral.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(244)))), ((int)(((byte)(243)))), ((int)(((byte)(243)))));
-			this.gtGeneral.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(88)))), ((int)(((byte)(88)))), ((int)(((byte)(88)))));
+			this.gtGeneral.BackColor = System.Drawing.Color.FromArgb(244, 243, 243);
+			this.gtGeneral.ForeColor = System.Drawing.Color.FromArgb(88, 88, 88);
 			this.gtGeneral.Name = "gtGeneral";
 			this.gtGeneral.Style = GroupTitle.TitleStyle.Office2007Title;
 			// 
