@@ -177,8 +177,8 @@ namespace Fenletor.CalvaZa.Core.View {
                 Fenletor.CalvaZa.Core.VideoEditing.FFmpeg ffmpegInstance = Fenletor.CalvaZa.Core.VideoEditing.FFmpeg.GetInstance();                
                 // FFmpeg receives the device texts from ToString, or an empty string when nothing
                 // is selected. The settings below store GetIdentifier values instead.
-                ffmpegInstance.setSelectedDevices((string)(cbVideoDevice.SelectedItem == null ? String.Empty : cbVideoDevice.SelectedItem.ToString())
-                    , (string)(cbAudioDevice.SelectedItem == null ? String.Empty : cbAudioDevice.SelectedItem.ToString()));
+                ffmpegInstance.setSelectedDevices(cbVideoDevice.SelectedItem == null ? String.Empty : cbVideoDevice.SelectedItem.ToString()
+                    , cbAudioDevice.SelectedItem == null ? String.Empty : cbAudioDevice.SelectedItem.ToString());
                 
                 if (this.cbQuality.SelectedIndex >= 0)
                 {
@@ -189,8 +189,7 @@ namespace Fenletor.CalvaZa.Core.View {
                     settings.mediaSettings.FFMPEGAudioBitRate = cs.audioBitRate;
                     settings.mediaSettings.FFMPEGVideobitRate = cs.videoBitRate;
                     settings.mediaSettings.FFMPEGResolution = cs.resolution.ToString();
-                    int fps = cs.resolution.fpsMax;
-                    settings.mediaSettings.FFMPEGFps = fps;
+                    settings.mediaSettings.FFMPEGFps = cs.resolution.fpsMax;
                     
                     /* FeedBackWindow size save */
                     int FeedBackWidth = cs.resolution.width;
