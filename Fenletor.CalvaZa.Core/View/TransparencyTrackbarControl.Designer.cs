@@ -251,8 +251,7 @@ namespace Fenletor.CalvaZa.Core.View
 		private void CalculateSliderValue() {
 			int realmax = this.Width - picSlider.Width - leftmargin-rightmargin;
 			float ratio = (float)(picSlider.Left - leftmargin) / realmax;
-			int mid = Convert.ToInt32(ratio*(_maxValue - _minValue)) + _minValue ;
-			_value = mid;
+			_value = Convert.ToInt32(ratio*(_maxValue - _minValue)) + _minValue ;
             if (ValueChanged != null) { ValueChanged(this, new EventArgs()); };
 		}
         
