@@ -46,12 +46,12 @@ namespace Fenletor.CalvaZa.Core.View.Capture {
         }
 
         public class MessageArgs : EventArgs {
-            string m;
+            string message;
             public MessageArgs(string message) {
-                m = message;
+                this.message = message;
             }
             public string Message {
-                get { return m; }
+                get { return message; }
             }
         }
 
