@@ -106,11 +106,10 @@ namespace Fenletor.CalvaZa.Core.View
         private void btnReport_Click(object sender, EventArgs e)
         {
             ReportDialog reportDialog = new ReportDialog();
-            IntPtr ptr = TimecoderAddIn.GetInstance().GetOfficeWindow().Handle;
             WindowInteropHelper windowInteropHelper = new WindowInteropHelper(reportDialog);
             // Owner must be set before ShowDialog so the WPF dialog stays modal over the Office
             // window.
-            windowInteropHelper.Owner = ptr;
+            windowInteropHelper.Owner = TimecoderAddIn.GetInstance().GetOfficeWindow().Handle;
 
             reportDialog.ShowDialog();
         }
