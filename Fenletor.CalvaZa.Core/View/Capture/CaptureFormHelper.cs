@@ -94,13 +94,13 @@ namespace Fenletor.CalvaZa.Core.View.Capture {
         bool previewEnabled;
 
         public IAudioHandler audioHandler;
-        int initialVolume;
+        int volume;
         public int Volume {
-            get { return initialVolume; }
+            get { return volume; }
             // The stored value is always kept. It only reaches the capture while a preview runs,
             // and StartPreview applies it when the next preview begins.
             set {
-                initialVolume = value;
+                volume = value;
                 if (previewEnabled && capture != null) {
                     capture.SetVolume(value);
                 }
@@ -121,7 +121,7 @@ namespace Fenletor.CalvaZa.Core.View.Capture {
         internal CaptureFormHelper(Form parent, IVideoDevice defaultVideoDevice, IAudioDevice defaultAudioDevice, int defaultVolume, bool isDV) {
             videoDevice = initialVideoDevice = defaultVideoDevice;
             audioDevice = initialAudioDevice = defaultAudioDevice;
-            this.initialVolume = defaultVolume;
+            this.volume = defaultVolume;
             this.isDV = isDV;
             audioHandler = new PeakLevelAudioHandler();
 
