@@ -577,33 +577,33 @@ namespace Fenletor.CalvaZa.Core.View {
                     // and size, the video icon and bitrate, the audio icon and bitrate, then fps.
                     // Each step advances by the measured width of the text just drawn or by the
                     // 16-pixel icon. In DirectShow mode the ratio and fps are empty strings.
-                    float dispatch = imageBounds.Left + imageSize.Width + 3;
+                    float left = imageBounds.Left + imageSize.Width + 3;
                     // draw ratio
-                    e.Graphics.DrawString(ratio, f, textColor, dispatch, imageBounds.Top + 30);
-                    dispatch += ratioSize.Width;                    
+                    e.Graphics.DrawString(ratio, f, textColor, left, imageBounds.Top + 30);
+                    left += ratioSize.Width;                    
                     
                     // draw video size icon
-                    e.Graphics.DrawImage(Fenletor.CalvaZa.Resources.Properties.Resources.listitem_size_small, dispatch, imageBounds.Top + 30, iconSize, iconSize);
-                    dispatch += iconSize;
+                    e.Graphics.DrawImage(Fenletor.CalvaZa.Resources.Properties.Resources.listitem_size_small, left, imageBounds.Top + 30, iconSize, iconSize);
+                    left += iconSize;
                     // draw video size
-                    e.Graphics.DrawString(qualityConfigSize, f, textColor, dispatch, imageBounds.Top + 30);
-                    dispatch += videoSizeSize.Width;
+                    e.Graphics.DrawString(qualityConfigSize, f, textColor, left, imageBounds.Top + 30);
+                    left += videoSizeSize.Width;
 
                     // draw video icon
-                    e.Graphics.DrawImage(Fenletor.CalvaZa.Resources.Properties.Resources.listitem_video_small, dispatch, imageBounds.Top + 30, iconSize, iconSize);
-                    dispatch += iconSize;
+                    e.Graphics.DrawImage(Fenletor.CalvaZa.Resources.Properties.Resources.listitem_video_small, left, imageBounds.Top + 30, iconSize, iconSize);
+                    left += iconSize;
                     // draw video bitrate
-                    e.Graphics.DrawString(qualityConfigVideoBitrate, f, textColor, dispatch, imageBounds.Top + 30);
-                    dispatch += videoBitrateSize.Width;
+                    e.Graphics.DrawString(qualityConfigVideoBitrate, f, textColor, left, imageBounds.Top + 30);
+                    left += videoBitrateSize.Width;
 
                     // draw audio icon
-                    e.Graphics.DrawImage(Fenletor.CalvaZa.Resources.Properties.Resources.listitem_audio_small, dispatch, imageBounds.Top + 30, iconSize, iconSize);
-                    dispatch += iconSize;
+                    e.Graphics.DrawImage(Fenletor.CalvaZa.Resources.Properties.Resources.listitem_audio_small, left, imageBounds.Top + 30, iconSize, iconSize);
+                    left += iconSize;
                     // draw audio bitrate
-                    e.Graphics.DrawString(qualityConfigAudioBitrate, f, textColor, dispatch, imageBounds.Top + 30);
-                    dispatch += audioBitrateSize.Width;
+                    e.Graphics.DrawString(qualityConfigAudioBitrate, f, textColor, left, imageBounds.Top + 30);
+                    left += audioBitrateSize.Width;
 
-                    e.Graphics.DrawString(qualityConfigFps, f, textColor, dispatch, imageBounds.Top + 30);
+                    e.Graphics.DrawString(qualityConfigFps, f, textColor, left, imageBounds.Top + 30);
                 }
                 else
                 {
