@@ -61,9 +61,9 @@ namespace Fenletor.CalvaZa.Core.View
 		{
 			Graphics g = e.Graphics;
 			int padding = 10;
-			// Despite the name, this is the y coordinate that vertically centres one line of text.
+			// The y coordinate that vertically centres one line of text.
 			// For example, Height 30 and Font.Height 13 give 15 - 6 = 9.
-			int LeftMargin = (this.Height / 2 - this.Font.Height / 2);
+			int textTop = (this.Height / 2 - this.Font.Height / 2);
 			switch (Style)
 			{
 				case GroupTitle.TitleStyle.Office2003Title:
@@ -83,7 +83,7 @@ namespace Fenletor.CalvaZa.Core.View
 					//
 					using (SolidBrush brush = new SolidBrush(ForeColor))
 						g.DrawString(title,
-							Font, brush, padding, LeftMargin);
+							Font, brush, padding, textTop);
 					//
 					// Paint right
 					//
@@ -114,7 +114,7 @@ namespace Fenletor.CalvaZa.Core.View
 					//
 					using (SolidBrush brush = new SolidBrush(ForeColor))
 						g.DrawString(title,
-							Font, brush, 0, LeftMargin);
+							Font, brush, 0, textTop);
 					//
 					// Paint right
 					//
@@ -165,7 +165,7 @@ namespace Fenletor.CalvaZa.Core.View
 					//
 					using (SolidBrush brush = new SolidBrush(this.ForeColor))
 						g.DrawString(title, this.Font,
-							brush, padding, LeftMargin - 4);
+							brush, padding, textTop - 4);
 					break;
 				case GroupTitle.TitleStyle.Office2007Subtitle:
 					//
@@ -196,7 +196,7 @@ namespace Fenletor.CalvaZa.Core.View
 					//
 					using (SolidBrush brush = new SolidBrush(this.ForeColor))
 						g.DrawString(title, this.Font, brush,
-							padding, LeftMargin - 2);
+							padding, textTop - 2);
 					break;
 				// An enum can hold values outside its members, and those paint nothing.
 				default:
