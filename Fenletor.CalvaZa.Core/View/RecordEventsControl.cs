@@ -346,8 +346,8 @@ namespace Fenletor.CalvaZa.Core.View {
 			// gtGeneral
 			// 
 			resources.ApplyResources(this.gtGeneral, "gtGeneral");
-			this.gtGeneral.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(244)))), ((int)(((byte)(243)))), ((int)(((byte)(243)))));
-			this.gtGeneral.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(88)))), ((int)(((byte)(88)))), ((int)(((byte)(88)))));
+			this.gtGeneral.BackColor = System.Drawing.Color.FromArgb(244, 243, 243);
+			this.gtGeneral.ForeColor = System.Drawing.Color.FromArgb(88, 88, 88);
 			this.gtGeneral.Name = "gtGeneral";
 			this.gtGeneral.Style = GroupTitle.TitleStyle.Office2007Title;
 			// 
@@ -613,10 +613,10 @@ namespace Fenletor.CalvaZa.Core.View {
 		{
 			switch (TimecoderAddIn.GetInstance().settings.recordSettings.RecordFolderOption)
 			{
-				case 0:
+				case (int)Enums.RecordFolderOptions.InPresentationFolder:
 					this.rbSameFolder.Checked = true;
 					break;
-				case 1:
+				case (int)Enums.RecordFolderOptions.OtherFolder:
 					this.rbSpecificFolder.Checked = true;
 					break;
 				default:
@@ -808,9 +808,7 @@ namespace Fenletor.CalvaZa.Core.View {
 				settings.recordSettings.PostRecordOption = PostRecordAction.StartFenletorSoftware;
 			}
 
-			Fenletor.CalvaZa.Core.Enum.Enums.AddonProductName mc = Configurer.currentProduct;
-			
-			switch (mc)
+			switch (Configurer.currentProduct)
 			{
 				case Fenletor.CalvaZa.Core.Enum.Enums.AddonProductName.FenletorMaker:
 				{
@@ -832,15 +830,15 @@ namespace Fenletor.CalvaZa.Core.View {
 
 			if (this.rbSameFolder.Checked)
 			{
-				settings.recordSettings.RecordFolderOption = 0;
+				settings.recordSettings.RecordFolderOption = (int)Enums.RecordFolderOptions.InPresentationFolder;
 			}
 			else if (this.rbSpecificFolder.Checked)
 			{
-				settings.recordSettings.RecordFolderOption = 1;
+				settings.recordSettings.RecordFolderOption = (int)Enums.RecordFolderOptions.OtherFolder;
 			}
 			else
 			{
-				settings.recordSettings.RecordFolderOption = 0;
+				settings.recordSettings.RecordFolderOption = (int)Enums.RecordFolderOptions.InPresentationFolder;
 			}
 			
 			settings.write();
