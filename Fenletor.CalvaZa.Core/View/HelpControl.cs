@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Windows;
 using Fenletor.CalvaZa.Core;
 using Fenletor.CalvaZa.Core.Enum;
-using System.Diagnostics;
 using Fenletor.CalvaZa.Core.Utils;
 using System.Windows.Interop;
 
