@@ -68,8 +68,8 @@ namespace Fenletor.CalvaZa.Core.CaptureMethods
 
             List<IAudioDevice> audioDevices;
             List<IVideoDevice> videoDevices;
-            bool IsAvailableVideoDevice = false;
-            bool IsAvailableAudioDevice = false;
+            bool videoDeviceFound = false;
+            bool audioDeviceFound = false;
             // A null or empty saved identifier skips the search, so the flag stays false and the
             // device counts as inaccessible below.
             if (isVideoRecorded && settings.mediaSettings.CaptureVideoDevice != "" && settings.mediaSettings.CaptureVideoDevice != null)
@@ -81,7 +81,7 @@ namespace Fenletor.CalvaZa.Core.CaptureMethods
                     // round-trip through ToString to match the saved value.
                     string actual = videoDevices[i].GetIdentifier().ToString();
                     if (actual == settings.mediaSettings.CaptureVideoDevice)
-                        IsAvailableVideoDevice = true;
+                        videoDeviceFound = true;
                 }
             }
 
@@ -92,17 +92,17 @@ namespace Fenletor.CalvaZa.Core.CaptureMethods
                 {
                     string actual = audioDevices[i].GetIdentifier().ToString();
                     if (actual == settings.mediaSettings.CaptureAudioDevice)
-                        IsAvailableAudioDevice = true;
+                        audioDeviceFound = true;
                 }
             }
 
             // Video is reported before audio; when both are missing only the video alert is shown.
-            if (!IsAvailableVideoDevice && isVideoRecorded)
+            if (!videoDeviceFound && isVideoRecorded)
             {
                 Errors.ShowAlertMessage(Messages.VideoCaptureDeviceInaccessible);
                 return true;
             }
-            if (!IsAvailableAudioDevice && isAudioRecorded)
+            if (!audioDeviceFound && isAudioRecorded)
             {
                 Errors.ShowAlertMessage(Messages.AudioCaptureDeviceInaccessible);
                 return true;
