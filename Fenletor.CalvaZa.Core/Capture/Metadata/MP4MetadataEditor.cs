@@ -91,7 +91,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
         private void SetValue(string key, object value)
         {
            byte[] b=null;
-           short length= 0;
+           short streamNumber= 0;
            WindowsMediaLib.AttrDataType type;
               int valueLen = 0;
 
@@ -158,7 +158,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             {
                 // Stream number 0 addresses file-level attributes. A COMException is traced and
                 // not rethrown.
-                headerInfo.SetAttribute(length, key, type, b, (short)valueLen);
+                headerInfo.SetAttribute(streamNumber, key, type, b, (short)valueLen);
             }
             catch (System.Runtime.InteropServices.COMException)
             {
@@ -171,20 +171,20 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
 
         
         /// <summary>
-        /// The first call passes a null buffer to learn the required size in nameLen. The second
+        /// The first call passes a null buffer to learn the required size in valueLength. The second
         /// call fills a buffer of that size. It returns null when the attribute cannot be read, and
         /// integer types come back signed.
         /// </summary>
         private object GetValue(string key)
         {
-            short nameLen = 0;
-            short index = 0;
+            short valueLength = 0;
+            short streamNumber = 0;
             AttrDataType type;
             byte[] value;
 
             try
             {
-                headerInfo.GetAttributeByName(ref index, key, out type, null, ref nameLen);
+                headerInfo.GetAttributeByName(ref streamNumber, key, out type, null, ref valueLength);
             }
             catch (System.Runtime.InteropServices.COMException)
             {
@@ -192,15 +192,15 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
                 return null;
             }
 
-            value = new byte[nameLen];
+            value = new byte[valueLength];
 
-            headerInfo.GetAttributeByName(ref index, key, out type, value, ref nameLen);
+            headerInfo.GetAttributeByName(ref streamNumber, key, out type, value, ref valueLength);
 
             switch (type)
             {
                 case AttrDataType.STRING:
 
-                    return ConvertAttrToString(value, nameLen);
+                    return ConvertAttrToString(value, valueLength);
                 case AttrDataType.QWORD:
                     return BitConverter.ToInt64(value, 0);
                 case AttrDataType.BOOL:

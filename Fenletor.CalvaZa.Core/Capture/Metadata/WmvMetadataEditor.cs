@@ -88,7 +88,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
         private void SetValue(string key, object value)
         {
             byte[] attr = null;
-            short len = 0;
+            short streamNumber = 0;
             AttrDataType type;
             int attrLen = 0;
             if (value is string)
@@ -147,7 +147,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             {
                 // A COM failure is only traced, so Save carries on with the remaining attributes
                 // instead of stopping.
-                this.headerInfo.SetAttribute(len, key, type, attr, (short)attrLen);
+                this.headerInfo.SetAttribute(streamNumber, key, type, attr, (short)attrLen);
             }
             catch (System.Runtime.InteropServices.COMException)
             {
@@ -158,13 +158,13 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
         private object GetValue(string key)
 		{
 			short len = 0;
-            short index = 0;
+            short streamNumber = 0;
 			AttrDataType type;
             try
             {
                 // The first call passes a null buffer to learn the required length in len; the
                 // second call fills a buffer of that size.
-                this.headerInfo.GetAttributeByName(ref index, key, out type, null, ref len);
+                this.headerInfo.GetAttributeByName(ref streamNumber, key, out type, null, ref len);
             }
             catch (System.Runtime.InteropServices.COMException)
             {
@@ -175,7 +175,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
             }
 
             byte[] attrValue = new byte[len];
-            this.headerInfo.GetAttributeByName(ref index, key, out type, attrValue, ref len);
+            this.headerInfo.GetAttributeByName(ref streamNumber, key, out type, attrValue, ref len);
 
 			switch (type)
 			{
