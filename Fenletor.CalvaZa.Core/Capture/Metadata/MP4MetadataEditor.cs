@@ -57,8 +57,7 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
                 {
                     // Standard output is read to the end before WaitForExit, so a full pipe cannot
                     // stall the child process.
-                    String tmp = proc.StandardOutput.ReadToEnd();
-                    Trace.WriteLine(tmp);
+                    Trace.WriteLine(proc.StandardOutput.ReadToEnd());
                     proc.WaitForExit();
                 }
 

@@ -72,15 +72,14 @@ namespace Fenletor.Media.Edition
                     // Times are in milliseconds and are cut to whole seconds. For example,
                     // Starttime 65500 with Duration 30000 gives -splitx 65:95.
                     psi.Arguments = String.Format(@"-splitx {0}:{1} ""{2}"" ",
-                        item.Starttime / (long)1000, (item.Starttime + item.Duration) / (long)1000, item.Filename);
+                        item.Starttime / 1000, (item.Starttime + item.Duration) / 1000, item.Filename);
 
                     using (Process proc = Process.Start(psi))
                     {
                         // Standard error is read alongside standard output, so that neither pipe
                         // fills and stalls MP4Box.
                         Task<String> errors = proc.StandardError.ReadToEndAsync();
-                        String tmp = proc.StandardOutput.ReadToEnd();
-                        Trace.WriteLine(tmp);
+                        Trace.WriteLine(proc.StandardOutput.ReadToEnd());
                         proc.WaitForExit();
                         if (proc.ExitCode != 0)
                         {
@@ -120,8 +119,7 @@ namespace Fenletor.Media.Edition
                         // Standard error is read alongside standard output, so that neither pipe
                         // fills and stalls MP4Box.
                         Task<String> errors = proc.StandardError.ReadToEndAsync();
-                        String tmp = proc.StandardOutput.ReadToEnd();
-                        Trace.WriteLine(tmp);
+                        Trace.WriteLine(proc.StandardOutput.ReadToEnd());
                         proc.WaitForExit();
                         if (proc.ExitCode != 0)
                         {
