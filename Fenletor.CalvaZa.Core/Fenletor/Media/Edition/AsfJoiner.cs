@@ -101,13 +101,13 @@ namespace Fenletor.Media.Edition
 
                 // The first call only asks for the value size; the buffer is then filled by the
                 // second call.
-                short attributeValueCount = 0;
+                short streamNumber = 0;
                 short dataLength = 0;
                 AttrDataType type;
-                (reader as IWMHeaderInfo).GetAttributeByName(ref attributeValueCount, "Duration", out type, null, ref dataLength);
+                (reader as IWMHeaderInfo).GetAttributeByName(ref streamNumber, "Duration", out type, null, ref dataLength);
 
                 byte[] value = new byte[dataLength];
-                (reader as IWMHeaderInfo).GetAttributeByName(ref attributeValueCount, "Duration", out type, value, ref dataLength);
+                (reader as IWMHeaderInfo).GetAttributeByName(ref streamNumber, "Duration", out type, value, ref dataLength);
 
                 // Convert the byte to a valid long
                 long duration = BitConverter.ToInt64(value, 0);
@@ -138,7 +138,7 @@ namespace Fenletor.Media.Edition
 
 
 
-                IWMProfile profile = (object)reader as IWMProfile;
+                IWMProfile profile = reader as IWMProfile;
                 int streamCount = 0;
                 profile.GetStreamCount(out streamCount);
 
@@ -146,20 +146,20 @@ namespace Fenletor.Media.Edition
                 // samples.
                 readerAdvanced.SetManualStreamSelection(true);
 
-                short[] streamNumber = new short[streamCount];
+                short[] streamNumbers = new short[streamCount];
 
                 for (int j = 0; j < streamCount; j++)
                 {
                     IWMStreamConfig config;
                     profile.GetStream(j, out config);
                     
-                    config.GetStreamNumber(out streamNumber[j]);
-                    readerAdvanced.SetReceiveStreamSamples(streamNumber[j], true);
+                    config.GetStreamNumber(out streamNumbers[j]);
+                    readerAdvanced.SetReceiveStreamSamples(streamNumbers[j], true);
 
                     Marshal.ReleaseComObject(config);
                 }
 
-                mappedStreams.AddStreams(streamNumber);
+                mappedStreams.AddStreams(streamNumbers);
 
                 // Make Player not to care about clock. This way, player will send samples faster
                 readerAdvanced.SetUserProvidedClock(true);
@@ -168,7 +168,7 @@ namespace Fenletor.Media.Edition
                 // streams for their samples to be written.
                 if (outputWriter == null)
                 {
-                    outputWriter = InitializeWriter(output, profile, reader, streamNumber);
+                    outputWriter = InitializeWriter(output, profile, reader, streamNumbers);
                     outputWriter.BeginWriting();
                 }
 
@@ -223,7 +223,7 @@ namespace Fenletor.Media.Edition
             return true;
         }
 
-        protected IWMWriter InitializeWriter(String output, IWMProfile profile, IWMReader firstReader, short[] streamNumber)
+        protected IWMWriter InitializeWriter(String output, IWMProfile profile, IWMReader firstReader, short[] streamNumbers)
         {
             IWMWriter writer = null;
 
@@ -243,7 +243,7 @@ namespace Fenletor.Media.Edition
             IWMHeaderInfo readerInfo = firstReader as IWMHeaderInfo;
             IWMHeaderInfo writerInfo = writer as IWMHeaderInfo;
 
-            CopyAttribute(readerInfo, writerInfo, streamNumber);
+            CopyAttribute(readerInfo, writerInfo, streamNumbers);
             CopyCodecInfo(readerInfo, writerInfo);
             CopyScriptInHeader(readerInfo, writerInfo);
 
@@ -281,7 +281,7 @@ namespace Fenletor.Media.Edition
 
         }
 
-        protected void CopyAttribute(IWMHeaderInfo readerInfo, IWMHeaderInfo writerInfo, short[] streamNumber)
+        protected void CopyAttribute(IWMHeaderInfo readerInfo, IWMHeaderInfo writerInfo, short[] streamNumbers)
         {
             short streamNum;
             Int16 attributeCount;
@@ -293,13 +293,13 @@ namespace Fenletor.Media.Edition
 
             // The loop runs one step past the stream list so that stream number 0, the file-level
             // attributes, is copied last.
-            for (int streamNumberCounter = 0; streamNumberCounter <= streamNumber.Length; ++streamNumberCounter)
+            for (int streamNumberCounter = 0; streamNumberCounter <= streamNumbers.Length; ++streamNumberCounter)
             {
 
-                if (streamNumberCounter == streamNumber.Length)
+                if (streamNumberCounter == streamNumbers.Length)
                     streamNum = 0;
                 else
-                    streamNum = streamNumber[streamNumberCounter];
+                    streamNum = streamNumbers[streamNumberCounter];
 
                 readerInfo.GetAttributeCount(streamNum, out attributeCount);
 
