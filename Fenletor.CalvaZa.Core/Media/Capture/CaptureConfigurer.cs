@@ -141,7 +141,7 @@ namespace Fenletor.CalvaZa.Core.Media.Capture
            }
            else
            {
-               capture.SetVolume((int)settings.mediaSettings.CaptureVolume);
+               capture.SetVolume(settings.mediaSettings.CaptureVolume);
            }
 
            // Set the output format
@@ -181,8 +181,8 @@ namespace Fenletor.CalvaZa.Core.Media.Capture
             {
               // The frame size of the output is taken from the size of the feedback window.
               capture.SetOutputFrameSize(new Size((int)settings.windowsSettings.FeedbackWindowWidth, (int)settings.windowsSettings.FeedbackWindowHeight));
-              capture.SetOutputVideoBitrate((int)(settings.mediaSettings.FFMPEGVideobitRate));
-              capture.SetOutputFrameRate((double)settings.mediaSettings.FFMPEGFps);
+              capture.SetOutputVideoBitrate(settings.mediaSettings.FFMPEGVideobitRate);
+              capture.SetOutputFrameRate(settings.mediaSettings.FFMPEGFps);
             }
 
             if (capture.CaptureAudio)
