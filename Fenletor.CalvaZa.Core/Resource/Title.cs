@@ -19,7 +19,7 @@ namespace Fenletor.CalvaZa.Core.Resource
             this.SlideId = slideID;
             this.Text = text;
             // Every Title built here has a weight of 1.
-            this.Weight = (Int32)1;
+            this.Weight = 1;
             this.IsBold = isBold;
             this.IsItalic = isItalic;
             this.IsUnderlined = isUnderlined;
@@ -90,16 +90,16 @@ namespace Fenletor.CalvaZa.Core.Resource
         /// </summary>
         public override int GetHashCode()
         {
-            int prime = 8;
+            int multiplier = 8;
             int hashCode = 2;
-            hashCode = prime * hashCode + this.SlideId.GetHashCode();
-            hashCode = prime * hashCode + this.Text.GetHashCode();
-            hashCode = prime * hashCode + this.IsBold.GetHashCode();
-            hashCode = prime * hashCode + this.IsItalic.GetHashCode();
-            hashCode = prime * hashCode + this.IsUnderlined.GetHashCode();
-            hashCode = prime * hashCode + this.IsQuoted.GetHashCode();
-            hashCode = prime * hashCode + this.ShapeType.GetHashCode();
-            hashCode = prime * hashCode + this.Synchronized.GetHashCode();
+            hashCode = multiplier * hashCode + this.SlideId.GetHashCode();
+            hashCode = multiplier * hashCode + this.Text.GetHashCode();
+            hashCode = multiplier * hashCode + this.IsBold.GetHashCode();
+            hashCode = multiplier * hashCode + this.IsItalic.GetHashCode();
+            hashCode = multiplier * hashCode + this.IsUnderlined.GetHashCode();
+            hashCode = multiplier * hashCode + this.IsQuoted.GetHashCode();
+            hashCode = multiplier * hashCode + this.ShapeType.GetHashCode();
+            hashCode = multiplier * hashCode + this.Synchronized.GetHashCode();
 
             return hashCode;
         }
