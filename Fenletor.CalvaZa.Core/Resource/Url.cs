@@ -42,16 +42,16 @@ namespace Fenletor.CalvaZa.Core.Resource
             if (GetType() != obj.GetType())
                 return false;
 
-            var c = obj as Url;
+            var that = obj as Url;
 
-            if (SlideId != c.SlideId)
+            if (SlideId != that.SlideId)
                 return false;
 
             // Throws if this instance's Text or Link is null.
-            if (!Text.Equals(c.Text))
+            if (!Text.Equals(that.Text))
                 return false;
 
-            if (!Link.Equals(c.Link))
+            if (!Link.Equals(that.Link))
                 return false;
 
             return true;
