@@ -35,19 +35,19 @@ namespace Fenletor.CalvaZa.Core.Utils.File
         public static string GetOutputFileName()
         {
             string[] args = Environment.GetCommandLineArgs();
-            string str = "";
+            string exportSwitch = "";
 
             if (Configurer.currentProduct == Enum.Enums.AddonProductName.CalvaZa)
             {
-                str = "/rcc_export";
+                exportSwitch = "/rcc_export";
             }
             else if (Configurer.currentProduct == Enum.Enums.AddonProductName.AlvoLixMaker)
             {
-                str = "/mkc_export";
+                exportSwitch = "/mkc_export";
             }
             else if (Configurer.currentProduct == Enum.Enums.AddonProductName.FenletorMaker)
             {
-                str = "/mmc_export";
+                exportSwitch = "/mmc_export";
             }
 
             if (args != null)
@@ -55,7 +55,7 @@ namespace Fenletor.CalvaZa.Core.Utils.File
                 Int32 exportParameterPos = -1;
 
                 for (int i = 0; i < args.Length; i++)
-                    if (args[i].ToLowerInvariant() == str)
+                    if (args[i].ToLowerInvariant() == exportSwitch)
                     {
                         exportParameterPos = i;
                         break;
@@ -64,9 +64,7 @@ namespace Fenletor.CalvaZa.Core.Utils.File
                 // otherwise the result is empty.
                 if (exportParameterPos > 0 && exportParameterPos < args.Length - 1)
                 {
-                    string outputPath = args[exportParameterPos + 1].Substring(1).Replace("?", " ");
-
-                    return outputPath;
+                    return args[exportParameterPos + 1].Substring(1).Replace("?", " ");
                 }
             }
 
@@ -85,8 +83,7 @@ namespace Fenletor.CalvaZa.Core.Utils.File
             // from the open presentation, with diacritics removed.
             if (AutoExport)
             {
-                string str = FileUtils.GetOutputFileName();
-                return Path.GetFileNameWithoutExtension(str);
+                return Path.GetFileNameWithoutExtension(FileUtils.GetOutputFileName());
             }
 
             return Fenletor.CalvaZa.Core.Utils.String.StringUtils.RemoveDiacritics(
@@ -104,8 +101,7 @@ namespace Fenletor.CalvaZa.Core.Utils.File
             // Auto export keeps the extension of the command line target, dot included.
             if (AutoExport)
             {
-                string str = FileUtils.GetOutputFileName();
-                return Path.GetExtension(str);
+                return Path.GetExtension(FileUtils.GetOutputFileName());
             }
 
             if (Configurer.currentProduct == Enum.Enums.AddonProductName.AlvoLixMaker
@@ -130,8 +126,7 @@ namespace Fenletor.CalvaZa.Core.Utils.File
             // Auto export writes straight into the target's folder, with no new subfolder.
             if (AutoExport)
             {
-                string outputPath = FileUtils.GetOutputFileName();
-                return Path.GetDirectoryName(outputPath);
+                return Path.GetDirectoryName(FileUtils.GetOutputFileName());
             }
 
             string directory = string.Empty;
