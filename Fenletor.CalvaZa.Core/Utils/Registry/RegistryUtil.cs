@@ -86,10 +86,9 @@ namespace Fenletor.CalvaZa.Core.Utils.Registry
         /// <returns>true if the file exists</returns>
         private static bool SearchApplicationFromLocalPath(string applicationName, ref string localPath)
         {
-            string localRegistryPath = Configurer.exeFolderPath;            
             // BaseDirectory normally ends with a separator, but exeFolderPath must end with one
             // too, or the result runs into applicationName.
-            string pluginsPath = AppDomain.CurrentDomain.BaseDirectory + localRegistryPath + applicationName;
+            string pluginsPath = AppDomain.CurrentDomain.BaseDirectory + Configurer.exeFolderPath + applicationName;
             FileInfo file = new FileInfo(pluginsPath);
             if (file.Exists)
             {
