@@ -45,7 +45,7 @@ namespace Fenletor.CalvaZa.Core.SettingsAddon
             }
             // After a recording, the default is to start the chosen software.
             this.PostRecordOption = PostRecordAction.StartFenletorSoftware;
-            this.RecordFolderOption = 0;
+            this.RecordFolderOption = (int)Enums.RecordFolderOptions.InPresentationFolder;
             this.RecordFolderPath = string.Empty;
             this.PostRecordArguments = string.Empty;
             this.PostRecordProgram = string.Empty;
