@@ -42,8 +42,7 @@ namespace Fenletor.CalvaZa.Core.Resource
         /// </summary>
         public static bool HasTextOrDigit(string s)
         {
-            bool result = (s.Any(c => char.IsDigit(c)) || s.Any(c=>char.IsLetter(c)));
-            return result;
+            return (s.Any(c => char.IsDigit(c)) || s.Any(c=>char.IsLetter(c)));
         }
 
         /// <summary>
