@@ -36,13 +36,13 @@ namespace Fenletor.CalvaZa.Core.Utils.Cryptography {
             return result;
         }
         /// <summary>
-        /// plainText actually holds the Base64 ciphertext from Encrypt. Decrypting needs the same
+        /// cipherText is the Base64 ciphertext from Encrypt. Decrypting needs the same
         /// key and IV strings. Bad Base64 throws FormatException, and a wrong key usually throws
         /// CryptographicException on padding.
         /// </summary>
-        public static string Decrypt(string plainText, string key, string IV) {
+        public static string Decrypt(string cipherText, string key, string IV) {
             Trace.WriteLine("Decrypting the token...", "INFO");
-            byte[] buffer = Convert.FromBase64String(plainText);
+            byte[] buffer = Convert.FromBase64String(cipherText);
             string result;
             RijndaelManaged rijndaelManaged = new RijndaelManaged {
                 Key = Encoding.UTF8.GetBytes(key),
