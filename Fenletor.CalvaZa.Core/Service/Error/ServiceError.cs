@@ -43,9 +43,9 @@ namespace Fenletor.CalvaZa.Core.Service.Error
                 responsebytes = net.UploadData(Properties.Settings.Default.ServiceErrorUrl, body.ToArray());
             }
 
-            Dictionary<string, object> t = new JavaScriptSerializer().DeserializeObject(Encoding.UTF8.GetString(responsebytes)) as Dictionary<string, object>;
+            Dictionary<string, object> reply = new JavaScriptSerializer().DeserializeObject(Encoding.UTF8.GetString(responsebytes)) as Dictionary<string, object>;
             object id;
-            if (t != null && t.TryGetValue("id", out id) && id is int)
+            if (reply != null && reply.TryGetValue("id", out id) && id is int)
             {
                 Trace.WriteLine("Error created", "INFO");
                 return (int)id;

@@ -20,30 +20,30 @@ namespace Fenletor.CalvaZa.Core.Service.Token
         public static string GetToken()
         {
             Trace.WriteLine("Trying to get the token...", "INFO");
-            var response = "";
+            var token = "";
             using (var net = new WebClient())
             {
-                NameValueCollection reqparm = new NameValueCollection();
+                NameValueCollection parameters = new NameValueCollection();
                 // UploadValues sends this as a form-encoded POST body.
-                reqparm.Add("type", "FENLETOR_CALVAZA");
-                byte[] responsebytes = net.UploadValues(Properties.Settings.Default.ServiceTokenUrl, reqparm);
+                parameters.Add("type", "FENLETOR_CALVAZA");
+                byte[] responsebytes = net.UploadValues(Properties.Settings.Default.ServiceTokenUrl, parameters);
                 // Encoding.Default is the machine's ANSI code page, so non-ASCII characters in the
                 // reply depend on system settings.
                 string responsebody = Encoding.Default.GetString(responsebytes);
 
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
 
-                Dictionary<string, object> t = serializer.DeserializeObject(responsebody) as Dictionary<string, object>;
-                if (t != null && t.Count > 0)
+                Dictionary<string, object> reply = serializer.DeserializeObject(responsebody) as Dictionary<string, object>;
+                if (reply != null && reply.Count > 0)
                 {
                     // Throws KeyNotFoundException if the object has entries but no "token" key.
-                    response = t["token"] as string;
+                    token = reply["token"] as string;
                 }
 
                 Trace.WriteLine("Token created", "INFO");
             }
                 
-            return response;
+            return token;
         }
     }
 }
