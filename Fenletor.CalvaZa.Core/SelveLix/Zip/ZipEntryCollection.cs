@@ -107,12 +107,12 @@ namespace SelveLix.Zip
 
             private System.Collections.IEnumerator baseEnumerator;
 
-            private System.Collections.IEnumerable temp;
+            private System.Collections.IEnumerable collection;
 
             public ZipEntryEnumerator(ZipEntryCollection mappings)
             {
-                this.temp = ((System.Collections.IEnumerable)(mappings));
-                this.baseEnumerator = temp.GetEnumerator();
+                this.collection = mappings;
+                this.baseEnumerator = collection.GetEnumerator();
             }
 
             public ZipEntry Current
@@ -125,7 +125,7 @@ namespace SelveLix.Zip
             object System.Collections.IEnumerator.Current
             {
                 get {
-                    return (object)(baseEnumerator.Current);
+                    return baseEnumerator.Current;
                 }
             }
 
