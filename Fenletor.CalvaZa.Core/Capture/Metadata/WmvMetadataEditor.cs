@@ -96,12 +96,12 @@ namespace Fenletor.CalvaZa.Core.Capture.Metadata
                 type = AttrDataType.STRING;
                 attr = System.Text.Encoding.Default.GetBytes((String)value);
                 attrLen = (short)System.Text.Encoding.Default.GetByteCount((String)value);
-                string value1 = (String)value;
+                string text = (String)value;
                 // The buffer holds UTF-16 code units plus a two-byte terminator, e.g. "Abc" gives
                 // (3 + 1) * 2 = 8 bytes.
-                attrLen = (value1.Length + 1) * 2;
+                attrLen = (text.Length + 1) * 2;
                 attr = new byte[attrLen];
-                System.Buffer.BlockCopy(value1.ToCharArray(), 0, attr, 0, value1.Length * 2);
+                System.Buffer.BlockCopy(text.ToCharArray(), 0, attr, 0, text.Length * 2);
                 // the string is null terminated ... and 
                 // so the last two bytes, which correspond to
                 // the null terminator, must be 0.
