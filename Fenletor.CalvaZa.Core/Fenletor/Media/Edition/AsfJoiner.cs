@@ -32,7 +32,7 @@ namespace Fenletor.Media.Edition
             lastError = null;
             outputWriter = null;
 
-            Int64 dataWindow = 0;
+            Int64 writerOffset = 0;
 
             // All inputs are checked before anything is opened, so a missing file fails before any
             // output is created.
@@ -51,15 +51,15 @@ namespace Fenletor.Media.Edition
             AsfStreamMapper mappedStreams = new AsfStreamMapper(items.Count);
 
             AsfReaderCallback callback = null;
-            foreach (JoinItem i in items)
+            foreach (JoinItem item in items)
             {
                 IWMReader reader;
                 WMUtils.WMCreateReader(IntPtr.Zero, 0, out reader);
                 IWMReaderAdvanced readerAdvanced = reader as IWMReaderAdvanced;
 
                 // The writer is still null for the first item; it is assigned after the writer
-                // exists, and dataWindow is the sum of earlier durations.
-                callback = new AsfReaderCallback(readerAdvanced, i.Starttime, i.Duration, outputWriter as IWMWriterAdvanced, dataWindow, mappedStreams);
+                // exists, and writerOffset is the sum of earlier durations.
+                callback = new AsfReaderCallback(readerAdvanced, item.Starttime, item.Duration, outputWriter as IWMWriterAdvanced, writerOffset, mappedStreams);
                 callback.ErrorOccured += delegate(Exception e)
                 {
                     lastError = e;
@@ -94,7 +94,7 @@ namespace Fenletor.Media.Edition
                 // Reset before each asynchronous call so the wait returns only on that call's own
                 // callback event.
                 autoResetEvent.Reset();
-                reader.Open(i.Filename, callback, IntPtr.Zero);
+                reader.Open(item.Filename, callback, IntPtr.Zero);
                 autoResetEvent.WaitOne();
 
 
@@ -114,7 +114,7 @@ namespace Fenletor.Media.Edition
 
                 // Start and duration are in milliseconds, while the header duration is in
                 // 100-nanosecond units, hence the factor 10000 (1500 ms is 15 000 000 units).
-                if (i.Starttime * 10000 > duration)
+                if (item.Starttime * 10000 > duration)
                 {
                     try
                     {
@@ -128,13 +128,13 @@ namespace Fenletor.Media.Edition
                     Cleanup(output);
 
                     throw new InvalidJoinParametersExcpetion("Start time must be lower than media duration. (" +
-                        (i.Starttime * 10000) + " given, " + duration + " maximum expected.)");
+                        (item.Starttime * 10000) + " given, " + duration + " maximum expected.)");
                 }
 
                 // The duration is clipped to the end of the file; for a 10 s file starting at 8000
                 // ms with 5000 ms asked, it becomes 2000 ms.
-                if (i.Duration * 10000 + i.Starttime * 10000 > duration)
-                    i.Duration = (duration - i.Starttime * 10000) / 10000;
+                if (item.Duration * 10000 + item.Starttime * 10000 > duration)
+                    item.Duration = (duration - item.Starttime * 10000) / 10000;
 
 
 
@@ -179,7 +179,7 @@ namespace Fenletor.Media.Edition
                 autoResetEvent.Reset();
                 // Reading starts at the item's offset converted to 100-nanosecond units, at normal
                 // rate.
-                reader.Start(i.Starttime * 10000, 0, 1, IntPtr.Zero);
+                reader.Start(item.Starttime * 10000, 0, 1, IntPtr.Zero);
                 autoResetEvent.WaitOne();
 
                 if (lastError != null)
@@ -206,7 +206,7 @@ namespace Fenletor.Media.Edition
 
                 // Durations accumulate in milliseconds and become the time offset for the next
                 // file's samples.
-                dataWindow += i.Duration;
+                writerOffset += item.Duration;
             }
 
             if (outputWriter != null)
