@@ -67,11 +67,9 @@ namespace Fenletor.CalvaZa.Core.Capture.Profile
                 return;
             }
 
-            List<EncodingProfile> profiles = new List<EncodingProfile>();
-
-            DirectoryInfo appFolder = GetProfilesFolder(Environment.SpecialFolder.ApplicationData);
-            appFolder.Create();
-            FileInfo file = new FileInfo((Path.Combine(appFolder.FullName, profile.name)) + ".xml");
+            DirectoryInfo userFolder = GetProfilesFolder(Environment.SpecialFolder.ApplicationData);
+            userFolder.Create();
+            FileInfo file = new FileInfo((Path.Combine(userFolder.FullName, profile.name)) + ".xml");
             // An existing file is never overwritten; a duplicate name throws
             // ProfileManagerException.
             if (file.Exists)
@@ -95,8 +93,8 @@ namespace Fenletor.CalvaZa.Core.Capture.Profile
             {
                 return;
             }
-            DirectoryInfo appFolder = GetProfilesFolder(Environment.SpecialFolder.ApplicationData);
-            FileInfo file = new FileInfo((Path.Combine(appFolder.FullName, profile.name)) + ".xml");
+            DirectoryInfo userFolder = GetProfilesFolder(Environment.SpecialFolder.ApplicationData);
+            FileInfo file = new FileInfo((Path.Combine(userFolder.FullName, profile.name)) + ".xml");
             if (file.Exists)
             {
                 file.Delete();
