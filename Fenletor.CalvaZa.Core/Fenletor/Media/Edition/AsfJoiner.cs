@@ -32,7 +32,7 @@ namespace Fenletor.Media.Edition
             lastError = null;
             outputWriter = null;
 
-            Int64 dataWindow = 0;
+            Int64 writerOffset = 0;
 
             // All inputs are checked before anything is opened, so a missing file fails before any
             // output is created.
@@ -51,15 +51,15 @@ namespace Fenletor.Media.Edition
             AsfStreamMapper mappedStreams = new AsfStreamMapper(items.Count);
 
             AsfReaderCallback callback = null;
-            foreach (JoinItem i in items)
+            foreach (JoinItem item in items)
             {
                 IWMReader reader;
                 WMUtils.WMCreateReader(IntPtr.Zero, 0, out reader);
                 IWMReaderAdvanced readerAdvanced = reader as IWMReaderAdvanced;
 
                 // The writer is still null for the first item; it is assigned after the writer
-                // exists, and dataWindow is the sum of earlier durations.
-                callback = new AsfReaderCallback(readerAdvanced, i.Starttime, i.Duration, outputWriter as IWMWriterAdvanced, dataWindow, mappedStreams);
+                // exists, and writerOffset is the sum of earlier durations.
+                callback = new AsfReaderCallback(readerAdvanced, item.Starttime, item.Duration, outputWriter as IWMWriterAdvanced, writerOffset, mappedStreams);
                 callback.ErrorOccured += delegate(Exception e)
                 {
                     lastError = e;
@@ -94,27 +94,27 @@ namespace Fenletor.Media.Edition
                 // Reset before each asynchronous call so the wait returns only on that call's own
                 // callback event.
                 autoResetEvent.Reset();
-                reader.Open(i.Filename, callback, IntPtr.Zero);
+                reader.Open(item.Filename, callback, IntPtr.Zero);
                 autoResetEvent.WaitOne();
 
 
 
                 // The first call only asks for the value size; the buffer is then filled by the
                 // second call.
-                short attributeValueCount = 0;
+                short streamNumber = 0;
                 short dataLength = 0;
                 AttrDataType type;
-                (reader as IWMHeaderInfo).GetAttributeByName(ref attributeValueCount, "Duration", out type, null, ref dataLength);
+                (reader as IWMHeaderInfo).GetAttributeByName(ref streamNumber, "Duration", out type, null, ref dataLength);
 
                 byte[] value = new byte[dataLength];
-                (reader as IWMHeaderInfo).GetAttributeByName(ref attributeValueCount, "Duration", out type, value, ref dataLength);
+                (reader as IWMHeaderInfo).GetAttributeByName(ref streamNumber, "Duration", out type, value, ref dataLength);
 
                 // Convert the byte to a valid long
                 long duration = BitConverter.ToInt64(value, 0);
 
                 // Start and duration are in milliseconds, while the header duration is in
                 // 100-nanosecond units, hence the factor 10000 (1500 ms is 15 000 000 units).
-                if (i.Starttime * 10000 > duration)
+                if (item.Starttime * 10000 > duration)
                 {
                     try
                     {
@@ -128,17 +128,17 @@ namespace Fenletor.Media.Edition
                     Cleanup(output);
 
                     throw new InvalidJoinParametersExcpetion("Start time must be lower than media duration. (" +
-                        (i.Starttime * 10000) + " given, " + duration + " maximum expected.)");
+                        (item.Starttime * 10000) + " given, " + duration + " maximum expected.)");
                 }
 
                 // The duration is clipped to the end of the file; for a 10 s file starting at 8000
                 // ms with 5000 ms asked, it becomes 2000 ms.
-                if (i.Duration * 10000 + i.Starttime * 10000 > duration)
-                    i.Duration = (duration - i.Starttime * 10000) / 10000;
+                if (item.Duration * 10000 + item.Starttime * 10000 > duration)
+                    item.Duration = (duration - item.Starttime * 10000) / 10000;
 
 
 
-                IWMProfile profile = (object)reader as IWMProfile;
+                IWMProfile profile = reader as IWMProfile;
                 int streamCount = 0;
                 profile.GetStreamCount(out streamCount);
 
@@ -146,20 +146,20 @@ namespace Fenletor.Media.Edition
                 // samples.
                 readerAdvanced.SetManualStreamSelection(true);
 
-                short[] streamNumber = new short[streamCount];
+                short[] streamNumbers = new short[streamCount];
 
                 for (int j = 0; j < streamCount; j++)
                 {
                     IWMStreamConfig config;
                     profile.GetStream(j, out config);
                     
-                    config.GetStreamNumber(out streamNumber[j]);
-                    readerAdvanced.SetReceiveStreamSamples(streamNumber[j], true);
+                    config.GetStreamNumber(out streamNumbers[j]);
+                    readerAdvanced.SetReceiveStreamSamples(streamNumbers[j], true);
 
                     Marshal.ReleaseComObject(config);
                 }
 
-                mappedStreams.AddStreams(streamNumber);
+                mappedStreams.AddStreams(streamNumbers);
 
                 // Make Player not to care about clock. This way, player will send samples faster
                 readerAdvanced.SetUserProvidedClock(true);
@@ -168,7 +168,7 @@ namespace Fenletor.Media.Edition
                 // streams for their samples to be written.
                 if (outputWriter == null)
                 {
-                    outputWriter = InitializeWriter(output, profile, reader, streamNumber);
+                    outputWriter = InitializeWriter(output, profile, reader, streamNumbers);
                     outputWriter.BeginWriting();
                 }
 
@@ -179,7 +179,7 @@ namespace Fenletor.Media.Edition
                 autoResetEvent.Reset();
                 // Reading starts at the item's offset converted to 100-nanosecond units, at normal
                 // rate.
-                reader.Start(i.Starttime * 10000, 0, 1, IntPtr.Zero);
+                reader.Start(item.Starttime * 10000, 0, 1, IntPtr.Zero);
                 autoResetEvent.WaitOne();
 
                 if (lastError != null)
@@ -206,7 +206,7 @@ namespace Fenletor.Media.Edition
 
                 // Durations accumulate in milliseconds and become the time offset for the next
                 // file's samples.
-                dataWindow += i.Duration;
+                writerOffset += item.Duration;
             }
 
             if (outputWriter != null)
@@ -223,7 +223,7 @@ namespace Fenletor.Media.Edition
             return true;
         }
 
-        protected IWMWriter InitializeWriter(String output, IWMProfile profile, IWMReader firstReader, short[] streamNumber)
+        protected IWMWriter InitializeWriter(String output, IWMProfile profile, IWMReader firstReader, short[] streamNumbers)
         {
             IWMWriter writer = null;
 
@@ -243,7 +243,7 @@ namespace Fenletor.Media.Edition
             IWMHeaderInfo readerInfo = firstReader as IWMHeaderInfo;
             IWMHeaderInfo writerInfo = writer as IWMHeaderInfo;
 
-            CopyAttribute(readerInfo, writerInfo, streamNumber);
+            CopyAttribute(readerInfo, writerInfo, streamNumbers);
             CopyCodecInfo(readerInfo, writerInfo);
             CopyScriptInHeader(readerInfo, writerInfo);
 
@@ -281,7 +281,7 @@ namespace Fenletor.Media.Edition
 
         }
 
-        protected void CopyAttribute(IWMHeaderInfo readerInfo, IWMHeaderInfo writerInfo, short[] streamNumber)
+        protected void CopyAttribute(IWMHeaderInfo readerInfo, IWMHeaderInfo writerInfo, short[] streamNumbers)
         {
             short streamNum;
             Int16 attributeCount;
@@ -293,13 +293,13 @@ namespace Fenletor.Media.Edition
 
             // The loop runs one step past the stream list so that stream number 0, the file-level
             // attributes, is copied last.
-            for (int streamNumberCounter = 0; streamNumberCounter <= streamNumber.Length; ++streamNumberCounter)
+            for (int streamNumberCounter = 0; streamNumberCounter <= streamNumbers.Length; ++streamNumberCounter)
             {
 
-                if (streamNumberCounter == streamNumber.Length)
+                if (streamNumberCounter == streamNumbers.Length)
                     streamNum = 0;
                 else
-                    streamNum = streamNumber[streamNumberCounter];
+                    streamNum = streamNumbers[streamNumberCounter];
 
                 readerInfo.GetAttributeCount(streamNum, out attributeCount);
 
